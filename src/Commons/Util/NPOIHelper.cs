@@ -86,14 +86,14 @@ namespace PellaRa.BridaRa.View.Commons.Util
             HSSFWorkbook workbook = new HSSFWorkbook();
             ICellStyle headerStyle = workbook.CreateCellStyle();
             ICellStyle headSeqStyl = workbook.CreateCellStyle();
-            headerStyle.BorderBottom = BorderStyle.THIN;
-            headerStyle.FillForegroundColor = HSSFColor.LIGHT_CORNFLOWER_BLUE.index;
-            headerStyle.FillPattern = FillPatternType.SOLID_FOREGROUND;
+            headerStyle.BorderBottom = BorderStyle.Thin;
+            headerStyle.FillForegroundColor = HSSFColor.LightCornflowerBlue.Index;
+            headerStyle.FillPattern = FillPattern.SolidForeground;
 
-            headSeqStyl.BorderBottom = BorderStyle.THIN;
-            headSeqStyl.BorderRight = BorderStyle.THIN;
-            headSeqStyl.FillForegroundColor = HSSFColor.BLUE_GREY.index;
-            headSeqStyl.FillPattern = FillPatternType.SOLID_FOREGROUND;
+            headSeqStyl.BorderBottom = BorderStyle.Thin;
+            headSeqStyl.BorderRight = BorderStyle.Thin;
+            headSeqStyl.FillForegroundColor = HSSFColor.BlueGrey.Index;
+            headSeqStyl.FillPattern = FillPattern.SolidForeground;
 
             foreach (string dyeName in dyeNames)
             {
@@ -134,9 +134,9 @@ namespace PellaRa.BridaRa.View.Commons.Util
                             // A new style is created per cell here, so each label cell in column 0
                             // gets its own style object in the workbook.
                             ICellStyle headerStyle1 = workbook.CreateCellStyle();
-                            headerStyle1.FillForegroundColor = HSSFColor.LIGHT_CORNFLOWER_BLUE.index;
-                            headerStyle1.FillPattern = FillPatternType.SOLID_FOREGROUND;
-                            headerStyle1.BorderRight = BorderStyle.THIN;
+                            headerStyle1.FillForegroundColor = HSSFColor.LightCornflowerBlue.Index;
+                            headerStyle1.FillPattern = FillPattern.SolidForeground;
+                            headerStyle1.BorderRight = BorderStyle.Thin;
                             dataRowTest.CellStyle = headerStyle1;
                         }
                         CellStyleOutput(dataRowTest, row[column].ToString());
@@ -181,24 +181,24 @@ namespace PellaRa.BridaRa.View.Commons.Util
             ICellStyle headSeqStyl = workbook.CreateCellStyle();
             ICellStyle dataRowStyl = workbook.CreateCellStyle();
             ICellStyle itemStyl = workbook.CreateCellStyle();
-            headerStyle.BorderBottom = BorderStyle.THIN;
-            headerStyle.BorderRight = BorderStyle.THIN;
-            headerStyle.FillForegroundColor = HSSFColor.LIGHT_CORNFLOWER_BLUE.index;
-            headerStyle.FillPattern = FillPatternType.SOLID_FOREGROUND;
+            headerStyle.BorderBottom = BorderStyle.Thin;
+            headerStyle.BorderRight = BorderStyle.Thin;
+            headerStyle.FillForegroundColor = HSSFColor.LightCornflowerBlue.Index;
+            headerStyle.FillPattern = FillPattern.SolidForeground;
 
-            headSeqStyl.BorderBottom = BorderStyle.THIN;
-            headSeqStyl.BorderRight = BorderStyle.THIN;
-            headSeqStyl.FillForegroundColor = HSSFColor.BLUE_GREY.index;
-            headSeqStyl.FillPattern = FillPatternType.SOLID_FOREGROUND;
+            headSeqStyl.BorderBottom = BorderStyle.Thin;
+            headSeqStyl.BorderRight = BorderStyle.Thin;
+            headSeqStyl.FillForegroundColor = HSSFColor.BlueGrey.Index;
+            headSeqStyl.FillPattern = FillPattern.SolidForeground;
 
 
-            dataRowStyl.BorderRight = BorderStyle.THIN;
+            dataRowStyl.BorderRight = BorderStyle.Thin;
             IFont font = workbook.CreateFont();
             font.Boldweight = short.MaxValue;
             dataRowStyl.SetFont(font);
 
-            itemStyl.BorderRight = BorderStyle.THIN;
-            itemStyl.BorderBottom = BorderStyle.THIN;
+            itemStyl.BorderRight = BorderStyle.Thin;
+            itemStyl.BorderBottom = BorderStyle.Thin;
             IFont font1 = workbook.CreateFont();//加粗
             font1.Boldweight = short.MaxValue;
             itemStyl.SetFont(font1);
@@ -432,14 +432,14 @@ namespace PellaRa.BridaRa.View.Commons.Util
                 IRow headerRow = sheet.CreateRow(0);
                 ICellStyle headerStyle = workbook.CreateCellStyle();//定义表头样式
                 ICellStyle headSeqStyl = workbook.CreateCellStyle();//定义表头样式
-                headerStyle.BorderBottom = BorderStyle.THIN;
-                headerStyle.FillForegroundColor = HSSFColor.LIGHT_CORNFLOWER_BLUE.index;
-                headerStyle.FillPattern = FillPatternType.SOLID_FOREGROUND;
+                headerStyle.BorderBottom = BorderStyle.Thin;
+                headerStyle.FillForegroundColor = HSSFColor.LightCornflowerBlue.Index;
+                headerStyle.FillPattern = FillPattern.SolidForeground;
 
-                headSeqStyl.BorderBottom = BorderStyle.THIN;
-                headSeqStyl.BorderRight = BorderStyle.THIN;
-                headSeqStyl.FillForegroundColor = HSSFColor.BLUE_GREY.index;
-                headSeqStyl.FillPattern = FillPatternType.SOLID_FOREGROUND;
+                headSeqStyl.BorderBottom = BorderStyle.Thin;
+                headSeqStyl.BorderRight = BorderStyle.Thin;
+                headSeqStyl.FillForegroundColor = HSSFColor.BlueGrey.Index;
+                headSeqStyl.FillPattern = FillPattern.SolidForeground;
 
                 // Column 0 only holds row labels, so it is kept very narrow.
                 sheet.SetColumnWidth(0, 350);
@@ -473,9 +473,9 @@ namespace PellaRa.BridaRa.View.Commons.Util
                         if (column.Ordinal < 1)
                         {
                             ICellStyle headerStyle1 = workbook.CreateCellStyle();
-                            headerStyle1.BorderRight = BorderStyle.THIN;
-                            headerStyle1.FillForegroundColor = HSSFColor.LIGHT_CORNFLOWER_BLUE.index;
-                            headerStyle1.FillPattern = FillPatternType.SOLID_FOREGROUND;
+                            headerStyle1.BorderRight = BorderStyle.Thin;
+                            headerStyle1.FillForegroundColor = HSSFColor.LightCornflowerBlue.Index;
+                            headerStyle1.FillPattern = FillPattern.SolidForeground;
                             dataRowTest.CellStyle = headerStyle1;
                         }
                         CellStyleOutput(dataRowTest, row[column].ToString());

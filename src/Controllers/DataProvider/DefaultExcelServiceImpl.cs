@@ -738,10 +738,10 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                     case RunStageType.Cycle:
                         var dtc = createCycle(rs);
                         var header = new string[1, 4]{
-                            {I18nHelper.GetMessage("Export.StageTypeLabel")},
-                            {rs.StageType.GetLocalizationString()},
-                            {I18nHelper.GetMessage("Export.CycleCountLabel")},
-                            {""+rs.CycleCount}
+                            {I18nHelper.GetMessage("Export.StageTypeLabel"),
+                            rs.StageType.GetLocalizationString(),
+                            I18nHelper.GetMessage("Export.CycleCountLabel"),
+                            ""+rs.CycleCount}
                         };
                         // top++ leaves the stage header on its own row with the step table right
                         // below it.
@@ -753,8 +753,8 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                     case RunStageType.Hold:
                         var dth = createHold(rs);
                         var h_header = new string[1, 2]{
-                            {I18nHelper.GetMessage("Export.StageTypeLabel")},
-                            {rs.StageType.GetLocalizationString()}
+                            {I18nHelper.GetMessage("Export.StageTypeLabel"),
+                            rs.StageType.GetLocalizationString()}
                         };
                         eh.ArrayToExcel(h_header, top++, left);
                         eh.DataTableToExcel(dth, top, left, true, null);
@@ -764,10 +764,10 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                     case RunStageType.Melt:
                         var dtm = createMelt(rs);
                         var m_h = new string[1, 4]{
-                            {I18nHelper.GetMessage("Export.StageTypeLabel")},
-                            {rs.StageType.GetLocalizationString()},
-                            {I18nHelper.GetMessage("Export.StepHoldingSecondsLabel")},
-                            {""+rs.StepHoldingSeconds}
+                            {I18nHelper.GetMessage("Export.StageTypeLabel"),
+                            rs.StageType.GetLocalizationString(),
+                            I18nHelper.GetMessage("Export.StepHoldingSecondsLabel"),
+                            ""+rs.StepHoldingSeconds}
                         };
                         eh.ArrayToExcel(m_h, top++, left);
                         eh.DataTableToExcel(dtm, top, left, true, null);

@@ -35,7 +35,7 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
             ExperimentFileHelper.SaveAndroidExperiment(path, e);
         }
 
-        public Experiment OpenExperiment(string filePath)
+        public Experiment CreateExperiment(string filePath)
         {
             return ExperimentFileHelper.Load(filePath);
         }

@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using PellaRa.BridaRa.Models;
-using PellaRa.BridaRa.Models.DataCollectionPlateSetting;
 using PellaRa.BridaRa.Services;
 using PellaRa.BridaRa.View.Models.Events;
-using Common;
 
 namespace PellaRa.BridaRa.View.Models.Models
 {

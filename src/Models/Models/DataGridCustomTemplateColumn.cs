@@ -2,14 +2,13 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using PellaRa.BridaRa.View.Commons.Util;
-using Microsoft.Windows.Controls;
 
 namespace PellaRa.BridaRa.View.Models.Models
 {
     /// <summary>
     /// Template column that binds the text of the template's first TextBlock or TextBox to Binding.
     /// </summary>
-    public class DataGridCustomTemplateColumn : Microsoft.Windows.Controls.DataGridTemplateColumn
+    public class DataGridCustomTemplateColumn : DataGridTemplateColumn
     {
         private BindingBase _binding;
 
@@ -50,7 +49,7 @@ namespace PellaRa.BridaRa.View.Models.Models
         }
 
 
-        protected override FrameworkElement GenerateElement(Microsoft.Windows.Controls.DataGridCell cell, object dataItem)
+        protected override FrameworkElement GenerateElement(DataGridCell cell, object dataItem)
         {
 
             FrameworkElement fe = base.GenerateElement(cell, dataItem);
@@ -87,7 +86,7 @@ namespace PellaRa.BridaRa.View.Models.Models
             return ele;
         }
 
-        protected override FrameworkElement GenerateEditingElement(Microsoft.Windows.Controls.DataGridCell cell, object dataItem)
+        protected override FrameworkElement GenerateEditingElement(DataGridCell cell, object dataItem)
         {
             FrameworkElement fe = base.GenerateEditingElement(cell, dataItem);
             ContentPresenter cp = fe as ContentPresenter;

@@ -1,4 +1,3 @@
-using PellaRa.BridaRa.Messages;
 using PellaRa.BridaRa.Models;
 using System;
 using System.Collections.Generic;

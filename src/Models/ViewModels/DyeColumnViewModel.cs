@@ -1,4 +1,3 @@
-using PellaRa.BridaRa.Commons.Enums;
 using PellaRa.BridaRa.Models;
 using PellaRa.BridaRa.View.ViewModels;
 

@@ -1,4 +1,3 @@
-using PellaRa.BridaRa.CommonUtils;
 using PellaRa.BridaRa.Models;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;

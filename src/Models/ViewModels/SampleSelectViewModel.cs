@@ -1,6 +1,5 @@
 using PellaRa.BridaRa.View.Commons.Extension;
 using System.Windows.Media;
-using PellaRa.BridaRa.View.Commons.Resources;
 
 namespace PellaRa.BridaRa.View.Models.ViewModels
 {

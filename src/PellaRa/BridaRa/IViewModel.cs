@@ -1,0 +1,9 @@
+namespace PellaRa.BridaRa
+{
+    /// <summary>
+    /// Marks a view model.
+    /// </summary>
+    public interface IViewModel
+    {
+    }
+}

@@ -1,0 +1,30 @@
+using System.Linq;
+
+namespace PellaRa.BridaRa.Models
+{
+    /// <summary>
+    /// Ct, replicate, relative quantification, SNP, melt and HRM results of an analysis.
+    /// </summary>
+    public class AnalysisResult
+    {
+        public CtWcResultCollection WcResults { get; set; } = new CtWcResultCollection();
+
+        public CtScResultCollection ScResults { get; set; } = new CtScResultCollection();
+
+        public RqResult RqResult { get; set; } = new RqResult();
+
+        public SnpResult SnpResult { get; set; } = new SnpResult();
+
+        public MeltResult MeltResult { get; set; } = new MeltResult();
+
+        public HRMResult HRMResult { get; set; } = new HRMResult();
+
+        /// <summary>
+        /// The Ct result of a well on a channel, or null.
+        /// </summary>
+        public CtWcResult GetWcResult(int wellIndex, int channelIndex)
+        {
+            return WcResults.FirstOrDefault(r => r.WellIndex == wellIndex && r.ChannelIndex == channelIndex);
+        }
+    }
+}

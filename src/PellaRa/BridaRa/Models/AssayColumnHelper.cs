@@ -1,0 +1,17 @@
+using System;
+
+namespace PellaRa.BridaRa.Models
+{
+    /// <summary>
+    /// The extra assay columns Ext1 to Ext6, stored in Assay.Properties under their names.
+    /// </summary>
+    public static class AssayColumnHelper
+    {
+        public static string[] ColumnNames { get; } = { "Ext1", "Ext2", "Ext3", "Ext4", "Ext5", "Ext6" };
+
+        public static string GetHeader(string columnName)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

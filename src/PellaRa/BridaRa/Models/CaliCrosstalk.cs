@@ -1,0 +1,9 @@
+namespace PellaRa.BridaRa.Models
+{
+    /// <summary>
+    /// Crosstalk calibration between the channels of the instrument.
+    /// </summary>
+    public class CaliCrosstalk
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace PellaRa.BridaRa.Models
+{
+    public class Calibration
+    {
+        public string PassiveReferenceDyeName { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+
+namespace PellaRa.BridaRa.Models
+{
+    /// <summary>
+    /// The sample columns of an experiment.
+    /// </summary>
+    public class ColumnSetting
+    {
+        public List<ColumnDef> SampleColumns { get; set; } = new List<ColumnDef>();
+
+        public IEnumerable<ColumnDef> GetSampleColumns()
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace PellaRa.BridaRa.Models
+{
+    /// <summary>
+    /// A Ct algorithm that the analysis offers.
+    /// </summary>
+    public class CtAnalysisAlgInfo
+    {
+        public string Name { get; set; }
+    }
+}

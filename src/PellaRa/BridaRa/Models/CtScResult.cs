@@ -1,0 +1,24 @@
+namespace PellaRa.BridaRa.Models
+{
+    /// <summary>
+    /// Statistics over the replicates of one sample, assay and task.
+    /// </summary>
+    public class CtScResult
+    {
+        public string SampleId { get; set; }
+
+        public Assay Assay { get; set; }
+
+        public AssayTaskType TaskType { get; set; }
+
+        public string DetectorName { get; set; }
+
+        public double CtMean { get; set; }
+
+        public double CtSD { get; set; }
+
+        public double ConcentrationMean { get; set; }
+
+        public double ConcentrationSD { get; set; }
+    }
+}

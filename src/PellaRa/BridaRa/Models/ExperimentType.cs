@@ -1,0 +1,11 @@
+namespace PellaRa.BridaRa.Models
+{
+    public enum ExperimentType
+    {
+        Standard,
+        Absolute,
+        Relative,
+        SNPs,
+        HRM
+    }
+}

@@ -1,0 +1,7 @@
+namespace PellaRa.BridaRa.Models
+{
+    public class HRMResult
+    {
+        public HRMAssayResultCollection AssayResults { get; set; } = new HRMAssayResultCollection();
+    }
+}

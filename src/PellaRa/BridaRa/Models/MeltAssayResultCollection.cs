@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace PellaRa.BridaRa.Models
+{
+    public class MeltAssayResultCollection : List<MeltAssayResult>
+    {
+        /// <summary>
+        /// The result of a detector's assay on a channel, or null.
+        /// </summary>
+        public MeltAssayResult Find(string detectorName, int channelIndex)
+        {
+            return this.FirstOrDefault(r => r.DetectorName == detectorName && r.ChannelIndex == channelIndex);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace PellaRa.BridaRa.Models
+{
+    public class MeltResult
+    {
+        public MeltAssayResultCollection AssayResults { get; set; } = new MeltAssayResultCollection();
+    }
+}

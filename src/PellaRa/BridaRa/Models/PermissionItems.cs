@@ -1,0 +1,10 @@
+namespace PellaRa.BridaRa.Models
+{
+    public enum PermissionItems
+    {
+        RunExperiment,
+        EditExperiment,
+        ExportData,
+        ManageUsers
+    }
+}

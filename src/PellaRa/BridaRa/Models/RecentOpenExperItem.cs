@@ -1,0 +1,10 @@
+namespace PellaRa.BridaRa.Models
+{
+    /// <summary>
+    /// A recently opened experiment or a template.
+    /// </summary>
+    public class RecentOpenExperItem
+    {
+        public string Path { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace PellaRa.BridaRa.Models
+{
+    public enum RqAnalysisAlgorithm
+    {
+        DeltaDeltaCt
+    }
+}

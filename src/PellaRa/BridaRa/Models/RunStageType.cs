@@ -1,0 +1,12 @@
+namespace PellaRa.BridaRa.Models
+{
+    public enum RunStageType
+    {
+        None,
+        Hold,
+        Cycle,
+        Melt,
+        Dissociation,
+        Infinite
+    }
+}

@@ -1,0 +1,8 @@
+namespace PellaRa.BridaRa.Models
+{
+    public enum SnpAnalysisDataKind
+    {
+        Ct,
+        Fluorescence
+    }
+}

@@ -1,0 +1,7 @@
+namespace PellaRa.BridaRa.Services
+{
+    public interface IOpenFileDlgInitializer
+    {
+        string InitialDirectory { set; }
+    }
+}
