@@ -8,8 +8,6 @@ namespace PellaRa.BridaRa.Models
     /// </summary>
     public class ColumnSetting
     {
-        public List<ColumnDef> SampleColumns { get; set; } = new List<ColumnDef>();
-
         public IEnumerable<ColumnDef> GetSampleColumns()
         {
             throw new NotImplementedException();

@@ -5,6 +5,5 @@ namespace PellaRa.BridaRa.Models
     /// </summary>
     public class CtAnalysisAlgInfo
     {
-        public string Name { get; set; }
     }
 }

@@ -11,7 +11,6 @@ namespace PellaRa.BridaRa.Models
         Detectors = 2,
         Samples = 4,
         RunProgram = 8,
-        AnalysisSetting = 16,
-        All = Plate | Detectors | Samples | RunProgram | AnalysisSetting
+        AnalysisSetting = 16
     }
 }

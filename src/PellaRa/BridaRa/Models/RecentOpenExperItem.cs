@@ -5,6 +5,5 @@ namespace PellaRa.BridaRa.Models
     /// </summary>
     public class RecentOpenExperItem
     {
-        public string Path { get; set; }
     }
 }
