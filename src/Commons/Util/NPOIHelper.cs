@@ -104,7 +104,7 @@ namespace PellaRa.BridaRa.View.Commons.Util
                 sheet.SetColumnWidth(0, 350);
                 for (int j = 1; j <= table.Columns.Count; j++)
                 {
-                    sheet.SetColumnWidth(1, 1500);
+                    sheet.SetColumnWidth(j, 1500);
                 }
                 headerRow.RowStyle = headerStyle;
                 foreach (DataColumn item in table.Columns)
@@ -626,6 +626,9 @@ namespace PellaRa.BridaRa.View.Commons.Util
                     memoryStream.Position = 0;
                 }
             }
+            // The stage-block sheet is not written inside the loop, so the whole workbook is written
+            // once more: a run-program sheet that comes last would otherwise be lost.
+            workbook.Write(memoryStream);
             // Unlike the other overloads, exportPath already carries the folder and base name, and
             // only ".xls" is appended.
             string file = exportPath + ".xls";

@@ -3,6 +3,7 @@ using PellaRa.BridaRa.View.Commons.Util;
 using PellaRa.BridaRa.View.Models.ViewModels;
 using SellaVia.CsvHelper;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Windows.Media;
@@ -115,8 +116,27 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                 }
             }
 
-            // The parsed file data is not used here, so the returned list is always empty.
+            // The reverse of the export: each header is matched to the column with that localized
+            // name, and each record becomes a new sample, its colour parsed from the WPF colour string.
+            IEnumerable<ColumnDef> cols = new ColumnSetting().GetSampleColumns();
+            List<string> colKeyList = fileData.Headers.Select(h => cols.FirstOrDefault(c => c.GetLocalizedName(null) == h)?.Name ?? h).ToList();
             var viewModels = new List<SampleViewModel>();
+            foreach (CsvRecord rec in fileData.Records)
+            {
+                Sample smp = new Sample();
+                for (int i = 0; i < colKeyList.Count && i < rec.FieldCount; i++)
+                {
+                    if (colKeyList[i] == KnownColumns.SampleId)
+                        smp.SampleId = rec.Fields[i];
+                    else if (colKeyList[i] == KnownColumns.Color)
+                        smp.RenderSetting.BackColor = System.Drawing.Color.FromArgb(int.Parse(rec.Fields[i].TrimStart('#'), NumberStyles.HexNumber));
+                    else if (colKeyList[i] == KnownColumns.SampleName)
+                        smp.SampleName = rec.Fields[i];
+                    else
+                        smp.Properties.Set(colKeyList[i], rec.Fields[i]);
+                }
+                viewModels.Add(new SampleViewModel(smp));
+            }
             return viewModels;
         }
         /// <summary>

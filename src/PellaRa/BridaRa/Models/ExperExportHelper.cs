@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace PellaRa.BridaRa.Models
 {
@@ -10,7 +11,7 @@ namespace PellaRa.BridaRa.Models
         /// </summary>
         public static IEnumerable<ExperExportItems> GetAllExportItems()
         {
-            throw new NotImplementedException();
+            return Enum.GetValues(typeof(ExperExportItems)).Cast<ExperExportItems>();
         }
     }
 }

@@ -1,15 +1,16 @@
-using System;
+using System.IO;
 
 namespace PellaRa.BridaRa.Services
 {
     public static class FileHelper
     {
         /// <summary>
-        /// The name made safe as a file name.
+        /// The name made safe as a file name: each character that a file name cannot hold
+        /// becomes "_".
         /// </summary>
         public static string AsFileName(string name)
         {
-            throw new NotImplementedException();
+            return string.Join("_", name.Split(Path.GetInvalidFileNameChars()));
         }
     }
 }
