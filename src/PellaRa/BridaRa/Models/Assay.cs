@@ -1,5 +1,3 @@
-using System;
-
 namespace PellaRa.BridaRa.Models
 {
     /// <summary>
@@ -34,14 +32,24 @@ namespace PellaRa.BridaRa.Models
 
         public RenderSetting RenderSetting { get; set; } = new RenderSetting();
 
+        /// <summary>
+        /// The copy still points at this assay's detector until it is added to another one.
+        /// </summary>
         public Assay DeepClone()
         {
-            throw new NotImplementedException();
+            var clone = (Assay)MemberwiseClone();
+            clone.Dye = Dye == null ? null : Dye.DeepClone();
+            clone.Properties = new StringProperties();
+            foreach (var p in Properties) clone.Properties.Add(p.Key, p.Value);
+            clone.RenderSetting = new RenderSetting { BackColor = RenderSetting.BackColor };
+            return clone;
         }
 
         public bool AreEqual(Assay other)
         {
-            throw new NotImplementedException();
+            return other != null && Name == other.Name && ModelCompare.Same(Dye, other.Dye, (a, b) => a.AreEqual(b))
+                && TubeName == other.TubeName && Remark == other.Remark && Properties.AreEqual(other.Properties)
+                && RenderSetting.BackColor == other.RenderSetting.BackColor;
         }
     }
 }

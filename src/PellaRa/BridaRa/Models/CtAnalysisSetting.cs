@@ -1,5 +1,5 @@
-using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace PellaRa.BridaRa.Models
 {
@@ -17,12 +17,18 @@ namespace PellaRa.BridaRa.Models
 
         public CtAnalysisSetting DeepClone()
         {
-            throw new NotImplementedException();
+            var clone = (CtAnalysisSetting)MemberwiseClone();
+            clone.UsedStages = UsedStages == null ? null : (int[])UsedStages.Clone();
+            clone.AssaySettings = AssaySettings.Select(s => s.DeepClone()).ToList();
+            return clone;
         }
 
         public bool AreEqual(CtAnalysisSetting other)
         {
-            throw new NotImplementedException();
+            return other != null && AlgorithmName == other.AlgorithmName && UsedStep == other.UsedStep
+                && IsSCurveFittingEnabled == other.IsSCurveFittingEnabled
+                && ModelCompare.Items(UsedStages, other.UsedStages, (a, b) => a == b)
+                && ModelCompare.Items(AssaySettings, other.AssaySettings, (a, b) => a.AreEqual(b));
         }
     }
 }

@@ -1,5 +1,3 @@
-using System;
-
 namespace PellaRa.BridaRa.Models
 {
     /// <summary>
@@ -23,12 +21,15 @@ namespace PellaRa.BridaRa.Models
 
         public CtAssayAnalysisSetting DeepClone()
         {
-            throw new NotImplementedException();
+            return (CtAssayAnalysisSetting)MemberwiseClone();
         }
 
         public bool AreEqual(CtAssayAnalysisSetting other)
         {
-            throw new NotImplementedException();
+            return other != null && DetectorName == other.DetectorName && ChannelIndex == other.ChannelIndex
+                && AutomaticThreshold == other.AutomaticThreshold && Threshold == other.Threshold
+                && AutomaticBaseline == other.AutomaticBaseline && BaselineStart == other.BaselineStart
+                && BaselineEnd == other.BaselineEnd;
         }
     }
 }

@@ -1,5 +1,5 @@
-using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace PellaRa.BridaRa.Models
 {
@@ -7,12 +7,14 @@ namespace PellaRa.BridaRa.Models
     {
         public CurrentCollection DeepClone()
         {
-            throw new NotImplementedException();
+            var clone = new CurrentCollection();
+            clone.AddRange(this.Select(c => c.DeepClone()));
+            return clone;
         }
 
         public bool AreEqual(CurrentCollection other)
         {
-            throw new NotImplementedException();
+            return ModelCompare.Items(this, other, (a, b) => a.Channel == b.Channel && a.CurrentValue == b.CurrentValue);
         }
     }
 }

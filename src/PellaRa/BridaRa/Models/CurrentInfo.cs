@@ -1,5 +1,3 @@
-using System;
-
 namespace PellaRa.BridaRa.Models
 {
     /// <summary>
@@ -13,7 +11,7 @@ namespace PellaRa.BridaRa.Models
 
         public CurrentInfo DeepClone()
         {
-            throw new NotImplementedException();
+            return (CurrentInfo)MemberwiseClone();
         }
     }
 }

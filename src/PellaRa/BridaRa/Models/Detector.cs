@@ -1,5 +1,3 @@
-using System;
-
 namespace PellaRa.BridaRa.Models
 {
     /// <summary>
@@ -22,12 +20,15 @@ namespace PellaRa.BridaRa.Models
 
         public Detector DeepClone()
         {
-            throw new NotImplementedException();
+            var clone = new Detector { Name = Name, IsEndogenousControl = IsEndogenousControl, IsSameTube = IsSameTube };
+            foreach (var assay in Assays) clone.Assays.Add(assay.DeepClone());
+            return clone;
         }
 
         public bool AreEqual(Detector other)
         {
-            throw new NotImplementedException();
+            return other != null && Name == other.Name && IsEndogenousControl == other.IsEndogenousControl
+                && IsSameTube == other.IsSameTube && ModelCompare.Items(Assays, other.Assays, (a, b) => a.AreEqual(b));
         }
     }
 }

@@ -1,5 +1,5 @@
-using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace PellaRa.BridaRa.Models
 {
@@ -7,7 +7,9 @@ namespace PellaRa.BridaRa.Models
     {
         public DetectorCollection DeepClone()
         {
-            throw new NotImplementedException();
+            var clone = new DetectorCollection();
+            clone.AddRange(this.Select(d => d.DeepClone()));
+            return clone;
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace PellaRa.BridaRa.Models
 {
@@ -13,9 +14,24 @@ namespace PellaRa.BridaRa.Models
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// The copied tasks point at the same assays, which belong to the experiment's detectors.
+        /// </summary>
         public DetectorTaskCollection DeepClone()
         {
-            throw new NotImplementedException();
+            var clone = new DetectorTaskCollection();
+            foreach (var task in this)
+            {
+                clone.Add(new DetectorTask
+                {
+                    DetectorName = task.DetectorName,
+                    AssayTasks = task.AssayTasks.Select(t => new AssayTask
+                    {
+                        Assay = t.Assay, TaskType = t.TaskType, KnownConcentration = t.KnownConcentration
+                    }).ToList()
+                });
+            }
+            return clone;
         }
     }
 }

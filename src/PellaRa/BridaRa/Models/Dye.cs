@@ -1,5 +1,3 @@
-using System;
-
 namespace PellaRa.BridaRa.Models
 {
     /// <summary>
@@ -22,7 +20,12 @@ namespace PellaRa.BridaRa.Models
 
         public Dye DeepClone()
         {
-            throw new NotImplementedException();
+            return (Dye)MemberwiseClone();
+        }
+
+        internal bool AreEqual(Dye other)
+        {
+            return other != null && Name == other.Name && Channel == other.Channel && IsCustom == other.IsCustom;
         }
     }
 }

@@ -1,5 +1,5 @@
-using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace PellaRa.BridaRa.Models
 {
@@ -7,17 +7,22 @@ namespace PellaRa.BridaRa.Models
     {
         public DyeCollection DeepClone()
         {
-            throw new NotImplementedException();
+            var clone = new DyeCollection();
+            clone.AddRange(this.Select(d => d.DeepClone()));
+            return clone;
         }
 
         public bool AreEqual(DyeCollection other)
         {
-            throw new NotImplementedException();
+            return ModelCompare.Items(this, other, (a, b) => a.AreEqual(b));
         }
 
+        /// <summary>
+        /// Lets the collection be cleared and refilled. Nothing in the model freezes a dye
+        /// collection, so there is nothing to lift.
+        /// </summary>
         public void Unfreeze()
         {
-            throw new NotImplementedException();
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace PellaRa.BridaRa.Models
 {
@@ -43,19 +44,146 @@ namespace PellaRa.BridaRa.Models
 
         public AnalysisInfo Analysis { get; set; } = new AnalysisInfo();
 
+        /// <summary>
+        /// A copy that can be edited without touching this experiment: its assays use its own dyes
+        /// and its wells its own assays. The column setting, run-time state, readings and analysis
+        /// results are shared.
+        /// </summary>
         public Experiment DeepClone()
         {
-            throw new NotImplementedException();
+            var clone = (Experiment)MemberwiseClone();
+            var property = Experiment_Property;
+            clone.Experiment_Property = new ExperimentProperty
+            {
+                Name = property.Name, ExperimentType = property.ExperimentType, Comment = property.Comment,
+                UserName = property.UserName, PassiveReferenceDyeName = property.PassiveReferenceDyeName
+            };
+            clone.Calibration = new Calibration { PassiveReferenceDyeName = Calibration.PassiveReferenceDyeName };
+            clone.Plate = Plate == null ? null : Plate.DeepClone();
+            clone.Detector_Collection = Detector_Collection.DeepClone();
+            clone.Dye_Collection = Dye_Collection.DeepClone();
+            clone.Sample_Collection = new SampleCollection();
+            foreach (var s in Sample_Collection)
+            {
+                var sample = new Sample { SampleId = s.SampleId, SampleName = s.SampleName };
+                foreach (var p in s.Properties) sample.Properties.Add(p.Key, p.Value);
+                sample.RenderSetting.BackColor = s.RenderSetting.BackColor;
+                clone.Sample_Collection.Add(sample);
+            }
+            clone.Run_Program = CloneProgram(Run_Program);
+            clone.RunInfo = new RunInfo
+            {
+                SerialNo = RunInfo.SerialNo, StartTime = RunInfo.StartTime, EndTime = RunInfo.EndTime,
+                Message = RunInfo.Message, Program = CloneProgram(RunInfo.Program)
+            };
+            clone.RunInfo.Temps.AddRange(RunInfo.Temps);
+            clone.RawData = new List<RawFlrData>(RawData);
+            clone.Analysis = new AnalysisInfo
+            {
+                Setting = CloneSetting(Analysis.Setting), Result = Analysis.Result, CtData = Analysis.CtData,
+                IsNeedAnalyzeAgain = Analysis.IsNeedAnalyzeAgain
+            };
+
+            var assays = Detector_Collection.SelectMany(d => d.Assays).ToList();
+            var cloneAssays = clone.Detector_Collection.SelectMany(d => d.Assays).ToList();
+            for (int i = 0; i < assays.Count; i++)
+            {
+                int dye = Dye_Collection.IndexOf(assays[i].Dye);
+                if (dye >= 0) cloneAssays[i].Dye = clone.Dye_Collection[dye];
+            }
+            if (clone.Plate != null)
+            {
+                foreach (var task in clone.Plate.Wells.SelectMany(w => w.FindAssayTasks(t => true)))
+                {
+                    int i = assays.IndexOf(task.Assay);
+                    if (i >= 0) task.Assay = cloneAssays[i];
+                }
+            }
+            return clone;
         }
 
+        /// <summary>
+        /// PartEqual, and the same run state, run info, readings and analysis.
+        /// </summary>
         public bool AreEqual(Experiment other)
         {
-            throw new NotImplementedException();
+            return PartEqual(other) && RunState == other.RunState && ModelCompare.Same(RunInfo, other.RunInfo, SameRunInfo)
+                && ModelCompare.Items(RawData, other.RawData, (a, b) => a == b)
+                && Analysis.Result == other.Analysis.Result && Analysis.CtData == other.Analysis.CtData
+                && Analysis.IsNeedAnalyzeAgain == other.Analysis.IsNeedAnalyzeAgain
+                && ModelCompare.Same(Analysis.Setting, other.Analysis.Setting, SameSetting);
         }
 
+        /// <summary>
+        /// True when the setup is equal: properties, passive dye, plate, targets, dyes, samples and
+        /// run program.
+        /// </summary>
         public bool PartEqual(Experiment other)
         {
-            throw new NotImplementedException();
+            if (other == null) return false;
+            var p = Experiment_Property;
+            var q = other.Experiment_Property;
+            return p.Name == q.Name && p.ExperimentType == q.ExperimentType && p.Comment == q.Comment
+                && p.UserName == q.UserName && p.PassiveReferenceDyeName == q.PassiveReferenceDyeName
+                && Calibration.PassiveReferenceDyeName == other.Calibration.PassiveReferenceDyeName
+                && ModelCompare.Same(Plate, other.Plate, (a, b) => a.AreEqual(b))
+                && ModelCompare.Items(Detector_Collection, other.Detector_Collection, (a, b) => a.AreEqual(b))
+                && Dye_Collection.AreEqual(other.Dye_Collection)
+                && ModelCompare.Items(Sample_Collection, other.Sample_Collection, (a, b) => a.SampleId == b.SampleId
+                    && a.SampleName == b.SampleName && a.Properties.AreEqual(b.Properties)
+                    && a.RenderSetting.BackColor == b.RenderSetting.BackColor)
+                && SameProgram(Run_Program, other.Run_Program);
+        }
+
+        private static RunProgram CloneProgram(RunProgram program)
+        {
+            if (program == null) return null;
+            var clone = new RunProgram { CoverTemp = program.CoverTemp, TubeVolume = program.TubeVolume, RunMode = program.RunMode };
+            clone.Stages.AddRange(program.Stages.Select(s => s.DeepClone()));
+            return clone;
+        }
+
+        private static AnalysisSetting CloneSetting(AnalysisSetting setting)
+        {
+            if (setting == null) return null;
+            return new AnalysisSetting
+            {
+                CtSetting = setting.CtSetting.DeepClone(),
+                MeltSetting = new MeltAnalysisSetting { UsedStageIndex = setting.MeltSetting.UsedStageIndex },
+                RqSetting = setting.RqSetting.DeepClone(),
+                SnpSetting = new SnpAnalysisSetting { DetectorSettings = setting.SnpSetting.DetectorSettings.Select(s => s.DeepClone()).ToList() }
+            };
+        }
+
+        private static bool SameSetting(AnalysisSetting a, AnalysisSetting b)
+        {
+            return a.CtSetting.AreEqual(b.CtSetting) && a.MeltSetting.UsedStageIndex == b.MeltSetting.UsedStageIndex
+                && a.RqSetting.AreEqual(b.RqSetting)
+                && ModelCompare.Items(a.SnpSetting.DetectorSettings, b.SnpSetting.DetectorSettings, (x, y) => x.AreEqual(y));
+        }
+
+        private static bool SameRunInfo(RunInfo a, RunInfo b)
+        {
+            return a.SerialNo == b.SerialNo && a.StartTime == b.StartTime && a.EndTime == b.EndTime && a.Message == b.Message
+                && SameProgram(a.Program, b.Program) && ModelCompare.Items(a.Temps, b.Temps, (x, y) => x == y);
+        }
+
+        private static bool SameProgram(RunProgram a, RunProgram b)
+        {
+            return ModelCompare.Same(a, b, (x, y) => x.CoverTemp == y.CoverTemp && x.TubeVolume == y.TubeVolume
+                && x.RunMode == y.RunMode && ModelCompare.Items(x.Stages, y.Stages, (s, t) => s.StageType == t.StageType
+                    && s.CycleCount == t.CycleCount && s.StepHoldingSeconds == t.StepHoldingSeconds
+                    && s.StepTempStat == t.StepTempStat && ModelCompare.Items(s.Steps, t.Steps, SameStep)));
+        }
+
+        private static bool SameStep(RunStep a, RunStep b)
+        {
+            return a.TargetTemp == b.TargetTemp && a.HoldingSeconds == b.HoldingSeconds && a.RampRate == b.RampRate
+                && a.IsScan == b.IsScan && a.IsContinueScan == b.IsContinueScan && a.IsDissociation == b.IsDissociation
+                && a.IsSelected == b.IsSelected && a.StepTemp == b.StepTemp && a.ExtionTargetTemp == b.ExtionTargetTemp
+                && a.ExtionBeginCycle == b.ExtionBeginCycle && a.GradTemp == b.GradTemp && a.LadderSet == b.LadderSet
+                && a.TempChange == b.TempChange && a.TimeChange == b.TimeChange && a.TempCtlF == b.TempCtlF
+                && a.TempCtlR == b.TempCtlR && a.tempNp == b.tempNp && a.timeNp == b.timeNp;
         }
 
         /// <summary>

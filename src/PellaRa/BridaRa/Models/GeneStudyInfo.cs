@@ -1,5 +1,3 @@
-using System;
-
 namespace PellaRa.BridaRa.Models
 {
     /// <summary>
@@ -20,14 +18,24 @@ namespace PellaRa.BridaRa.Models
 
         public RqResult RqResult { get; set; }
 
+        /// <summary>
+        /// The copy shares the merged experiment and the RQ result, which are replaced rather than
+        /// edited.
+        /// </summary>
         public GeneStudyInfo DeepClone()
         {
-            throw new NotImplementedException();
+            var clone = (GeneStudyInfo)MemberwiseClone();
+            clone.Properties = new StringProperties();
+            foreach (var p in Properties) clone.Properties.Add(p.Key, p.Value);
+            clone.RqSetting = RqSetting == null ? null : RqSetting.DeepClone();
+            return clone;
         }
 
         public bool AreEqual(GeneStudyInfo other)
         {
-            throw new NotImplementedException();
+            return other != null && StudyName == other.StudyName && Properties.AreEqual(other.Properties)
+                && MergedExperiment == other.MergedExperiment && RqResult == other.RqResult
+                && ModelCompare.Same(RqSetting, other.RqSetting, (a, b) => a.AreEqual(b));
         }
     }
 }

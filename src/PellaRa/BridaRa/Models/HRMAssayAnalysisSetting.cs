@@ -1,5 +1,3 @@
-using System;
-
 namespace PellaRa.BridaRa.Models
 {
     /// <summary>
@@ -23,12 +21,14 @@ namespace PellaRa.BridaRa.Models
 
         public HRMAssayAnalysisSetting DeepClone()
         {
-            throw new NotImplementedException();
+            return (HRMAssayAnalysisSetting)MemberwiseClone();
         }
 
         public bool AreEqual(HRMAssayAnalysisSetting other)
         {
-            throw new NotImplementedException();
+            return other != null && ModelCompare.Same(Assay, other.Assay, (a, b) => a.AreEqual(b)) && Used == other.Used
+                && PreMeltStart == other.PreMeltStart && PreMeltStop == other.PreMeltStop
+                && PostMeltStart == other.PostMeltStart && PostMeltStop == other.PostMeltStop && Number == other.Number;
         }
     }
 }

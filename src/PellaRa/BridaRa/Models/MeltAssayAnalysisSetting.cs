@@ -1,5 +1,3 @@
-using System;
-
 namespace PellaRa.BridaRa.Models
 {
     /// <summary>
@@ -27,12 +25,14 @@ namespace PellaRa.BridaRa.Models
 
         public MeltAssayAnalysisSetting DeepClone()
         {
-            throw new NotImplementedException();
+            return (MeltAssayAnalysisSetting)MemberwiseClone();
         }
 
         public bool AreEqual(MeltAssayAnalysisSetting other)
         {
-            throw new NotImplementedException();
+            return other != null && ModelCompare.Same(Assay, other.Assay, (a, b) => a.AreEqual(b)) && Used == other.Used
+                && MinTm == other.MinTm && MinTem == other.MinTem && MaxTem == other.MaxTem && MinWidth == other.MinWidth
+                && MaxWidth == other.MaxWidth && PeakSpace == other.PeakSpace && PeakCloseFactor == other.PeakCloseFactor;
         }
     }
 }

@@ -1,5 +1,5 @@
-using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace PellaRa.BridaRa.Models
 {
@@ -7,12 +7,14 @@ namespace PellaRa.BridaRa.Models
     {
         public PMTInfoCollection DeepClone()
         {
-            throw new NotImplementedException();
+            var clone = new PMTInfoCollection();
+            clone.AddRange(this.Select(p => p.DeepClone()));
+            return clone;
         }
 
         public bool AreEqual(PMTInfoCollection other)
         {
-            throw new NotImplementedException();
+            return ModelCompare.Items(this, other, (a, b) => a.SerialNo == b.SerialNo && a.Sensitivity == b.Sensitivity);
         }
     }
 }

@@ -9,14 +9,20 @@ namespace PellaRa.BridaRa.Models
 
         public WellCollection Wells { get; set; } = new WellCollection();
 
+        /// <summary>
+        /// The copy shares the plate type, which does not change.
+        /// </summary>
         public Plate DeepClone()
         {
-            throw new NotImplementedException();
+            var clone = new Plate { PlateType = PlateType, Wells = Wells.DeepClone() };
+            foreach (var well in clone.Wells) well.Plate = clone;
+            return clone;
         }
 
         public bool AreEqual(Plate other)
         {
-            throw new NotImplementedException();
+            return other != null && ModelCompare.Same(PlateType, other.PlateType, (a, b) => a.RowCount == b.RowCount
+                && a.ColumnCount == b.ColumnCount) && Wells.AreEqual(other.Wells);
         }
 
         public IEnumerable<Detector> GetUsedDetectors()

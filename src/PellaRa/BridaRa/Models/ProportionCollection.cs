@@ -1,5 +1,5 @@
-using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace PellaRa.BridaRa.Models
 {
@@ -7,12 +7,14 @@ namespace PellaRa.BridaRa.Models
     {
         public ProportionCollection DeepClone()
         {
-            throw new NotImplementedException();
+            var clone = new ProportionCollection();
+            clone.AddRange(this.Select(p => p.DeepClone()));
+            return clone;
         }
 
         public bool AreEqual(ProportionCollection other)
         {
-            throw new NotImplementedException();
+            return ModelCompare.Items(this, other, (a, b) => a.P1 == b.P1 && a.P2 == b.P2 && a.P3 == b.P3 && a.P4 == b.P4);
         }
     }
 }

@@ -1,5 +1,3 @@
-using System;
-
 namespace PellaRa.BridaRa.Models
 {
     /// <summary>
@@ -17,7 +15,7 @@ namespace PellaRa.BridaRa.Models
 
         public ProportionSet DeepClone()
         {
-            throw new NotImplementedException();
+            return (ProportionSet)MemberwiseClone();
         }
     }
 }

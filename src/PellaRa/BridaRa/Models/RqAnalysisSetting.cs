@@ -11,6 +11,19 @@ namespace PellaRa.BridaRa.Models
         /// </summary>
         public string[] EndogenousControlDetectors { get; set; }
 
+        internal RqAnalysisSetting DeepClone()
+        {
+            var clone = (RqAnalysisSetting)MemberwiseClone();
+            clone.EndogenousControlDetectors = (string[])EndogenousControlDetectors?.Clone();
+            return clone;
+        }
+
+        internal bool AreEqual(RqAnalysisSetting other)
+        {
+            return Algorithm == other.Algorithm
+                && ModelCompare.Items(EndogenousControlDetectors, other.EndogenousControlDetectors, (a, b) => a == b);
+        }
+
         public bool IsEndogenousControl(string detectorName)
         {
             throw new NotImplementedException();

@@ -1,5 +1,3 @@
-using System;
-
 namespace PellaRa.BridaRa.Models
 {
     public class RunStage
@@ -30,7 +28,10 @@ namespace PellaRa.BridaRa.Models
 
         public RunStage DeepClone()
         {
-            throw new NotImplementedException();
+            var clone = (RunStage)MemberwiseClone();
+            clone.Steps = new RunStepCollection(clone);
+            foreach (var step in Steps) clone.Steps.Add(step.DeepClone());
+            return clone;
         }
     }
 }

@@ -90,9 +90,12 @@ namespace PellaRa.BridaRa.Models
         /// </summary>
         public byte timeNp { get; set; }
 
+        /// <summary>
+        /// The copy still points at this step's stage until it is added to another one.
+        /// </summary>
         public RunStep DeepClone()
         {
-            throw new NotImplementedException();
+            return (RunStep)MemberwiseClone();
         }
 
         /// <summary>

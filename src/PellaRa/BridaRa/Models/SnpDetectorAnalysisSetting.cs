@@ -1,5 +1,3 @@
-using System;
-
 namespace PellaRa.BridaRa.Models
 {
     /// <summary>
@@ -19,12 +17,13 @@ namespace PellaRa.BridaRa.Models
 
         public SnpDetectorAnalysisSetting DeepClone()
         {
-            throw new NotImplementedException();
+            return (SnpDetectorAnalysisSetting)MemberwiseClone();
         }
 
         public bool AreEqual(SnpDetectorAnalysisSetting other)
         {
-            throw new NotImplementedException();
+            return other != null && DetectorName == other.DetectorName && tubeName == other.tubeName
+                && DataKind == other.DataKind && CycleIndex == other.CycleIndex && IsKeepManualCalls == other.IsKeepManualCalls;
         }
     }
 }

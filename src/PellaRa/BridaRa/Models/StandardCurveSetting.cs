@@ -1,4 +1,4 @@
-using System;
+using System.Linq;
 
 namespace PellaRa.BridaRa.Models
 {
@@ -10,12 +10,25 @@ namespace PellaRa.BridaRa.Models
 
         public StandardCurveSetting DeepClone()
         {
-            throw new NotImplementedException();
+            var clone = new StandardCurveSetting { IsUsedImportedSetting = IsUsedImportedSetting };
+            clone.ImportedSetting.ImportedAssays.AddRange(ImportedSetting.ImportedAssays.Select(a => new ImportedStdCurveAssay
+            {
+                AssayId = a.AssayId, DetectorName = a.DetectorName, AssayName = a.AssayName, DyeName = a.DyeName
+            }));
+            clone.ImportedSetting.UsedAssays.AddRange(ImportedSetting.UsedAssays.Select(a => new ImportedStdCurveUsedAssay
+            {
+                DetectorName = a.DetectorName, AssayName = a.AssayName, ChannelIndex = a.ChannelIndex, ImportedAssayId = a.ImportedAssayId
+            }));
+            return clone;
         }
 
         public bool AreEqual(StandardCurveSetting other)
         {
-            throw new NotImplementedException();
+            return other != null && IsUsedImportedSetting == other.IsUsedImportedSetting
+                && ModelCompare.Items(ImportedSetting.ImportedAssays, other.ImportedSetting.ImportedAssays, (a, b) => a.AssayId == b.AssayId
+                    && a.DetectorName == b.DetectorName && a.AssayName == b.AssayName && a.DyeName == b.DyeName)
+                && ModelCompare.Items(ImportedSetting.UsedAssays, other.ImportedSetting.UsedAssays, (a, b) => a.DetectorName == b.DetectorName
+                    && a.AssayName == b.AssayName && a.ChannelIndex == b.ChannelIndex && a.ImportedAssayId == b.ImportedAssayId);
         }
     }
 }

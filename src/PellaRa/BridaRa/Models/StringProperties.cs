@@ -1,5 +1,5 @@
-using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace PellaRa.BridaRa.Models
 {
@@ -24,7 +24,9 @@ namespace PellaRa.BridaRa.Models
 
         public bool AreEqual(StringProperties other)
         {
-            throw new NotImplementedException();
+            string value;
+            return other != null && Count == other.Count
+                && this.All(p => other.TryGetValue(p.Key, out value) && value == p.Value);
         }
     }
 }

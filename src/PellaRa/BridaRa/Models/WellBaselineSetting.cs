@@ -1,5 +1,3 @@
-using System;
-
 namespace PellaRa.BridaRa.Models
 {
     /// <summary>
@@ -19,12 +17,14 @@ namespace PellaRa.BridaRa.Models
 
         public WellBaselineSetting DeepClone()
         {
-            throw new NotImplementedException();
+            return (WellBaselineSetting)MemberwiseClone();
         }
 
         public bool AreEqual(WellBaselineSetting other)
         {
-            throw new NotImplementedException();
+            return other != null && WellIndex == other.WellIndex && UseDetectorSetting == other.UseDetectorSetting
+                && AutomaticBaseline == other.AutomaticBaseline && BaselineStart == other.BaselineStart
+                && BaselineEnd == other.BaselineEnd;
         }
     }
 }
