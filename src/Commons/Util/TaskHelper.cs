@@ -12,7 +12,7 @@ namespace PellaRa.BridaRa.View.Commons.Util
     public static class TaskHelper
     {
 		private static Dictionary<AssayTaskType, BitmapImage> _cachedImages = new Dictionary<AssayTaskType, BitmapImage>();
-		private const string _image_uri_format = "/Image/TaskType/{0}.png";
+		private const string _image_uri_format = "/PellaRa.BridaRa.View;component/Image/TaskType/{0}.png";
 
 		public static BitmapImage GetImage(AssayTaskType taskType){
 			if (!_cachedImages.ContainsKey(taskType)) {

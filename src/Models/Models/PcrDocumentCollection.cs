@@ -86,11 +86,8 @@ namespace PellaRa.BridaRa.View.Models.Models
         {
             if (this.Contains(repository))
             {
-                // Remove already triggers the collection-changed handler, which announces and
-                // disposes; the next two lines then repeat both steps.
+                // Remove triggers the collection-changed handler, which announces and disposes.
                 this.Remove(repository);
-                OnDocumentRemoved(repository);
-                repository.Dispose();
             }
         }
 
@@ -107,7 +104,6 @@ namespace PellaRa.BridaRa.View.Models.Models
                     // Breaking straight after Remove avoids continuing to enumerate a collection
                     // that has just been modified.
                     this.Remove(item);
-                    item.Dispose();
                     break;
                 }
             }
