@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 
 namespace PellaRa.BridaRa.Models
@@ -10,6 +11,11 @@ namespace PellaRa.BridaRa.Models
         public CtWcResultCollection WcResults { get; set; } = new CtWcResultCollection();
 
         public CtScResultCollection ScResults { get; set; } = new CtScResultCollection();
+
+        /// <summary>
+        /// The fitted standard curve of each assay that has one.
+        /// </summary>
+        public Dictionary<Assay, StandardCurveResult> StdCurveResults { get; set; } = new Dictionary<Assay, StandardCurveResult>();
 
         public RqResult RqResult { get; set; } = new RqResult();
 

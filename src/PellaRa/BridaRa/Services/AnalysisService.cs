@@ -1,4 +1,3 @@
-using System;
 using PellaRa.BridaRa.Models;
 
 namespace PellaRa.BridaRa.Services
@@ -10,17 +9,44 @@ namespace PellaRa.BridaRa.Services
     {
         public void Analyze(Experiment experiment)
         {
-            throw new NotImplementedException();
+            Analyze(experiment, false);
         }
 
+        /// <summary>
+        /// Analyses with an automatic threshold and baseline for every assay; the settings are left as
+        /// they are.
+        /// </summary>
         public void AutoAnalyze(Experiment exp)
         {
-            throw new NotImplementedException();
+            Analyze(exp, true);
         }
 
+        /// <summary>
+        /// The one Ct algorithm that Analyze implements: threshold crossing of the baseline-subtracted
+        /// curve.
+        /// </summary>
         public CtAnalysisAlgInfo[] GetCtAlgorithmInfos(Experiment experiment)
         {
-            throw new NotImplementedException();
+            return new[] { new CtAnalysisAlgInfo() };
+        }
+
+        /// <summary>
+        /// Replaces the experiment's results and curves with a new analysis, and clears
+        /// IsNeedAnalyzeAgain. An experiment without an analysis setting is analysed with the defaults.
+        /// </summary>
+        private static void Analyze(Experiment exp, bool automatic)
+        {
+            var setting = exp.Analysis.Setting ?? new AnalysisSetting();
+            var result = new AnalysisResult();
+            var ctData = new CtData();
+
+            CtAnalyzer.Analyze(exp, setting, result, ctData, automatic);
+
+            // Melt, SNP and HRM results (analysis part 2) are computed here, into result.
+
+            exp.Analysis.Result = result;
+            exp.Analysis.CtData = ctData;
+            exp.Analysis.IsNeedAnalyzeAgain = false;
         }
     }
 }

@@ -1,0 +1,129 @@
+using System;
+using System.Linq;
+using PellaRa.BridaRa.Models;
+using PellaRa.BridaRa.View.Controllers.DataProvider;
+using PellaRa.BridaRa.View.Models.Models;
+using Xunit;
+
+namespace PellaRa.BridaRa.View.Tests
+{
+    public class AnalysisTests
+    {
+        private const int Cycles = 40;
+
+        [Fact]
+        public void AnalyzeGivesCtStandardCurveAndReplicateStatistics()
+        {
+            var exp = NewExperiment();
+            var t = AddDetector(exp, "T", 1, 25);
+            SetWell(exp, 0, null, t, AssayTaskType.Standard, 1e4, 20);
+            SetWell(exp, 1, null, t, AssayTaskType.Standard, 1e3, 23);
+            SetWell(exp, 2, null, t, AssayTaskType.Standard, 1e2, 26);
+            SetWell(exp, 3, "u", t, AssayTaskType.NoneUnknown, 0, 22);
+            SetWell(exp, 4, "u", t, AssayTaskType.NoneUnknown, 0, 23);
+            SetWell(exp, 5, "u", t, AssayTaskType.NoneUnknown, 0, 20);
+            exp.Plate.Wells[5].Omit = true;
+            exp.Analysis.IsNeedAnalyzeAgain = true;
+
+            UIServiceDataProvider.Analyze(exp);
+
+            var result = exp.Analysis.Result;
+            // Threshold 25 above the baseline of 100, crossed half way from cycle 20 (100) to 21 (150).
+            Assert.Equal(20.5, result.GetWcResult(0, 0).Ct, 9);
+            var curve = new StandardCurveResultModel(result.StdCurveResults[t], t);
+            Assert.Equal(-3, curve.Slop, 9);
+            Assert.Equal(32.5, curve.Intercept, 9);
+            Assert.Equal(1, curve.Correlation, 9);
+            Assert.Equal(Math.Pow(10, 1.0 / 3) - 1, curve.Efficiency, 9);
+            Assert.Equal(3, curve.NumberOfValidStandard);
+            Assert.Equal(Math.Pow(10, 10.0 / 3), result.GetWcResult(3, 0).Concentration, 6);
+            // The omitted well keeps a result without a Ct and is left out of the replicates.
+            Assert.Equal(0, result.GetWcResult(5, 0).Ct);
+            var replicates = result.ScResults.Find("u", t, AssayTaskType.NoneUnknown);
+            Assert.Equal(23, replicates.CtMean, 9);
+            Assert.Equal(Math.Sqrt(0.5), replicates.CtSD, 9);
+            Assert.Equal(Cycles, exp.Analysis.CtData.GetIntensities(0, 0).Length);
+            Assert.False(exp.Analysis.IsNeedAnalyzeAgain);
+            Assert.Single(UIServiceDataProvider.GetAlgorithmInfos(exp));
+        }
+
+        [Fact]
+        public void AutoAnalyzeIgnoresTheManualThreshold()
+        {
+            var exp = NewExperiment();
+            var t = AddDetector(exp, "T", 1, 25);
+            SetWell(exp, 0, "u", t, AssayTaskType.NoneUnknown, 0, 20);
+
+            UIServiceDataProvider.AutoAnalyze(exp);
+
+            // A noiseless baseline gives a threshold of 0, left between cycles 20 and 21.
+            Assert.Equal(20, exp.Analysis.Result.GetWcResult(0, 0).Ct, 9);
+        }
+
+        [Fact]
+        public void NoCrossingTooFewStandardsAndNoControlGiveNoValues()
+        {
+            var exp = NewExperiment();
+            var t = AddDetector(exp, "T", 1, 25);
+            SetWell(exp, 0, null, t, AssayTaskType.Standard, 1e4, 20);
+            SetWell(exp, 1, "u", t, AssayTaskType.NoneUnknown, 0, 22);
+            SetWell(exp, 2, "n", t, AssayTaskType.NoneUnknown, 0, null);
+
+            UIServiceDataProvider.Analyze(exp);
+
+            var result = exp.Analysis.Result;
+            Assert.Equal(0, result.GetWcResult(2, 0).Ct);
+            Assert.Empty(result.StdCurveResults);
+            Assert.Equal(0, result.GetWcResult(1, 0).Concentration);
+            Assert.Empty(result.RqResult.SdResults);
+        }
+
+        /// <summary>
+        /// A 2x6 plate, one 40-cycle stage on two channels, every reading at 100.
+        /// </summary>
+        private static Experiment NewExperiment()
+        {
+            var exp = new Experiment { Plate = new Plate { PlateType = new PlateType(2, 6) } };
+            for (short i = 0; i < 12; i++)
+                exp.Plate.Wells.Add(new Well(i) { Plate = exp.Plate });
+            exp.Run_Program.Stages.Add(new RunStage { StageType = RunStageType.Cycle, CycleCount = Cycles });
+            for (int c = 0; c < Cycles; c++)
+                exp.RawData.Add(new RawFlrData { CycleIndex = c, Intensities = new[] { Flat(), Flat() } });
+            exp.Analysis.Setting = new AnalysisSetting();
+            return exp;
+        }
+
+        private static double[] Flat()
+        {
+            return Enumerable.Repeat(100.0, 12).ToArray();
+        }
+
+        /// <summary>
+        /// A target with one assay on a 1-based channel, its threshold set by hand.
+        /// </summary>
+        private static Assay AddDetector(Experiment exp, string name, byte channel, double threshold)
+        {
+            var detector = new Detector { Name = name };
+            detector.Assays.Add(new Assay { Name = name, Dye = new Dye("Dye" + channel, channel, false) });
+            exp.Detector_Collection.Add(detector);
+            exp.Analysis.Setting.CtSetting.AssaySettings.Add(new CtAssayAnalysisSetting
+            {
+                DetectorName = name, ChannelIndex = (byte)(channel - 1), Threshold = threshold, AutomaticBaseline = true
+            });
+            return detector.Assays[0];
+        }
+
+        /// <summary>
+        /// Gives a well its sample and task, and a curve that rises by 50 a cycle after rampStart
+        /// (none: stays flat).
+        /// </summary>
+        private static void SetWell(Experiment exp, int index, string sample, Assay assay, AssayTaskType task, double known, double? rampStart)
+        {
+            var well = exp.Plate.Wells[index];
+            well.SampleId = sample;
+            well.Tasks.Add(new DetectorTask { DetectorName = assay.Detector.Name, AssayTasks = { new AssayTask { Assay = assay, TaskType = task, KnownConcentration = known } } });
+            for (int c = 0; c < Cycles && rampStart != null; c++)
+                exp.RawData[c].Intensities[assay.ChannelIndex][index] += Math.Max(0, 50 * (c + 1 - rampStart.Value));
+        }
+    }
+}
