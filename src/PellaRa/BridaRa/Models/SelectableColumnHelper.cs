@@ -1,21 +1,22 @@
-using System;
 using System.Collections.Generic;
+using PellaRa.BridaRa.Services;
 
 namespace PellaRa.BridaRa.Models
 {
     /// <summary>
-    /// Loads and saves the sample columns' pick lists.
+    /// Loads and saves the sample columns' pick lists, kept in selectable-columns.json beside the
+    /// settings.
     /// </summary>
     public static class SelectableColumnHelper
     {
         public static IList<SelectableColumn> Load()
         {
-            throw new NotImplementedException();
+            return AppHelper.ReadSetting<List<SelectableColumn>>("selectable-columns.json") ?? new List<SelectableColumn>();
         }
 
         public static void Save(IList<SelectableColumn> columns)
         {
-            throw new NotImplementedException();
+            AppHelper.WriteSetting("selectable-columns.json", columns);
         }
     }
 }

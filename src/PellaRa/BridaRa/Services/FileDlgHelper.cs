@@ -1,4 +1,5 @@
 using System;
+using Microsoft.Win32;
 
 namespace PellaRa.BridaRa.Services
 {
@@ -7,14 +8,38 @@ namespace PellaRa.BridaRa.Services
     /// </summary>
     public static class FileDlgHelper
     {
+        /// <summary>
+        /// Several files may be picked; GetFilename gives the first.
+        /// </summary>
         public static OpenFileDlgResult Open(string filter, Action<IOpenFileDlgInitializer> init)
         {
-            throw new NotImplementedException();
+            var dialog = new OpenFileDialog { Filter = filter, Multiselect = true };
+            if (init != null)
+                init(new Initializer(dialog));
+            return new OpenFileDlgResult(dialog.ShowDialog() == true ? dialog.FileNames : null);
         }
 
         public static SaveFileDlgResult Save(string filter, Action<ISaveFileDlgInitializer> init)
         {
-            throw new NotImplementedException();
+            var dialog = new SaveFileDialog { Filter = filter };
+            if (init != null)
+                init(new Initializer(dialog));
+            return new SaveFileDlgResult(dialog.ShowDialog() == true ? dialog.FileName : null);
+        }
+
+        private class Initializer : IOpenFileDlgInitializer, ISaveFileDlgInitializer
+        {
+            private readonly FileDialog _dialog;
+
+            public Initializer(FileDialog dialog)
+            {
+                _dialog = dialog;
+            }
+
+            public string InitialDirectory
+            {
+                set { _dialog.InitialDirectory = value; }
+            }
         }
     }
 }

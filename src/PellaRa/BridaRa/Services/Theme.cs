@@ -1,12 +1,12 @@
-using System;
-
 namespace PellaRa.BridaRa.Services
 {
     public class Theme
     {
+        public string Name { get; set; }
+
         public string GetThemeName()
         {
-            throw new NotImplementedException();
+            return Name;
         }
     }
 }
