@@ -112,7 +112,9 @@ namespace PellaRa.BridaRa.View.Tests
             UIServiceDataProvider.SaveTemplate("Virus", "Large", NewExperiment("B", 8, 12), ExperTemplateContents.Plate, false);
 
             Assert.Equal(new[] { "Gene", "Virus" }, UIServiceDataProvider.GetTemplateCategries().OrderBy(c => c));
-            Assert.Equal(new[] { new KeyValuePair<string, string>("Gene", "Small") }, new ServiceMockImpl().GetAllTemplates().Where(t => t.Key == "Gene"));
+            var all = new ServiceMockImpl().GetAllTemplates();
+            Assert.Equal(2, all.Count);
+            Assert.Contains(new KeyValuePair<string, string>("Virus", "Large"), all);
             Assert.Equal(new[] { "Large" }, UIServiceDataProvider.GetAllTemplates(96).Select(t => t.Name));
 
             var small = UIServiceDataProvider.OpenTemplate("Gene", "Small");
