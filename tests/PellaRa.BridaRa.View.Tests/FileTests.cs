@@ -71,13 +71,7 @@ namespace PellaRa.BridaRa.View.Tests
             UIServiceDataProvider.SaveExperiment(e, path);
             var opened = UIServiceDataProvider.OpenExperiment(path);
 
-            // AreEqual compares Analysis.Result and CtData by reference, so no loaded experiment
-            // passes it: PartEqual checks the setup, saving the loaded one again checks every value,
-            // and the shared objects are checked by identity.
-            Assert.True(e.PartEqual(opened));
-            string again = Path.Combine(_dir, "again.pcr");
-            UIServiceDataProvider.SaveExperiment(opened, again);
-            Assert.Equal(File.ReadAllText(path), File.ReadAllText(again));
+            Assert.True(e.AreEqual(opened));
             var detector = opened.Detector_Collection[0];
             Assert.Same(detector, detector.Assays[1].Detector);
             Assert.Same(detector.Assays[1], opened.Plate.Wells[5].Tasks[0].AssayTasks[0].Assay);

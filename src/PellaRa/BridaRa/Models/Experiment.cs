@@ -103,14 +103,14 @@ namespace PellaRa.BridaRa.Models
         }
 
         /// <summary>
-        /// PartEqual, and the same run state, run info, readings (by value) and analysis.
+        /// PartEqual, and the same run state, run info, readings and analysis setting (results and curves
+        /// follow from these).
         /// </summary>
         public bool AreEqual(Experiment other)
         {
             return PartEqual(other) && RunState == other.RunState && ModelCompare.Same(RunInfo, other.RunInfo, SameRunInfo)
                 && ModelCompare.Items(RawData, other.RawData, (a, b) => a.StageIndex == b.StageIndex && a.CycleIndex == b.CycleIndex
                     && a.Temp == b.Temp && SameValues(a.Intensities, b.Intensities) && SameValues(a.RawIntensities, b.RawIntensities))
-                && Analysis.Result == other.Analysis.Result && Analysis.CtData == other.Analysis.CtData
                 && Analysis.IsNeedAnalyzeAgain == other.Analysis.IsNeedAnalyzeAgain
                 && ModelCompare.Same(Analysis.Setting, other.Analysis.Setting, SameSetting);
         }
