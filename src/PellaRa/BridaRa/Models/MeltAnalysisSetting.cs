@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace PellaRa.BridaRa.Models
 {
     public class MeltAnalysisSetting
@@ -6,5 +8,16 @@ namespace PellaRa.BridaRa.Models
         /// Index of the melt stage that the melt analysis uses.
         /// </summary>
         public short UsedStageIndex { get; set; }
+
+        /// <summary>
+        /// Peak search settings, one per assay on the plate; the analysis adds missing ones.
+        /// </summary>
+        public List<MeltAssayAnalysisSetting> AssaySettings { get; set; } = new List<MeltAssayAnalysisSetting>();
+
+        /// <summary>
+        /// HRM normalisation settings (HRM runs on the same melt stage), one per assay of an HRM
+        /// experiment; the analysis adds missing ones.
+        /// </summary>
+        public List<HRMAssayAnalysisSetting> HRMAssaySettings { get; set; } = new List<HRMAssayAnalysisSetting>();
     }
 }

@@ -10,7 +10,11 @@ namespace PellaRa.BridaRa.Services
     {
         public void Analyze(Experiment experiment)
         {
-            throw new NotImplementedException();
+            if (experiment.Analysis.Setting == null)
+                experiment.Analysis.Setting = new AnalysisSetting();
+            MeltAnalyzer.Analyze(experiment);
+            SnpAnalyzer.Analyze(experiment);
+            HrmAnalyzer.Analyze(experiment);
         }
 
         public void AutoAnalyze(Experiment exp)
