@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using PellaRa.BridaRa.Models;
 using PellaRa.BridaRa.View.Controllers.DataProvider;
+using PellaRa.BridaRa.View.Models.ViewModels;
+using PellaRa.BridaRa.View.Models.ViewModels.Analysis;
 using Xunit;
 
 namespace PellaRa.BridaRa.View.Tests
@@ -100,9 +102,10 @@ namespace PellaRa.BridaRa.View.Tests
             Assert.Equal(86, wc.Peaks[0].Temp, 1);
             Assert.Equal(78, wc.Peaks[1].Temp, 1);
 
-            var setting = exp.Analysis.Setting.MeltSetting.AssaySettings.Single();
+            var setting = new MeltAssayAnalysisSettingViewModel(exp.Analysis.Setting.MeltSetting.AssaySettings.Single());
             setting.Used = true;
             setting.MaxTem = 82;
+            setting.AcceptChange();
             UIServiceDataProvider.Analyze(exp);
 
             wc = exp.Analysis.Result.MeltResult.AssayResults.Find("T", 1).WcResults.Single();
@@ -130,16 +133,19 @@ namespace PellaRa.BridaRa.View.Tests
         }
 
         [Fact]
-        public void SnpCallsGenotypesFromEndPointFluorescenceAndKeepsManualCalls()
+        public void SnpCallsGenotypesByTheSetDataKindAndKeepsManualCalls()
         {
             var exp = NewExperiment(ExperimentType.SNPs, 4);
             AddTarget(exp, "SNP1", 1, 2);
             // Allele 1 and allele 2 amplitudes per well: homozygous 1, homozygous 2, both, none.
             double[][] amplitudes = { new[] { 1000.0, 0 }, new[] { 0, 1000.0 }, new[] { 600.0, 600 }, new[] { 0.0, 0 } };
             AddStage(exp, RunStageType.Cycle, Range(0, 1, 40), (c, w, x) => 100 + amplitudes[w][c] / (1 + Math.Exp(-(x - 25) / 1.5)));
-            exp.Analysis.Setting = new AnalysisSetting();
-            exp.Analysis.Setting.SnpSetting.DetectorSettings.Add(new SnpDetectorAnalysisSetting { DetectorName = "SNP1", DataKind = SnpAnalysisDataKind.Fluorescence, CycleIndex = 39 });
-
+            // The first analysis adds the target's setting, read at the last cycle.
+            UIServiceDataProvider.Analyze(exp);
+            var setting = new SnpDetectorAnalysisSettingViewModel(exp.Analysis.Setting.SnpSetting.DetectorSettings.Single());
+            Assert.Equal(39, setting.CycleIndex);
+            setting.DataKind = SnpAnalysisDataKind.Fluorescence;
+            setting.Save();
             UIServiceDataProvider.Analyze(exp);
 
             var results = exp.Analysis.Result.SnpResult.WdResults.OrderBy(r => r.WellIndex).ToList();
@@ -149,7 +155,8 @@ namespace PellaRa.BridaRa.View.Tests
 
             results[3].Genotype = Genotype.Allele2;
             results[3].IsManual = true;
-            exp.Analysis.Setting.SnpSetting.DetectorSettings[0].IsKeepManualCalls = true;
+            setting.IsKeepManualCalls = true;
+            setting.Save();
             UIServiceDataProvider.Analyze(exp);
 
             var kept = exp.Analysis.Result.SnpResult.WdResults.Single(r => r.WellIndex == 3);
@@ -171,7 +178,7 @@ namespace PellaRa.BridaRa.View.Tests
         }
 
         [Fact]
-        public void HrmNormalisesBetweenPreAndPostMeltRangesAndDiffersFromTheMeanCurve()
+        public void HrmNormalisesBetweenAutomaticOrSetRangesAndDiffersFromTheMeanCurve()
         {
             var exp = NewExperiment(ExperimentType.HRM, 2);
             AddTarget(exp, "T", 1);
@@ -189,12 +196,13 @@ namespace PellaRa.BridaRa.View.Tests
             Assert.Equal((a.AlignedData[24] - wcs[1].AlignedData[24]) / 2, a.DifferenceData[24], 6);
 
             // Manual ranges: the pre-melt range 79..81 averages to the middle of well A's fall.
-            var setting = exp.Analysis.Setting.MeltSetting.HRMAssaySettings.Single();
+            var setting = new HRMAssayAnalysisSettingViewModel(exp.Analysis.Setting.MeltSetting.HRMAssaySettings.Single());
             setting.Used = false;
-            setting.PreMeltStart = 79;
-            setting.PreMeltStop = 81;
-            setting.PostMeltStart = 88;
-            setting.PostMeltStop = 90;
+            setting.PreMeltStart = "79";
+            setting.PreMeltStop = "81";
+            setting.PostMeltStart = "88";
+            setting.PostMeltStop = "90";
+            setting.AcceptChange();
             UIServiceDataProvider.Analyze(exp);
 
             a = exp.Analysis.Result.HRMResult.AssayResults.Find("T", 0).HRMWcResults[0];
