@@ -8,13 +8,18 @@ namespace PellaRa.BridaRa.Services
     /// </summary>
     public class AnalysisService : IAnalysisService
     {
+        /// <summary>
+        /// Replaces the experiment's results with a new analysis. An experiment without an
+        /// analysis setting gets the default one, which the analysis fills with per-assay settings.
+        /// </summary>
         public void Analyze(Experiment experiment)
         {
-            if (experiment.Analysis.Setting == null)
-                experiment.Analysis.Setting = new AnalysisSetting();
-            MeltAnalyzer.Analyze(experiment);
-            SnpAnalyzer.Analyze(experiment);
-            HrmAnalyzer.Analyze(experiment);
+            var setting = experiment.Analysis.Setting ?? (experiment.Analysis.Setting = new AnalysisSetting());
+            var result = new AnalysisResult();
+            MeltAnalyzer.Analyze(experiment, setting, result);
+            SnpAnalyzer.Analyze(experiment, setting, result);
+            HrmAnalyzer.Analyze(experiment, setting, result);
+            experiment.Analysis.Result = result;
         }
 
         public void AutoAnalyze(Experiment exp)

@@ -17,22 +17,22 @@ namespace PellaRa.BridaRa.Services
         private const double AutoRangeShare = 0.1;
 
         /// <summary>
-        /// Fills Analysis.Result.HRMResult. Each curve is scaled so that the mean of the
+        /// Fills the new result's HRMResult. Each curve is scaled so that the mean of the
         /// pre-melt range is 100 and the mean of the post-melt range is 0 (AlignedData); the
         /// difference curve is the aligned curve minus the mean aligned curve of the assay's
         /// wells that are not omitted. All over the melt readings' temperatures (TempData).
         /// </summary>
-        public static void Analyze(Experiment experiment)
+        public static void Analyze(Experiment experiment, AnalysisSetting analysisSetting, AnalysisResult analysisResult)
         {
             var result = new HRMResult();
-            experiment.Analysis.Result.HRMResult = result;
+            analysisResult.HRMResult = result;
             if (experiment.Experiment_Property.ExperimentType != ExperimentType.HRM)
                 return;
-            var readings = MeltAnalyzer.GetMeltReadings(experiment);
+            var readings = MeltAnalyzer.GetMeltReadings(experiment, analysisSetting.MeltSetting);
             if (readings.Count < 2)
                 return;
             double[] temps = readings.Select(r => r.Temp).ToArray();
-            var settings = experiment.Analysis.Setting.MeltSetting.HRMAssaySettings;
+            var settings = analysisSetting.MeltSetting.HRMAssaySettings;
             foreach (var pair in MeltAnalyzer.GetPlateAssays(experiment))
             {
                 Assay assay = pair.Key;

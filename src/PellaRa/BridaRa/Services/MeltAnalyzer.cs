@@ -16,19 +16,19 @@ namespace PellaRa.BridaRa.Services
         internal const int DerivativeSteps = 10;
 
         /// <summary>
-        /// Fills Analysis.Result.MeltResult; it stays empty with no melt stage or fewer than two
+        /// Fills the new result's MeltResult; it stays empty with no melt stage or fewer than two
         /// melt readings.
         /// </summary>
-        public static void Analyze(Experiment experiment)
+        public static void Analyze(Experiment experiment, AnalysisSetting analysisSetting, AnalysisResult analysisResult)
         {
             var result = new MeltResult();
-            experiment.Analysis.Result.MeltResult = result;
-            var readings = GetMeltReadings(experiment);
+            analysisResult.MeltResult = result;
+            var readings = GetMeltReadings(experiment, analysisSetting.MeltSetting);
             if (readings.Count < 2)
                 return;
             double[] temps = readings.Select(r => r.Temp).ToArray();
             double[] grid = FineGrid(temps);
-            var settings = experiment.Analysis.Setting.MeltSetting.AssaySettings;
+            var settings = analysisSetting.MeltSetting.AssaySettings;
             foreach (var pair in GetPlateAssays(experiment))
             {
                 Assay assay = pair.Key;
@@ -61,9 +61,8 @@ namespace PellaRa.BridaRa.Services
         /// The readings of the melt stage the melt setting names; when that stage is not a melt
         /// stage, the first melt stage is used and stored in the setting. Empty with no melt stage.
         /// </summary>
-        internal static List<RawFlrData> GetMeltReadings(Experiment experiment)
+        internal static List<RawFlrData> GetMeltReadings(Experiment experiment, MeltAnalysisSetting setting)
         {
-            var setting = experiment.Analysis.Setting.MeltSetting;
             var stages = experiment.Run_Program.Stages;
             if (setting.UsedStageIndex < 0 || setting.UsedStageIndex >= stages.Count || stages[setting.UsedStageIndex].StageType != RunStageType.Melt)
             {

@@ -16,19 +16,19 @@ namespace PellaRa.BridaRa.Services
         private const double CtGap = 3;
 
         /// <summary>
-        /// Fills Analysis.Result.SnpResult (SNP experiments only). Ct values come from the Ct
-        /// results already in Analysis.Result.WcResults; fluorescence is read at the setting's
-        /// cycle of the last amplification stage. Manual calls of the previous result stay when
-        /// the target's setting keeps them.
+        /// Fills the new result's SnpResult (SNP experiments only). Ct values come from the Ct
+        /// results already in the new result's WcResults; fluorescence is read at the setting's
+        /// cycle of the last amplification stage. Manual calls of the experiment's previous
+        /// result stay when the target's setting keeps them.
         /// </summary>
-        public static void Analyze(Experiment experiment)
+        public static void Analyze(Experiment experiment, AnalysisSetting analysisSetting, AnalysisResult analysisResult)
         {
             var previous = experiment.Analysis.Result.SnpResult;
             var result = new SnpResult();
-            experiment.Analysis.Result.SnpResult = result;
+            analysisResult.SnpResult = result;
             if (experiment.Experiment_Property.ExperimentType != ExperimentType.SNPs)
                 return;
-            var settings = experiment.Analysis.Setting.SnpSetting.DetectorSettings;
+            var settings = analysisSetting.SnpSetting.DetectorSettings;
             var amplification = GetAmplificationReadings(experiment);
             var targets = experiment.Plate.Wells
                 .SelectMany(w => w.Tasks.Where(t => t.AssayTasks.Count == 2).Select(t => new { Well = w, Task = t }))
@@ -58,7 +58,7 @@ namespace PellaRa.BridaRa.Services
                         int channel = x.Task.AssayTasks[i].ChannelIndex;
                         if (setting.DataKind == SnpAnalysisDataKind.Ct)
                         {
-                            var ct = experiment.Analysis.Result.GetWcResult(x.Well.WellIndex, channel);
+                            var ct = analysisResult.GetWcResult(x.Well.WellIndex, channel);
                             data[i] = ct == null ? 0 : ct.Ct;
                         }
                         else if (reading != null)
