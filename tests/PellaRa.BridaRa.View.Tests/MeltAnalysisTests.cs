@@ -27,6 +27,7 @@ namespace PellaRa.BridaRa.View.Tests
         {
             var exp = new Experiment { Plate = new Plate { PlateType = new PlateType(1, wellCount) } };
             exp.Experiment_Property.ExperimentType = type;
+            exp.Analysis.Setting = new AnalysisSetting();
             for (int i = 0; i < wellCount; i++)
                 exp.Plate.Wells.Add(new Well((short)i) { Plate = exp.Plate });
             return exp;

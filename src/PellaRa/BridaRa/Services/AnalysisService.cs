@@ -1,4 +1,3 @@
-using System;
 using PellaRa.BridaRa.Models;
 
 namespace PellaRa.BridaRa.Services
@@ -8,28 +7,48 @@ namespace PellaRa.BridaRa.Services
     /// </summary>
     public class AnalysisService : IAnalysisService
     {
-        /// <summary>
-        /// Replaces the experiment's results with a new analysis. An experiment without an
-        /// analysis setting gets the default one, which the analysis fills with per-assay settings.
-        /// </summary>
         public void Analyze(Experiment experiment)
         {
-            var setting = experiment.Analysis.Setting ?? (experiment.Analysis.Setting = new AnalysisSetting());
-            var result = new AnalysisResult();
-            MeltAnalyzer.Analyze(experiment, setting, result);
-            SnpAnalyzer.Analyze(experiment, setting, result);
-            HrmAnalyzer.Analyze(experiment, setting, result);
-            experiment.Analysis.Result = result;
+            Analyze(experiment, false);
         }
 
+        /// <summary>
+        /// Analyses with an automatic threshold and baseline for every assay; the settings are left as
+        /// they are.
+        /// </summary>
         public void AutoAnalyze(Experiment exp)
         {
-            throw new NotImplementedException();
+            Analyze(exp, true);
         }
 
+        /// <summary>
+        /// The one Ct algorithm that Analyze implements: threshold crossing of the baseline-subtracted
+        /// curve.
+        /// </summary>
         public CtAnalysisAlgInfo[] GetCtAlgorithmInfos(Experiment experiment)
         {
-            throw new NotImplementedException();
+            return new[] { new CtAnalysisAlgInfo() };
+        }
+
+        /// <summary>
+        /// Replaces the experiment's results and curves with a new analysis, and clears
+        /// IsNeedAnalyzeAgain. An experiment without an analysis setting is analysed with the defaults.
+        /// </summary>
+        private static void Analyze(Experiment exp, bool automatic)
+        {
+            var setting = exp.Analysis.Setting ?? new AnalysisSetting();
+            var result = new AnalysisResult();
+            var ctData = new CtData();
+
+            CtAnalyzer.Analyze(exp, setting, result, ctData, automatic);
+
+            MeltAnalyzer.Analyze(exp, setting, result);
+            SnpAnalyzer.Analyze(exp, setting, result);
+            HrmAnalyzer.Analyze(exp, setting, result);
+
+            exp.Analysis.Result = result;
+            exp.Analysis.CtData = ctData;
+            exp.Analysis.IsNeedAnalyzeAgain = false;
         }
     }
 }
