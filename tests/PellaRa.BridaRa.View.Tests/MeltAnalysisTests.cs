@@ -141,16 +141,25 @@ namespace PellaRa.BridaRa.View.Tests
             // Allele 1 and allele 2 amplitudes per well: homozygous 1, homozygous 2, both, none.
             double[][] amplitudes = { new[] { 1000.0, 0 }, new[] { 0, 1000.0 }, new[] { 600.0, 600 }, new[] { 0.0, 0 } };
             AddStage(exp, RunStageType.Cycle, Range(0, 1, 40), (c, w, x) => 100 + amplitudes[w][c] / (1 + Math.Exp(-(x - 25) / 1.5)));
-            // The first analysis adds the target's setting, read at the last cycle.
+            var expected = new[] { Genotype.Allele1, Genotype.Allele2, Genotype.Heterozygous, Genotype.Undetermined };
+
+            // The first analysis adds the target's setting: Ct kind, fluorescence at the last cycle.
             UIServiceDataProvider.Analyze(exp);
+            var results = exp.Analysis.Result.SnpResult.WdResults.OrderBy(r => r.WellIndex).ToList();
+            Assert.Equal(expected, results.Select(r => r.Genotype).ToArray());
+            Assert.Equal(exp.Analysis.Result.GetWcResult(0, 0).Ct, results[0].Data[0]);
+            Assert.True(results[0].Data[0] > 0);
+            Assert.Equal(0, results[0].Data[1]);
+
             var setting = new SnpDetectorAnalysisSettingViewModel(exp.Analysis.Setting.SnpSetting.DetectorSettings.Single());
+            Assert.Equal(SnpAnalysisDataKind.Ct, setting.DataKind);
             Assert.Equal(39, setting.CycleIndex);
             setting.DataKind = SnpAnalysisDataKind.Fluorescence;
             setting.Save();
             UIServiceDataProvider.Analyze(exp);
 
-            var results = exp.Analysis.Result.SnpResult.WdResults.OrderBy(r => r.WellIndex).ToList();
-            Assert.Equal(new[] { Genotype.Allele1, Genotype.Allele2, Genotype.Heterozygous, Genotype.Undetermined }, results.Select(r => r.Genotype).ToArray());
+            results = exp.Analysis.Result.SnpResult.WdResults.OrderBy(r => r.WellIndex).ToList();
+            Assert.Equal(expected, results.Select(r => r.Genotype).ToArray());
             Assert.Equal(1100, results[0].Data[0], 0);
             Assert.Equal(100, results[0].Data[1], 0);
 
