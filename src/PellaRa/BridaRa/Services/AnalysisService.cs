@@ -42,7 +42,9 @@ namespace PellaRa.BridaRa.Services
 
             CtAnalyzer.Analyze(exp, setting, result, ctData, automatic);
 
-            // Melt, SNP and HRM results (analysis part 2) are computed here, into result.
+            MeltAnalyzer.Analyze(exp, setting, result);
+            SnpAnalyzer.Analyze(exp, setting, result);
+            HrmAnalyzer.Analyze(exp, setting, result);
 
             exp.Analysis.Result = result;
             exp.Analysis.CtData = ctData;
