@@ -128,7 +128,7 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
         {
             get
             {
-                return TaskType != AssayTaskType.NoneUnknown;
+                return _isQuantityEdit;
             }
         }
 

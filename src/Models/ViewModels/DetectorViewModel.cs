@@ -570,6 +570,10 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
                 oldInfo.Detector = Assay.Detector.DeepClone();
                 oldInfo.Dye = Assay.Dye.DeepClone();
 
+                if (UpdateAssayInfo != null)
+                {
+                    UpdateAssayInfo(oldInfo, Assay);
+                }
 
                 OnPropertyChanged("TubeName");
             }

@@ -504,14 +504,16 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
         }
 
         /// <summary>
-        /// Raises LadderTemps only when RunStep.SetLadderTemp reports that it accepted the value.
+        /// Raises the changed ladder temperature and LadderTempAll only when RunStep.SetLadderTemp
+        /// reports that it accepted the value.
         /// </summary>
         private void SetLadderTemp(int index, double? temp)
         {
             bool b = runStep.SetLadderTemp(index, temp);
             if (b)
             {
-                OnPropertyChanged("LadderTemps");
+                OnPropertyChanged("LadderTemp" + (index + 1));
+                OnPropertyChanged("LadderTempAll");
             }
         }
         #endregion

@@ -257,8 +257,8 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
             return new TargetSelectViewModel(this.DetectorViewModel)
             {
                 Well = wvm,
-                Quantity = this.Quantity,
-                TaskType = this.TaskType
+                TaskType = this.TaskType,
+                Quantity = this.Quantity
             };
         }
 

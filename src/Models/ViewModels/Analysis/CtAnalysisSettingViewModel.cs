@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using System.Linq;
 using PellaRa.BridaRa.Models;
 using PellaRa.BridaRa.View.Commons.Extension;
 
@@ -108,16 +109,16 @@ namespace PellaRa.BridaRa.View.Models.ViewModels.Analysis
         }
 
         /// <summary>
-        /// The top-level field comparisons are combined first. If that result is false, the
+        /// Any top-level field that differs (UsedStages by value) is a change. If none does, the
         /// detectors are checked one by one, and the first detector reporting a change returns
         /// true.
         /// </summary>
         public bool HasChanged()
         {
             bool changed = this.ctAnalysisSetting.AlgorithmName != this.ctAnalysisSettingBackup.AlgorithmName;
-            changed = changed && this.ctAnalysisSetting.UsedStages != this.ctAnalysisSettingBackup.UsedStages;
-            changed = changed && this.ctAnalysisSetting.UsedStep != this.ctAnalysisSettingBackup.UsedStep;
-            changed = changed && this.ctAnalysisSetting.IsSCurveFittingEnabled != this.ctAnalysisSettingBackup.IsSCurveFittingEnabled;
+            changed = changed || !(this.ctAnalysisSetting.UsedStages ?? new int[0]).SequenceEqual(this.ctAnalysisSettingBackup.UsedStages ?? new int[0]);
+            changed = changed || this.ctAnalysisSetting.UsedStep != this.ctAnalysisSettingBackup.UsedStep;
+            changed = changed || this.ctAnalysisSetting.IsSCurveFittingEnabled != this.ctAnalysisSettingBackup.IsSCurveFittingEnabled;
             if (changed)
             {
                 return true;

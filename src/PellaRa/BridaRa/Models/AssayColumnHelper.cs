@@ -1,5 +1,3 @@
-using System;
-
 namespace PellaRa.BridaRa.Models
 {
     /// <summary>
@@ -9,9 +7,12 @@ namespace PellaRa.BridaRa.Models
     {
         public static string[] ColumnNames { get; } = { "Ext1", "Ext2", "Ext3", "Ext4", "Ext5", "Ext6" };
 
+        /// <summary>
+        /// The header shown for an extra column: its name.
+        /// </summary>
         public static string GetHeader(string columnName)
         {
-            throw new NotImplementedException();
+            return columnName;
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 namespace PellaRa.BridaRa.Models
@@ -8,9 +7,14 @@ namespace PellaRa.BridaRa.Models
     /// </summary>
     public class ColumnSetting
     {
+        public List<ColumnDef> Columns { get; set; } = new List<ColumnDef>();
+
+        /// <summary>
+        /// The column definitions themselves, so edits to them change the setting.
+        /// </summary>
         public IEnumerable<ColumnDef> GetSampleColumns()
         {
-            throw new NotImplementedException();
+            return Columns;
         }
     }
 }

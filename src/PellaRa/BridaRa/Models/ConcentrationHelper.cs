@@ -1,17 +1,24 @@
-using System;
+using System.Globalization;
 
 namespace PellaRa.BridaRa.Models
 {
+    /// <summary>
+    /// Concentrations are kept and shown to four significant digits.
+    /// </summary>
     public static class ConcentrationHelper
     {
         public static string Format(double value)
         {
-            throw new NotImplementedException();
+            return value.ToString("G4", CultureInfo.CurrentCulture);
         }
 
+        /// <summary>
+        /// The value to four significant digits; NaN, infinite and negative values give 0.
+        /// </summary>
         public static double NormalizeConcentration(double value)
         {
-            throw new NotImplementedException();
+            if (double.IsNaN(value) || double.IsInfinity(value) || value < 0) return 0;
+            return double.Parse(value.ToString("G4", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
         }
     }
 }

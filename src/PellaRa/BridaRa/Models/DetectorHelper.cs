@@ -1,12 +1,13 @@
-using System;
-
 namespace PellaRa.BridaRa.Models
 {
     public static class DetectorHelper
     {
+        /// <summary>
+        /// The localized name of a task type.
+        /// </summary>
         public static string GetTaskName(AssayTaskType taskType)
         {
-            throw new NotImplementedException();
+            return I18nHelper.GetEnumText(taskType);
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -9,9 +8,20 @@ namespace PellaRa.BridaRa.Models
     /// </summary>
     public class DetectorTaskCollection : List<DetectorTask>
     {
+        /// <summary>
+        /// Adds the assay's task to the task of its detector, which is added first when the well
+        /// does not have it yet.
+        /// </summary>
         public void AddAssayTask(Assay assay, AssayTaskType taskType, double knownConcentration)
         {
-            throw new NotImplementedException();
+            string detectorName = assay.Detector.Name;
+            var task = this.FirstOrDefault(t => t.DetectorName == detectorName);
+            if (task == null)
+            {
+                task = new DetectorTask { DetectorName = detectorName };
+                Add(task);
+            }
+            task.AssayTasks.Add(new AssayTask { Assay = assay, TaskType = taskType, KnownConcentration = knownConcentration });
         }
 
         /// <summary>

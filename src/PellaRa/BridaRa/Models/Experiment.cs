@@ -189,48 +189,77 @@ namespace PellaRa.BridaRa.Models
                 && a.IsSelected == b.IsSelected && a.StepTemp == b.StepTemp && a.ExtionTargetTemp == b.ExtionTargetTemp
                 && a.ExtionBeginCycle == b.ExtionBeginCycle && a.GradTemp == b.GradTemp && a.LadderSet == b.LadderSet
                 && a.TempChange == b.TempChange && a.TimeChange == b.TimeChange && a.TempCtlF == b.TempCtlF
-                && a.TempCtlR == b.TempCtlR && a.tempNp == b.tempNp && a.timeNp == b.timeNp;
+                && a.TempCtlR == b.TempCtlR && a.tempNp == b.tempNp && a.timeNp == b.timeNp
+                && ModelCompare.Items(a.LadderTemps, b.LadderTemps, (x, y) => x == y);
         }
 
         /// <summary>
-        /// 1-based numbers of the channels that are read during the run.
+        /// True for a run that measures the crosstalk between the channels rather than samples.
+        /// </summary>
+        public bool CrosstalkMeasurement { get; set; }
+
+        /// <summary>
+        /// 1-based numbers of the channels that are read during the run: those of the plate's
+        /// assays and those the readings hold, in order.
         /// </summary>
         public IEnumerable<int> GetSamplingChannels()
         {
-            throw new NotImplementedException();
+            var read = RawData.Where(r => r.Intensities != null)
+                .SelectMany(r => Enumerable.Range(1, r.Intensities.Length).Where(c => r.Intensities[c - 1] != null));
+            return GetPlateUsedChannels().Select(c => (int)c).Union(read).OrderBy(c => c).ToList();
         }
 
         /// <summary>
-        /// 1-based numbers of the channels used by the assays on the plate.
+        /// 1-based numbers of the channels used by the assays on the plate, in order.
         /// </summary>
         public byte[] GetPlateUsedChannels()
         {
-            throw new NotImplementedException();
+            if (Plate == null) return new byte[0];
+            return Plate.Wells.SelectMany(w => w.FindAssayTasks(t => t.Assay != null && t.Assay.Dye != null))
+                .Select(t => t.Assay.Dye.Channel).Distinct().OrderBy(c => c).ToArray();
         }
 
+        /// <summary>
+        /// The sample that relative quantification compares against; null without an analysis
+        /// setting.
+        /// </summary>
         public string GetReferenceSampleId()
         {
-            throw new NotImplementedException();
+            return Analysis.Setting == null ? null : Analysis.Setting.RqSetting.ReferenceSampleId;
         }
 
+        /// <summary>
+        /// True when the analysis holds Ct results of wells.
+        /// </summary>
         public bool HasQuanResult()
         {
-            throw new NotImplementedException();
+            return Analysis.Result != null && Analysis.Result.WcResults.Count > 0;
         }
 
+        /// <summary>
+        /// True once the experiment has been run: it holds the run's readings.
+        /// </summary>
         public bool IsArchivedExperiment()
         {
-            throw new NotImplementedException();
+            return RawData.Count > 0;
         }
 
         public bool IsCrosstalkMeasurement()
         {
-            throw new NotImplementedException();
+            return CrosstalkMeasurement;
         }
 
+        /// <summary>
+        /// The replicate result of the sample, assay and task behind a well's Ct result, or null.
+        /// </summary>
         public CtScResult GetCtScResult(CtWcResult wcResult)
         {
-            throw new NotImplementedException();
+            if (wcResult == null || Plate == null || Analysis.Result == null) return null;
+            var well = Plate.Wells.FirstOrDefault(w => w.WellIndex == wcResult.WellIndex);
+            if (well == null) return null;
+            var task = well.FindAssayTasks(t => t.Assay != null && t.ChannelIndex == wcResult.ChannelIndex).FirstOrDefault();
+            if (task == null) return null;
+            return Analysis.Result.ScResults.Find(well.SampleId, task.Assay, task.TaskType);
         }
     }
 }

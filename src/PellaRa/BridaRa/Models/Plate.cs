@@ -1,5 +1,5 @@
-using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace PellaRa.BridaRa.Models
 {
@@ -25,9 +25,12 @@ namespace PellaRa.BridaRa.Models
                 && a.ColumnCount == b.ColumnCount) && Wells.AreEqual(other.Wells);
         }
 
+        /// <summary>
+        /// The detectors of the wells' assay tasks, each once, in the order they are first met.
+        /// </summary>
         public IEnumerable<Detector> GetUsedDetectors()
         {
-            throw new NotImplementedException();
+            return Wells.SelectMany(w => w.FindAssayTasks(t => t.Detector != null)).Select(t => t.Detector).Distinct().ToList();
         }
     }
 }

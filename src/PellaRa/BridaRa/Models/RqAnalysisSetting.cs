@@ -1,4 +1,4 @@
-using System;
+using System.Linq;
 
 namespace PellaRa.BridaRa.Models
 {
@@ -11,6 +11,11 @@ namespace PellaRa.BridaRa.Models
         /// </summary>
         public string[] EndogenousControlDetectors { get; set; }
 
+        /// <summary>
+        /// The sample the ΔΔCt compares against; may be null.
+        /// </summary>
+        public string ReferenceSampleId { get; set; }
+
         internal RqAnalysisSetting DeepClone()
         {
             var clone = (RqAnalysisSetting)MemberwiseClone();
@@ -20,13 +25,13 @@ namespace PellaRa.BridaRa.Models
 
         internal bool AreEqual(RqAnalysisSetting other)
         {
-            return Algorithm == other.Algorithm
+            return Algorithm == other.Algorithm && ReferenceSampleId == other.ReferenceSampleId
                 && ModelCompare.Items(EndogenousControlDetectors, other.EndogenousControlDetectors, (a, b) => a == b);
         }
 
         public bool IsEndogenousControl(string detectorName)
         {
-            throw new NotImplementedException();
+            return EndogenousControlDetectors != null && EndogenousControlDetectors.Contains(detectorName);
         }
     }
 }

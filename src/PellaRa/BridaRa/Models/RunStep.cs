@@ -1,5 +1,3 @@
-using System;
-
 namespace PellaRa.BridaRa.Models
 {
     /// <summary>
@@ -93,6 +91,11 @@ namespace PellaRa.BridaRa.Models
         /// <summary>
         /// The copy still points at this step's stage until it is added to another one.
         /// </summary>
+        /// <summary>
+        /// The five ladder temperatures; set through SetLadderTemp.
+        /// </summary>
+        public double?[] LadderTemps { get; set; } = new double?[5];
+
         public RunStep DeepClone()
         {
             return (RunStep)MemberwiseClone();
@@ -103,7 +106,7 @@ namespace PellaRa.BridaRa.Models
         /// </summary>
         public double? GetLadderTemp(int index)
         {
-            throw new NotImplementedException();
+            return LadderTemps[index];
         }
 
         /// <summary>
@@ -111,7 +114,13 @@ namespace PellaRa.BridaRa.Models
         /// </summary>
         public bool SetLadderTemp(int index, double? temp)
         {
-            throw new NotImplementedException();
+            if (index < 0 || index >= LadderTemps.Length || LadderTemps[index] == temp) return false;
+            // A new array is set rather than the old one changed, since a clone of this step
+            // shares the array it had when it was made.
+            var temps = (double?[])LadderTemps.Clone();
+            temps[index] = temp;
+            LadderTemps = temps;
+            return true;
         }
     }
 }

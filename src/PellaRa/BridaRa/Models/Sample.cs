@@ -1,5 +1,3 @@
-using System;
-
 namespace PellaRa.BridaRa.Models
 {
     public class Sample
@@ -12,9 +10,14 @@ namespace PellaRa.BridaRa.Models
 
         public RenderSetting RenderSetting { get; set; } = new RenderSetting();
 
+        /// <summary>
+        /// The value of a sample column: the id, the name, or the property under the column key.
+        /// </summary>
         public string Get(string columnKey)
         {
-            throw new NotImplementedException();
+            if (columnKey == KnownColumns.SampleId) return SampleId;
+            if (columnKey == KnownColumns.SampleName) return SampleName;
+            return Properties.Get(columnKey);
         }
     }
 }
