@@ -279,7 +279,8 @@ namespace PellaRa.BridaRa.View.Tests
             exp.Analysis.Setting.CtSetting.AssaySettings.Add(assaySetting);
             var editor = new CtAnalysisSettingViewModel(exp, exp.Analysis.Setting.CtSetting);
             var assay = editor.DetectorCtSettings.Single();
-            var well = new WellBaselineSettingViewModel(new WellBaselineSetting { WellIndex = 0, UseDetectorSetting = true, AutomaticBaseline = true }, assay);
+            var wellSetting = new WellBaselineSetting { WellIndex = 0, UseDetectorSetting = true, AutomaticBaseline = true };
+            var well = new WellBaselineSettingViewModel(wellSetting, assay);
 
             Assert.Equal("Target1-FAM", assay.DisplayName);
             Assert.False(editor.HasChanged());
@@ -292,8 +293,10 @@ namespace PellaRa.BridaRa.View.Tests
 
             Assert.Equal(0.5, assaySetting.Threshold);
             Assert.False(assaySetting.AutomaticBaseline);
-            Assert.Equal(new[] { 3, 12 }, new[] { well.BaselineStart, well.BaselineEnd });
             Assert.True(well.HasChanged());
+            well.Save();
+            Assert.Equal(new[] { 3, 12 }, new[] { wellSetting.BaselineStart, wellSetting.BaselineEnd });
+            Assert.False(wellSetting.AutomaticBaseline);
         }
 
         [Fact]
@@ -437,6 +440,8 @@ namespace PellaRa.BridaRa.View.Tests
             Assert.Equal("Target1", exp.Plate.Wells[0].Tasks.Single().DetectorName);
             Assert.Equal(new byte[] { 1, 4 }, exp.GetPlateUsedChannels());
             Assert.Equal(new[] { 1, 3, 4 }, exp.GetSamplingChannels());
+            exp.Experiment_Property.PassiveReferenceDyeName = "VIC";
+            Assert.Equal(new[] { 1, 2, 3, 4 }, exp.GetSamplingChannels());
             Assert.Same(exp.Detector_Collection[0], exp.Plate.GetUsedDetectors().Single());
             Assert.Same(sc, exp.GetCtScResult(new CtWcResult { WellIndex = 0, ChannelIndex = 3 }));
             Assert.Null(exp.GetCtScResult(new CtWcResult { WellIndex = 1, ChannelIndex = 3 }));

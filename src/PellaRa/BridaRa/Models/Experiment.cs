@@ -200,13 +200,14 @@ namespace PellaRa.BridaRa.Models
 
         /// <summary>
         /// 1-based numbers of the channels that are read during the run: those of the plate's
-        /// assays and those the readings hold, in order.
+        /// assays and of the passive reference dye, and those the readings hold, in order.
         /// </summary>
         public IEnumerable<int> GetSamplingChannels()
         {
             var read = RawData.Where(r => r.Intensities != null)
                 .SelectMany(r => Enumerable.Range(1, r.Intensities.Length).Where(c => r.Intensities[c - 1] != null));
-            return GetPlateUsedChannels().Select(c => (int)c).Union(read).OrderBy(c => c).ToList();
+            var passive = Dye_Collection.Where(d => d.Name == Experiment_Property.PassiveReferenceDyeName).Select(d => (int)d.Channel);
+            return GetPlateUsedChannels().Select(c => (int)c).Union(passive).Union(read).OrderBy(c => c).ToList();
         }
 
         /// <summary>
