@@ -155,7 +155,12 @@ namespace PellaRa.BridaRa.Models
             return new AnalysisSetting
             {
                 CtSetting = setting.CtSetting.DeepClone(),
-                MeltSetting = new MeltAnalysisSetting { UsedStageIndex = setting.MeltSetting.UsedStageIndex },
+                MeltSetting = new MeltAnalysisSetting
+                {
+                    UsedStageIndex = setting.MeltSetting.UsedStageIndex,
+                    AssaySettings = setting.MeltSetting.AssaySettings.Select(s => s.DeepClone()).ToList(),
+                    HRMAssaySettings = setting.MeltSetting.HRMAssaySettings.Select(s => s.DeepClone()).ToList()
+                },
                 RqSetting = setting.RqSetting.DeepClone(),
                 SnpSetting = new SnpAnalysisSetting { DetectorSettings = setting.SnpSetting.DetectorSettings.Select(s => s.DeepClone()).ToList() }
             };
@@ -164,6 +169,8 @@ namespace PellaRa.BridaRa.Models
         private static bool SameSetting(AnalysisSetting a, AnalysisSetting b)
         {
             return a.CtSetting.AreEqual(b.CtSetting) && a.MeltSetting.UsedStageIndex == b.MeltSetting.UsedStageIndex
+                && ModelCompare.Items(a.MeltSetting.AssaySettings, b.MeltSetting.AssaySettings, (x, y) => x.AreEqual(y))
+                && ModelCompare.Items(a.MeltSetting.HRMAssaySettings, b.MeltSetting.HRMAssaySettings, (x, y) => x.AreEqual(y))
                 && a.RqSetting.AreEqual(b.RqSetting)
                 && ModelCompare.Items(a.SnpSetting.DetectorSettings, b.SnpSetting.DetectorSettings, (x, y) => x.AreEqual(y));
         }
