@@ -61,6 +61,23 @@ namespace PellaRa.BridaRa.View.Tests
         }
 
         [Fact]
+        public void AWellsOwnBaselineReplacesTheAssays()
+        {
+            var exp = NewExperiment();
+            var t = AddDetector(exp, "T", 1, 25);
+            SetWell(exp, 0, "u", t, AssayTaskType.NoneUnknown, 0, 20);
+            SetWell(exp, 1, "u", t, AssayTaskType.NoneUnknown, 0, 20);
+            exp.Analysis.Setting.CtSetting.WellBaselineSettings.Add(new WellBaselineSetting { WellIndex = 0, BaselineStart = 1, BaselineEnd = 22 });
+            exp.Analysis.Setting.CtSetting.WellBaselineSettings.Add(new WellBaselineSetting { WellIndex = 1, UseDetectorSetting = true, BaselineStart = 1, BaselineEnd = 22 });
+
+            UIServiceDataProvider.Analyze(exp);
+
+            // Cycles 1 to 22 average 2350 / 22, so the threshold lies 31.8 above cycle 20's 100.
+            Assert.Equal(20 + (2350.0 / 22 + 25 - 100) / 50, exp.Analysis.Result.GetWcResult(0, 0).Ct, 9);
+            Assert.Equal(20.5, exp.Analysis.Result.GetWcResult(1, 0).Ct, 9);
+        }
+
+        [Fact]
         public void NoCrossingTooFewStandardsAndNoControlGiveNoValues()
         {
             var exp = NewExperiment();

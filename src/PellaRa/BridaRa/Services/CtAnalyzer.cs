@@ -95,7 +95,10 @@ namespace PellaRa.BridaRa.Services
                 var curve = readings.Select(r => r.Intensities[channel][x.Item1.WellIndex]).ToArray();
                 ctData.SetIntensities(channel, x.Item1.WellIndex, curve);
 
-                int from = Math.Max(1, baselineStart), to = Math.Min(curve.Length, baselineEnd);
+                var own = ctSetting.WellBaselineSettings.FirstOrDefault(s => s.WellIndex == x.Item1.WellIndex && !s.UseDetectorSetting);
+                bool ownAuto = own != null && (automatic || own.AutomaticBaseline);
+                int from = Math.Max(1, own == null ? baselineStart : ownAuto ? AutoBaselineStart : own.BaselineStart);
+                int to = Math.Min(curve.Length, own == null ? baselineEnd : ownAuto ? AutoBaselineEnd : own.BaselineEnd);
                 if (to < from)
                 {
                     from = 1;
