@@ -116,10 +116,10 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                 }
             }
 
-            // The reverse of the export: each header is matched to the column with that localized
-            // name, and each record becomes a new sample, its colour parsed from the WPF colour string.
-            IEnumerable<ColumnDef> cols = new ColumnSetting().GetSampleColumns();
-            List<string> colKeyList = fileData.Headers.Select(h => cols.FirstOrDefault(c => c.GetLocalizedName(null) == h)?.Name ?? h).ToList();
+            // The reverse of the export: each record becomes a new sample, its colour parsed from the
+            // WPF colour string. The headers are taken as the column keys, which a column's localized
+            // name is unless one was set.
+            List<string> colKeyList = fileData.Headers;
             var viewModels = new List<SampleViewModel>();
             foreach (CsvRecord rec in fileData.Records)
             {
