@@ -18,8 +18,9 @@ static class Program
         Experiment exp = UIServiceDataProvider.OpenExperiment(experimentPath);
         UIServiceDataProvider.Analyze(exp);
 
-        // Every item: the combined workbook takes its own, each stage folder the per-stage ones.
-        ExperExportItems all = ExperExportHelper.GetAllExportItems().Aggregate((a, b) => a | b);
+        // Every item but the genotyping one, which is for SNP experiments: the combined workbook
+        // takes its own, each stage folder the per-stage ones.
+        ExperExportItems all = ExperExportHelper.GetAllExportItems().Where(i => i != ExperExportItems.SnpResult).Aggregate((a, b) => a | b);
         new DefaultExcelServiceImpl(false).ExportCommonExperimentData(exp, all, ExperExportWellArrangeMethod.Default, false, outputFolder);
         for (int stage = 0; stage < exp.Run_Program.Stages.Count; stage++)
         {
