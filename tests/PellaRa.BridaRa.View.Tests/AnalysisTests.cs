@@ -3,6 +3,7 @@ using System.Linq;
 using PellaRa.BridaRa.Models;
 using PellaRa.BridaRa.View.Controllers.DataProvider;
 using PellaRa.BridaRa.View.Models.Models;
+using PellaRa.BridaRa.View.Models.ViewModels;
 using Xunit;
 
 namespace PellaRa.BridaRa.View.Tests
@@ -45,6 +46,33 @@ namespace PellaRa.BridaRa.View.Tests
             Assert.Equal(Cycles, exp.Analysis.CtData.GetIntensities(0, 0).Length);
             Assert.False(exp.Analysis.IsNeedAnalyzeAgain);
             Assert.Single(UIServiceDataProvider.GetAlgorithmInfos(exp));
+        }
+
+        [Fact]
+        public void RelativeQuantityComparesWithTheControlAndTheReferenceSample()
+        {
+            var exp = NewExperiment();
+            var t = AddDetector(exp, "T", 1, 25);
+            var g = AddDetector(exp, "G", 2, 25);
+            exp.Analysis.Setting.RqSetting.EndogenousControlDetectors = new[] { "G" };
+            exp.Analysis.Setting.RqSetting.ReferenceSampleId = "ref";
+            SetWell(exp, 0, "ref", t, AssayTaskType.NoneUnknown, 0, 24);
+            SetWell(exp, 0, "ref", g, AssayTaskType.NoneUnknown, 0, 20);
+            SetWell(exp, 1, "s", t, AssayTaskType.NoneUnknown, 0, 22);
+            SetWell(exp, 1, "s", g, AssayTaskType.NoneUnknown, 0, 20);
+            SetWell(exp, 2, "s", t, AssayTaskType.NoneUnknown, 0, 23);
+            SetWell(exp, 2, "s", g, AssayTaskType.NoneUnknown, 0, 20);
+
+            UIServiceDataProvider.Analyze(exp);
+
+            // ΔCt: 4 for the reference, 23 - 20.5 = 2.5 for s; ΔΔCt -1.5.
+            var view = new RqResultViewModel(exp);
+            var rq = view.Result.SdResults.Single(r => r.SampleId == "s" && r.DetectorName == "T");
+            Assert.Equal(2.5, rq.DeltaCtMean, 9);
+            Assert.Equal(-1.5, rq.DeltaDeltaCt, 9);
+            Assert.Equal(Math.Pow(2, 1.5), rq.Avg, 9);
+            Assert.Equal(Math.Pow(2, 1.5 + Math.Sqrt(0.5)), rq.Max, 9);
+            Assert.DoesNotContain(view.Result.SdResults, r => r.DetectorName == "G");
         }
 
         [Fact]
