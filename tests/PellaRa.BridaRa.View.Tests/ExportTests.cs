@@ -78,6 +78,20 @@ namespace PellaRa.BridaRa.View.Tests
             Assert.Equal("A", plate.GetRow(1).GetCell(0).StringCellValue);
             Assert.Equal(1, plate.GetMergedRegion(0).FirstRow);
             Assert.Equal(3, plate.GetMergedRegion(0).LastRow);
+            var amplification = Read(Path.Combine(folder, "2", "Run 1-Amplification Data.xls")).GetSheet("VIC");
+            Assert.Equal(1500, amplification.GetColumnWidth(3));
+        }
+
+        [Fact]
+        public void ARunProgramSheetThatComesLastIsWritten()
+        {
+            var exp = NewExperiment(ExperimentType.Standard);
+            string folder = TempPath("");
+
+            new DefaultExcelServiceImpl(false).ExportCommonExperimentData(exp, ExperExportItems.Detector | ExperExportItems.RunProgram, ExperExportWellArrangeMethod.Default, false, folder);
+
+            var program = Read(Path.Combine(folder, "Run 1.xls")).GetSheet("Run Method");
+            Assert.Equal("Cycling", program.GetRow(4).GetCell(1).StringCellValue);
         }
 
         [Fact]
