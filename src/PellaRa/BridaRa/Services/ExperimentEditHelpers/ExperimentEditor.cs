@@ -64,8 +64,9 @@ namespace PellaRa.BridaRa.Services.ExperimentEditHelpers
 
         /// <summary>
         /// A stage of the type with its usual steps: a cycle stage runs 40 times 95 °C for 15 s
-        /// and 60 °C for 60 s with a reading; a melt stage ends with a slow, continuously read rise
-        /// to 95 °C; an infinite stage holds 4 °C; any other stage holds 95 °C for 180 s.
+        /// and 60 °C for 60 s with a reading; a melt stage ends with a slow rise to 95 °C, read every
+        /// 0.3 °C (a dissociation stage reads it continuously); an infinite stage holds 4 °C; any
+        /// other stage holds 95 °C for 180 s.
         /// </summary>
         public static RunStage CreateRunStage(Experiment exp, RunStageType type)
         {
@@ -81,7 +82,14 @@ namespace PellaRa.BridaRa.Services.ExperimentEditHelpers
                 case RunStageType.Dissociation:
                     stage.Steps.Add(new RunStep { TargetTemp = 95, HoldingSeconds = 15, RampRate = 4 });
                     stage.Steps.Add(new RunStep { TargetTemp = 60, HoldingSeconds = 60, RampRate = 4 });
-                    stage.Steps.Add(new RunStep { TargetTemp = 95, HoldingSeconds = 15, RampRate = 0.05, IsScan = true, IsContinueScan = true, IsDissociation = true });
+                    stage.Steps.Add(new RunStep { TargetTemp = 95, HoldingSeconds = 15, RampRate = 0.05, IsScan = true, IsContinueScan = type == RunStageType.Dissociation, IsDissociation = true });
+                    if (type == RunStageType.Melt)
+                    {
+                        // A melt stage reads at every StepTemp degrees, as the stage editor's step mode sets it.
+                        stage.StepTempStat = true;
+                        stage.StepHoldingSeconds = 20;
+                        stage.Steps.Last().StepTemp = 0.3;
+                    }
                     break;
                 case RunStageType.Infinite:
                     stage.Steps.Add(new RunStep { TargetTemp = 4, RampRate = 4 });
