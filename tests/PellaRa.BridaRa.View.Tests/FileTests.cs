@@ -113,7 +113,8 @@ namespace PellaRa.BridaRa.View.Tests
             var small = UIServiceDataProvider.OpenTemplate("Gene", "Small");
             Assert.Equal("GAPDH", small.Detector_Collection[0].Name);
             Assert.Equal(40, small.Run_Program.Stages[0].CycleCount);
-            Assert.Empty(small.Plate.Wells);
+            Assert.Equal(6, small.Plate.Wells.Count);
+            Assert.All(small.Plate.Wells, w => Assert.Empty(w.Tasks));
             Assert.Empty(small.Sample_Collection);
             Assert.Empty(small.RawData);
             Assert.True(File.Exists(Path.Combine(_dir, "Templates", "Gene", "Small.json")));

@@ -89,16 +89,18 @@ namespace PellaRa.BridaRa.Models
         public byte timeNp { get; set; }
 
         /// <summary>
-        /// The copy still points at this step's stage until it is added to another one.
-        /// </summary>
-        /// <summary>
         /// The five ladder temperatures; set through SetLadderTemp.
         /// </summary>
         public double?[] LadderTemps { get; set; } = new double?[5];
 
+        /// <summary>
+        /// The copy still points at this step's stage until it is added to another one.
+        /// </summary>
         public RunStep DeepClone()
         {
-            return (RunStep)MemberwiseClone();
+            var clone = (RunStep)MemberwiseClone();
+            clone.LadderTemps = (double?[])LadderTemps.Clone();
+            return clone;
         }
 
         /// <summary>
@@ -115,11 +117,7 @@ namespace PellaRa.BridaRa.Models
         public bool SetLadderTemp(int index, double? temp)
         {
             if (index < 0 || index >= LadderTemps.Length || LadderTemps[index] == temp) return false;
-            // A new array is set rather than the old one changed, since a clone of this step
-            // shares the array it had when it was made.
-            var temps = (double?[])LadderTemps.Clone();
-            temps[index] = temp;
-            LadderTemps = temps;
+            LadderTemps[index] = temp;
             return true;
         }
     }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using PellaRa.BridaRa.Models;
+using PellaRa.BridaRa.Services.ExperimentEditHelpers;
 
 namespace PellaRa.BridaRa.Services
 {
@@ -51,17 +52,15 @@ namespace PellaRa.BridaRa.Services
 
         /// <summary>
         /// Keeps the experiment's properties, dyes and plate type, and the parts that
-        /// templateContents names; with forAndroid the Android form is written beside it too.
+        /// templateContents names; the other parts are those of a new experiment. With forAndroid
+        /// the Android form is written beside it too.
         /// </summary>
         public void Save(string category, string name, Experiment experiment, ExperTemplateContents templateContents, bool forAndroid)
         {
-            var template = new Experiment
-            {
-                Experiment_Property = experiment.Experiment_Property,
-                Calibration = experiment.Calibration,
-                Dye_Collection = experiment.Dye_Collection,
-                Plate = new Plate { PlateType = experiment.Plate.PlateType }
-            };
+            var template = ExperimentEditor.CreateExperiment(experiment.Experiment_Property.ExperimentType, experiment.Plate.PlateType);
+            template.Experiment_Property = experiment.Experiment_Property;
+            template.Calibration = experiment.Calibration;
+            template.Dye_Collection = experiment.Dye_Collection;
             if (templateContents.HasFlag(ExperTemplateContents.Plate))
                 template.Plate = experiment.Plate;
             if (templateContents.HasFlag(ExperTemplateContents.Detectors))
