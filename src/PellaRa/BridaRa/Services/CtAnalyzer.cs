@@ -9,7 +9,7 @@ namespace PellaRa.BridaRa.Services
     /// The amplification part of the analysis: Ct per well and assay, replicate statistics, standard
     /// curves and relative quantification (ΔΔCt).
     /// </summary>
-    public static class CtAnalyzer
+    internal static class CtAnalyzer
     {
         /// <summary>
         /// 1-based cycles of the baseline window when the baseline is automatic (clipped to the curve).
