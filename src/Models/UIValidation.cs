@@ -18,13 +18,14 @@ namespace PellaRa.BridaRa.View.Models
                 return true;
             }
             List<string> Names = new List<string>();
-            foreach (DetectorDisplayViewModels detector in Detectors)
+            // A detector with several assays has several rows; each detector is compared once.
+            foreach (var detector in Detectors.Select(d => d.Detector).Distinct())
             {
-                if (Names.Contains(detector.Detector.Name))
+                if (Names.Contains(detector.Name))
                 {
                     return false;
                 }
-                Names.Add(detector.Detector.Name);
+                Names.Add(detector.Name);
             }
             return true;
         }

@@ -103,6 +103,19 @@ namespace PellaRa.BridaRa.View.Tests
         }
 
         [Fact]
+        public void TargetWithTwoAssaysIsNoDuplicateName()
+        {
+            var exp = NewExperiment();
+            var detector = ExperimentEditor.CreateDetector(exp);
+            detector.Assays.Add(new Assay { Dye = exp.Dye_Collection[1], TubeName = "Tube1" });
+            exp.Detector_Collection.Add(detector);
+            var rows = new BaseInfoViewModel(new ExperimentWrap(exp)).Detectors;
+
+            Assert.Same(rows[0].Detector, rows[1].Detector);
+            Assert.True(UIValidation.CheckTargetNameValid(rows));
+        }
+
+        [Fact]
         public void TubeRenameIsReportedWithTheOldAssay()
         {
             BaseInfoViewModel baseInfo;
@@ -237,15 +250,17 @@ namespace PellaRa.BridaRa.View.Tests
         }
 
         [Fact]
-        public void ClonedPositiveControlKeepsItsNormalizedQuantity()
+        public void ClonedStandardAndPositiveControlKeepTheirNormalizedQuantity()
         {
             BaseInfoViewModel baseInfo;
             WithDetector(out baseInfo);
             var target = new TargetSelectViewModel(baseInfo.Detectors[0]) { TaskType = AssayTaskType.Pos, Quantity = 12345.67 };
-            var standard = new TargetSelectViewModel(baseInfo.Detectors[0]) { TaskType = AssayTaskType.Standard, Quantity = 5 };
+            var standard = new TargetSelectViewModel(baseInfo.Detectors[0]) { TaskType = AssayTaskType.Standard, Quantity = 98765.4 };
+            var unknown = new TargetSelectViewModel(baseInfo.Detectors[0]) { TaskType = AssayTaskType.NoneUnknown, Quantity = 5 };
 
             Assert.Equal(12350, target.Clone(null).Quantity);
-            Assert.Equal(0, standard.Quantity);
+            Assert.Equal(98770, standard.Clone(null).Quantity);
+            Assert.Equal(0, unknown.Quantity);
             Assert.Equal("Positive Control", target.TaskName);
             Assert.Equal(0, ConcentrationHelper.NormalizeConcentration(double.NaN));
             Assert.Equal(0, ConcentrationHelper.NormalizeConcentration(-1));

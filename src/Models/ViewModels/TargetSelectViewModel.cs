@@ -215,9 +215,9 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
             get { return _quantity; }
             set
             {
-                // Only positive-control tasks keep a known concentration; any other task type
-                // stores 0. Set TaskType before Quantity, or a value assigned first is lost.
-                var r = this.TaskType == AssayTaskType.Pos ? ConcentrationHelper.NormalizeConcentration(value) : 0;
+                // Only standard and positive-control tasks keep a known concentration; any other
+                // task type stores 0. Set TaskType before Quantity, or a value set first is lost.
+                var r = this.TaskType == AssayTaskType.Standard || this.TaskType == AssayTaskType.Pos ? ConcentrationHelper.NormalizeConcentration(value) : 0;
                 // Exact double comparison, so the event fires only when the normalized value
                 // really differs.
                 if (_quantity == r) return;
@@ -250,7 +250,7 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
 
         /// <summary>
         /// Shares the same DetectorDisplayViewModels as the source. TaskType is set before Quantity
-        /// in the initializer, so a positive control keeps its concentration.
+        /// in the initializer, so a standard or positive control keeps its concentration.
         /// </summary>
         public TargetSelectViewModel Clone(WellViewModel wvm)
         {

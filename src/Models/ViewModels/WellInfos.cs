@@ -116,8 +116,8 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
                         //在哪一行插入
                         int idx = -1;
                         // Walks backwards through this well's rows, stepping past any with a
-                        // higher channel, so the new row is inserted near the spot that keeps the
-                        // rows in channel order.
+                        // higher channel, and inserts after the row it stops on, or before it when
+                        // that row's channel is higher, so the rows stay in channel order.
                         for (int j = Count - 1; j >= 0; j--)
                         {
                             WellInfoViewModel wtvm = this[j];
@@ -125,7 +125,7 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
                             {
                                 if (j == 0)
                                 {
-                                    idx = j;
+                                    idx = wtvm.Target.GetChannel() > tsvm.GetChannel() ? j : j + 1;
                                     break;
                                 }
                                 var wtvmPrev = this[j - 1];
@@ -137,7 +137,7 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
                                 }
                                 else
                                 {
-                                    idx = j;
+                                    idx = wtvm.Target.GetChannel() > tsvm.GetChannel() ? j : j + 1;
                                     break;
                                 }
                             }

@@ -137,7 +137,7 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
                         TargetSelectViewModel tsvm = new TargetSelectViewModel(detector);
                         tsvm.TaskType = assay.TaskType;
                         // TaskType is assigned first because the Quantity setter keeps a
-                        // concentration only for positive controls.
+                        // concentration only for standards and positive controls.
                         tsvm.Quantity = assay.KnownConcentration;
                         tsvm.Well = this;
                         Targets.Add(tsvm);
