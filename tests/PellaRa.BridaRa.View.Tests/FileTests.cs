@@ -81,6 +81,52 @@ namespace PellaRa.BridaRa.View.Tests
             Assert.Same(opened.Run_Program, opened.RunInfo.Program);
         }
 
+        /// <summary>
+        /// Gives the experiment 40 cycles read on both channels, well w rising by 50 a cycle from
+        /// cycle 25 - w, analyses it, saves it and opens it again.
+        /// </summary>
+        private Experiment AnalyseSaveAndOpen(Experiment e)
+        {
+            e.RawData = Enumerable.Range(1, 40).Select(c => new RawFlrData
+            {
+                CycleIndex = c,
+                Intensities = Enumerable.Repeat(Enumerable.Range(0, 6).Select(w => 100 + Math.Max(0, 50.0 * (c - 25 + w))).ToArray(), 2).ToArray()
+            }).ToList();
+            e.Analysis.Setting.CtSetting.AssaySettings[0].AutomaticBaseline = true;
+            UIServiceDataProvider.Analyze(e);
+            string path = Path.Combine(_dir, "analysed.pcr");
+            UIServiceDataProvider.SaveExperiment(e, path);
+            return UIServiceDataProvider.OpenExperiment(path);
+        }
+
+        [Fact]
+        public void AnalysedExperimentKeepsTheStandardCurveOfEachAssay()
+        {
+            var e = NewExperiment("Run 1", 2, 3);
+            var opened = AnalyseSaveAndOpen(e);
+
+            var curves = opened.Analysis.Result.StdCurveResults;
+            var assays = opened.Detector_Collection[0].Assays;
+            // GAPDH-1's standards 2 and 4 cross its threshold of 0.2 at cycles 23.004 and 21.004.
+            Assert.Equal(-2 / Math.Log10(2), curves[assays[0]].Slop, 9);
+            Assert.Equal(25.004, curves[assays[0]].Intercept, 9);
+            Assert.Equal(e.Analysis.Result.StdCurveResults[e.Detector_Collection[0].Assays[1]].Intercept, curves[assays[1]].Intercept);
+            Assert.Equal(2, curves.Count);
+        }
+
+        [Fact]
+        public void AnalysedExperimentKeepsItsAmplificationCurves()
+        {
+            var opened = AnalyseSaveAndOpen(NewExperiment("Run 1", 2, 3));
+
+            // Well 5, of GAPDH-2 on the second channel, is flat at 100 up to cycle 20 and reads 600 at cycle 30.
+            var curve = opened.Analysis.CtData.GetIntensities(1, 5);
+            Assert.Equal(40, curve.Length);
+            Assert.Equal(100, curve[19]);
+            Assert.Equal(600, curve[29]);
+            Assert.Equal(6, opened.Analysis.CtData.Intensities.Count);
+        }
+
         [Fact]
         public void AndroidFormHoldsTheSetup()
         {

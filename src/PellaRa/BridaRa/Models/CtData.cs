@@ -1,5 +1,5 @@
-using System;
 using System.Collections.Generic;
+using Newtonsoft.Json;
 
 namespace PellaRa.BridaRa.Models
 {
@@ -8,7 +8,11 @@ namespace PellaRa.BridaRa.Models
     /// </summary>
     public class CtData
     {
-        private readonly Dictionary<Tuple<int, int>, double[]> _curves = new Dictionary<Tuple<int, int>, double[]>();
+        /// <summary>
+        /// Written to the experiment file, so that an opened experiment shows its curves.
+        /// </summary>
+        [JsonProperty("Curves")]
+        private readonly Dictionary<(int, int), double[]> _curves = new Dictionary<(int, int), double[]>();
 
         public ICollection<double[]> Intensities
         {
@@ -21,12 +25,12 @@ namespace PellaRa.BridaRa.Models
         public double[] GetIntensities(int channelIndex, int wellIndex)
         {
             double[] curve;
-            return _curves.TryGetValue(Tuple.Create(channelIndex, wellIndex), out curve) ? curve : null;
+            return _curves.TryGetValue((channelIndex, wellIndex), out curve) ? curve : null;
         }
 
         public void SetIntensities(int channelIndex, int wellIndex, double[] curve)
         {
-            _curves[Tuple.Create(channelIndex, wellIndex)] = curve;
+            _curves[(channelIndex, wellIndex)] = curve;
         }
     }
 }

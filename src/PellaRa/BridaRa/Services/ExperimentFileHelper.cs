@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -10,7 +13,8 @@ namespace PellaRa.BridaRa.Services
     /// <summary>
     /// Reads and writes experiment files: JSON holding a file type and the experiment. Objects
     /// met twice (an assay in a detector and in a well task, a detector behind its assays, a
-    /// stage behind its steps) are written once and referred to by id after that.
+    /// stage behind its steps) are written once and referred to by id after that; the standard
+    /// curves are keyed by the ids of their assays.
     /// </summary>
     public static class ExperimentFileHelper
     {
@@ -23,7 +27,8 @@ namespace PellaRa.BridaRa.Services
         private static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
         {
             PreserveReferencesHandling = PreserveReferencesHandling.Objects,
-            ContractResolver = new SettablePropertiesResolver()
+            ContractResolver = new SettablePropertiesResolver(),
+            Converters = { new StdCurveResultsConverter() }
         };
 
         public static void Save(string path, Experiment e)
@@ -85,10 +90,16 @@ namespace PellaRa.BridaRa.Services
         /// <summary>
         /// Keeps the properties that have a setter, public or not; computed ones are left out.
         /// Get-only collections made by a constructor (Detector.Assays, RunStage.Steps) are
-        /// filled in place, so they set their items' back-references themselves.
+        /// filled in place, so they set their items' back-references themselves. The curves of
+        /// CtData, keyed by channel and well, are written as a list of key and value pairs.
         /// </summary>
         private class SettablePropertiesResolver : DefaultContractResolver
         {
+            protected override JsonContract CreateContract(Type objectType)
+            {
+                return objectType == typeof(Dictionary<(int, int), double[]>) ? CreateArrayContract(objectType) : base.CreateContract(objectType);
+            }
+
             protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
             {
                 var property = base.CreateProperty(member, memberSerialization);
@@ -96,6 +107,39 @@ namespace PellaRa.BridaRa.Services
                 if (info != null && info.GetSetMethod(true) == null)
                     property.Ignored = true;
                 return property;
+            }
+        }
+
+        /// <summary>
+        /// Writes the standard curves as an object whose property names are the ids of their
+        /// assays, which the plate and the targets have written before. The curve of an assay that
+        /// the experiment no longer holds is left out.
+        /// </summary>
+        private class StdCurveResultsConverter : JsonConverter
+        {
+            public override bool CanConvert(Type objectType)
+            {
+                return objectType == typeof(Dictionary<Assay, StandardCurveResult>);
+            }
+
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+            {
+                writer.WriteStartObject();
+                foreach (var curve in (Dictionary<Assay, StandardCurveResult>)value)
+                {
+                    if (!serializer.ReferenceResolver.IsReferenced(serializer, curve.Key)) continue;
+                    writer.WritePropertyName(serializer.ReferenceResolver.GetReference(serializer, curve.Key));
+                    serializer.Serialize(writer, curve.Value);
+                }
+                writer.WriteEndObject();
+            }
+
+            public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+            {
+                var curves = new Dictionary<Assay, StandardCurveResult>();
+                foreach (var p in JObject.Load(reader).Properties().Where(p => p.Name != "$id"))
+                    curves.Add((Assay)serializer.ReferenceResolver.ResolveReference(serializer, p.Name), p.Value.ToObject<StandardCurveResult>(serializer));
+                return curves;
             }
         }
     }
