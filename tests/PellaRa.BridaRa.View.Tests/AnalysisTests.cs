@@ -4,6 +4,7 @@ using PellaRa.BridaRa.Models;
 using PellaRa.BridaRa.View.Controllers.DataProvider;
 using PellaRa.BridaRa.View.Models.Models;
 using PellaRa.BridaRa.View.Models.ViewModels;
+using PellaRa.BridaRa.View.Models.ViewModels.Analysis;
 using Xunit;
 
 namespace PellaRa.BridaRa.View.Tests
@@ -123,18 +124,94 @@ namespace PellaRa.BridaRa.View.Tests
             Assert.Empty(result.RqResult.SdResults);
         }
 
+        [Fact]
+        public void ANewTargetGetsAnAutomaticSettingWhoseThresholdTheNextAnalysisUses()
+        {
+            var exp = NewExperiment();
+            var t = AddDetector(exp, "T", 1, null);
+            SetWell(exp, 0, "u", t, AssayTaskType.NoneUnknown, 0, 20);
+
+            UIServiceDataProvider.Analyze(exp);
+            var editor = new CtAnalysisSettingViewModel(exp, exp.Analysis.Setting.CtSetting);
+            var row = editor.DetectorCtSettings.Single();
+            Assert.True(row.AutomaticThreshold && row.AutomaticBaseline);
+            Assert.Equal(20, exp.Analysis.Result.GetWcResult(0, 0).Ct, 9);
+            row.AutomaticThreshold = false;
+            row.Threshold = 25;
+            editor.Save();
+            UIServiceDataProvider.Analyze(exp);
+
+            Assert.Equal(20.5, exp.Analysis.Result.GetWcResult(0, 0).Ct, 9);
+        }
+
+        [Fact]
+        public void AUsedStageThatIsNoLongerACycleStageIsPassedOver()
+        {
+            var exp = NewExperiment();
+            var t = AddDetector(exp, "T", 1, 25);
+            SetWell(exp, 0, "u", t, AssayTaskType.NoneUnknown, 0, 20);
+            var runMethod = new RunMethodViewModel(new ExperimentWrap(exp));
+            runMethod.RunStages.Add(UIServiceDataProvider.CreateDefalutRunStage(exp, RunStageType.Melt));
+            runMethod.RunStages.RemoveAt(0);
+            exp.RawData.ForEach(r => r.StageIndex = 0);
+
+            UIServiceDataProvider.Analyze(exp);
+
+            // The setting still names stage 1, now the melt stage.
+            Assert.Equal(new[] { 1 }, exp.Analysis.Setting.CtSetting.UsedStages);
+            Assert.Equal(20.5, exp.Analysis.Result.GetWcResult(0, 0).Ct, 9);
+        }
+
+        [Fact]
+        public void AWellWithoutASampleIsAReplicateOfItsOwnOutsideTheRelativeQuantity()
+        {
+            var exp = NewExperiment();
+            var t = AddDetector(exp, "T", 1, 25);
+            var g = AddDetector(exp, "G", 2, 25);
+            exp.Analysis.Setting.RqSetting.EndogenousControlDetectors = new[] { "G" };
+            exp.Analysis.Setting.RqSetting.ReferenceSampleId = "ref";
+            SetWell(exp, 0, "ref", t, AssayTaskType.NoneUnknown, 0, 24);
+            SetWell(exp, 0, "ref", g, AssayTaskType.NoneUnknown, 0, 20);
+            SetWell(exp, 1, null, t, AssayTaskType.NoneUnknown, 0, 20);
+            SetWell(exp, 1, null, g, AssayTaskType.NoneUnknown, 0, 20);
+            SetWell(exp, 2, "", t, AssayTaskType.NoneUnknown, 0, 23);
+
+            UIServiceDataProvider.Analyze(exp);
+
+            var result = exp.Analysis.Result;
+            Assert.Equal(20.5, exp.GetCtScResult(result.GetWcResult(1, 0)).CtMean, 9);
+            Assert.Equal(23.5, exp.GetCtScResult(result.GetWcResult(2, 0)).CtMean, 9);
+            Assert.Equal("ref", result.RqResult.SdResults.Single().SampleId);
+        }
+
+        [Fact]
+        public void SCurveFittingReadsTheCtFromTheFittedSigmoid()
+        {
+            var exp = NewExperiment();
+            var t = AddDetector(exp, "T", 1, 25);
+            SetWell(exp, 0, "u", t, AssayTaskType.NoneUnknown, 0, null);
+            Func<int, double> sigmoid = x => 1000 / (1 + Math.Exp(-(x - 25) / 2.0));
+            for (int c = 0; c < Cycles; c++)
+                exp.RawData[c].Intensities[0][0] += sigmoid(c + 1);
+            var editor = new CtAnalysisSettingViewModel(exp, exp.Analysis.Setting.CtSetting) { IsSCurveFittingEnabled = true };
+            editor.Save();
+
+            UIServiceDataProvider.Analyze(exp);
+
+            // The sigmoid less its mean over cycles 3 to 15 crosses 25 where it is 25 above that mean;
+            // the straight line between cycles 17 and 18 would cross 0.05 cycles earlier.
+            double baseline = Enumerable.Range(3, 13).Average(sigmoid);
+            Assert.Equal(25 - 2 * Math.Log(1000 / (baseline + 25) - 1), exp.Analysis.Result.GetWcResult(0, 0).Ct, 6);
+        }
+
         /// <summary>
-        /// A 2x6 plate, one 40-cycle stage on two channels, every reading at 100.
+        /// A 2x6 plate as the editor makes it, its cycle stage read on two channels, every reading at 100.
         /// </summary>
         private static Experiment NewExperiment()
         {
-            var exp = new Experiment { Plate = new Plate { PlateType = new PlateType(2, 6) } };
-            for (short i = 0; i < 12; i++)
-                exp.Plate.Wells.Add(new Well(i) { Plate = exp.Plate });
-            exp.Run_Program.Stages.Add(new RunStage { StageType = RunStageType.Cycle, CycleCount = Cycles });
+            var exp = UIServiceDataProvider.GetNewExperiment(ExperimentType.Standard, new PlateType(2, 6));
             for (int c = 0; c < Cycles; c++)
-                exp.RawData.Add(new RawFlrData { CycleIndex = c, Intensities = new[] { Flat(), Flat() } });
-            exp.Analysis.Setting = new AnalysisSetting();
+                exp.RawData.Add(new RawFlrData { StageIndex = 1, CycleIndex = c, Intensities = new[] { Flat(), Flat() } });
             return exp;
         }
 
@@ -144,16 +221,16 @@ namespace PellaRa.BridaRa.View.Tests
         }
 
         /// <summary>
-        /// A target with one assay on a 1-based channel, its threshold set by hand.
+        /// A target with one assay on a 1-based channel, its threshold set by hand (none: no setting).
         /// </summary>
-        private static Assay AddDetector(Experiment exp, string name, byte channel, double threshold)
+        private static Assay AddDetector(Experiment exp, string name, byte channel, double? threshold)
         {
             var detector = new Detector { Name = name };
             detector.Assays.Add(new Assay { Name = name, Dye = new Dye("Dye" + channel, channel, false) });
             exp.Detector_Collection.Add(detector);
-            exp.Analysis.Setting.CtSetting.AssaySettings.Add(new CtAssayAnalysisSetting
+            if (threshold != null) exp.Analysis.Setting.CtSetting.AssaySettings.Add(new CtAssayAnalysisSetting
             {
-                DetectorName = name, ChannelIndex = (byte)(channel - 1), Threshold = threshold, AutomaticBaseline = true
+                DetectorName = name, ChannelIndex = (byte)(channel - 1), Threshold = threshold.Value, AutomaticBaseline = true
             });
             return detector.Assays[0];
         }

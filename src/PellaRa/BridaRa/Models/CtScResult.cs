@@ -1,7 +1,8 @@
 namespace PellaRa.BridaRa.Models
 {
     /// <summary>
-    /// Statistics over the replicates of one sample, assay and task.
+    /// Statistics over the replicates of one sample, assay and task, or over one well without a
+    /// sample.
     /// </summary>
     public class CtScResult
     {
@@ -10,6 +11,11 @@ namespace PellaRa.BridaRa.Models
         public Assay Assay { get; set; }
 
         public AssayTaskType TaskType { get; set; }
+
+        /// <summary>
+        /// The well of a result of a well without a sample; null for a sample's replicates.
+        /// </summary>
+        public int? WellIndex { get; set; }
 
         public string DetectorName { get; set; }
 

@@ -258,7 +258,8 @@ namespace PellaRa.BridaRa.Models
         }
 
         /// <summary>
-        /// The replicate result of the sample, assay and task behind a well's Ct result, or null.
+        /// The replicate result of the sample, assay and task behind a well's Ct result (the well's own
+        /// for a well without a sample), or null.
         /// </summary>
         public CtScResult GetCtScResult(CtWcResult wcResult)
         {
@@ -267,6 +268,8 @@ namespace PellaRa.BridaRa.Models
             if (well == null) return null;
             var task = well.FindAssayTasks(t => t.Assay != null && t.ChannelIndex == wcResult.ChannelIndex).FirstOrDefault();
             if (task == null) return null;
+            if (string.IsNullOrEmpty(well.SampleId))
+                return Analysis.Result.ScResults.FirstOrDefault(r => r.WellIndex == well.WellIndex && r.Assay == task.Assay && r.TaskType == task.TaskType);
             return Analysis.Result.ScResults.Find(well.SampleId, task.Assay, task.TaskType);
         }
     }

@@ -23,7 +23,7 @@ namespace PellaRa.BridaRa.Services
 
         /// <summary>
         /// The one Ct algorithm that Analyze implements: threshold crossing of the baseline-subtracted
-        /// curve.
+        /// curve, or of the sigmoid fitted to it with S-curve fitting.
         /// </summary>
         public CtAnalysisAlgInfo[] GetCtAlgorithmInfos(Experiment experiment)
         {

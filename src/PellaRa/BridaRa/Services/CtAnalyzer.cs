@@ -35,9 +35,11 @@ namespace PellaRa.BridaRa.Services
                 AnalyzeAssay(assayTasks.Key, assayTasks.ToList(), readings, setting.CtSetting, result, ctData, automatic);
             }
 
-            // Replicates: the analysed wells of one sample, assay and task.
-            var replicates = wellTasks.Where(x => !x.Item1.Omit && !string.IsNullOrEmpty(x.Item1.SampleId))
-                .GroupBy(x => Tuple.Create(x.Item1.SampleId, x.Item2.Assay, x.Item2.TaskType));
+            // Replicates: the analysed wells of one sample, assay and task; a well without a sample is
+            // a replicate group of its own.
+            var replicates = wellTasks.Where(x => !x.Item1.Omit)
+                .GroupBy(x => Tuple.Create(x.Item1.SampleId, x.Item2.Assay, x.Item2.TaskType,
+                    string.IsNullOrEmpty(x.Item1.SampleId) ? x.Item1.WellIndex : (int?)null));
             foreach (var group in replicates)
             {
                 var wcs = group.Select(x => FindWcResult(result, x.Item1, x.Item2.Assay)).ToList();
@@ -48,6 +50,7 @@ namespace PellaRa.BridaRa.Services
                     SampleId = group.Key.Item1,
                     Assay = group.Key.Item2,
                     TaskType = group.Key.Item3,
+                    WellIndex = group.Key.Item4,
                     DetectorName = group.Key.Item2.Detector.Name,
                     CtMean = Mean(cts),
                     CtSD = StdDev(cts),
@@ -60,27 +63,39 @@ namespace PellaRa.BridaRa.Services
         }
 
         /// <summary>
-        /// The readings of the stages the Ct setting uses, in stage and cycle order; with no stage set,
-        /// those of the run program's cycle stages.
+        /// The readings of the cycle stages the Ct setting uses, in stage and cycle order; when it uses
+        /// none (no stage set, or only stages that are no longer cycle stages), those of the run
+        /// program's cycle stages.
         /// </summary>
         private static List<RawFlrData> GetReadings(Experiment exp, CtAnalysisSetting setting)
         {
-            var stages = setting.UsedStages != null && setting.UsedStages.Length > 0 ? setting.UsedStages
-                : Enumerable.Range(0, exp.Run_Program.Stages.Count).Where(i => exp.Run_Program.Stages[i].StageType == RunStageType.Cycle).ToArray();
+            var cycleStages = Enumerable.Range(0, exp.Run_Program.Stages.Count).Where(i => exp.Run_Program.Stages[i].StageType == RunStageType.Cycle).ToArray();
+            var stages = (setting.UsedStages ?? new int[0]).Where(cycleStages.Contains).ToArray();
+            if (stages.Length == 0) stages = cycleStages;
             return exp.RawData.Where(r => stages.Contains(r.StageIndex))
                 .OrderBy(r => Array.IndexOf(stages, (int)r.StageIndex)).ThenBy(r => r.CycleIndex).ToList();
         }
 
         /// <summary>
         /// Ct of each well of one assay, its standard curve and the concentrations it gives. Omitted wells
-        /// and wells without readings get a result with no Ct.
+        /// and wells without readings get a result with no Ct. An assay without a setting gets one with
+        /// an automatic threshold and baseline.
         /// </summary>
         private static void AnalyzeAssay(Assay assay, List<Tuple<Well, AssayTask>> wellTasks, List<RawFlrData> readings,
             CtAnalysisSetting ctSetting, AnalysisResult result, CtData ctData, bool automatic)
         {
             int channel = assay.ChannelIndex;
             var assaySetting = ctSetting.AssaySettings.FirstOrDefault(s => s.DetectorName == assay.Detector.Name && s.ChannelIndex == channel);
-            bool autoBaseline = automatic || assaySetting == null || assaySetting.AutomaticBaseline;
+            if (assaySetting == null)
+            {
+                assaySetting = new CtAssayAnalysisSetting
+                {
+                    DetectorName = assay.Detector.Name, ChannelIndex = (byte)channel, AutomaticThreshold = true,
+                    AutomaticBaseline = true, BaselineStart = AutoBaselineStart, BaselineEnd = AutoBaselineEnd
+                };
+                ctSetting.AssaySettings.Add(assaySetting);
+            }
+            bool autoBaseline = automatic || assaySetting.AutomaticBaseline;
             int baselineStart = autoBaseline ? AutoBaselineStart : assaySetting.BaselineStart;
             int baselineEnd = autoBaseline ? AutoBaselineEnd : assaySetting.BaselineEnd;
 
@@ -110,11 +125,14 @@ namespace PellaRa.BridaRa.Services
                 curves.Add(Tuple.Create(wc, curve.Select(v => v - baseline).ToArray()));
             }
 
-            bool autoThreshold = automatic || assaySetting == null || assaySetting.AutomaticThreshold;
+            bool autoThreshold = automatic || assaySetting.AutomaticThreshold;
             double threshold = autoThreshold ? NoiseFactor * Mean(noise) : assaySetting.Threshold;
             foreach (var c in curves)
             {
-                c.Item1.Ct = FirstCrossing(c.Item2, threshold);
+                // With S-curve fitting the Ct is read from the sigmoid fitted to the curve; a curve whose
+                // fit does not converge is read as it is.
+                var sigmoid = ctSetting.IsSCurveFittingEnabled ? FitSigmoid(c.Item2) : null;
+                c.Item1.Ct = sigmoid != null ? SigmoidCrossing(sigmoid, c.Item2.Length, threshold) : FirstCrossing(c.Item2, threshold);
             }
 
             // Standard curve: least squares of Ct on log10 of the known concentration. Standards keep
@@ -150,6 +168,91 @@ namespace PellaRa.BridaRa.Services
         }
 
         /// <summary>
+        /// The four-parameter sigmoid a + b / (1 + e^(-(x - c) / d)) of the 1-based cycle x, fitted to the
+        /// curve by least squares (Levenberg-Marquardt), as { a, b, c, d }; null when the fit does not
+        /// converge.
+        /// </summary>
+        private static double[] FitSigmoid(double[] curve)
+        {
+            double min = curve.Min(), max = curve.Max();
+            var p = new[] { min, max - min, Array.FindIndex(curve, v => v >= (min + max) / 2) + 1.0, 1 };
+            double lambda = 1e-3, error = SigmoidError(curve, p);
+            for (int iteration = 0; iteration < 200; iteration++)
+            {
+                // Normal equations of the Gauss-Newton step, their diagonal raised by lambda.
+                var a = new double[4, 5];
+                for (int i = 0; i < curve.Length; i++)
+                {
+                    double x = i + 1, s = 1 / (1 + Math.Exp(-(x - p[2]) / p[3]));
+                    var g = new[] { 1, s, -p[1] * s * (1 - s) / p[3], -p[1] * s * (1 - s) * (x - p[2]) / (p[3] * p[3]) };
+                    for (int j = 0; j < 4; j++)
+                    {
+                        for (int k = 0; k < 4; k++) a[j, k] += g[j] * g[k];
+                        a[j, 4] += g[j] * (curve[i] - p[0] - p[1] * s);
+                    }
+                }
+                for (int j = 0; j < 4; j++) a[j, j] *= 1 + lambda;
+                var step = Solve(a);
+                if (step == null) return null;
+                if (step.Select((v, j) => Math.Abs(v) <= 1e-9 * (1 + Math.Abs(p[j]))).All(small => small)) return p;
+                var next = p.Select((v, j) => v + step[j]).ToArray();
+                double nextError = SigmoidError(curve, next);
+                if (nextError < error)
+                {
+                    p = next;
+                    error = nextError;
+                    lambda /= 10;
+                }
+                else lambda *= 10;
+            }
+            return null;
+        }
+
+        private static double SigmoidError(double[] curve, double[] p)
+        {
+            return curve.Select((v, i) => Math.Pow(v - p[0] - p[1] / (1 + Math.Exp(-(i + 1 - p[2]) / p[3])), 2)).Sum();
+        }
+
+        /// <summary>
+        /// The solution of the n x n system whose right-hand side is the last column of a (Gaussian
+        /// elimination, a is changed); null when it is singular.
+        /// </summary>
+        private static double[] Solve(double[,] a)
+        {
+            int n = a.GetLength(0);
+            for (int j = 0; j < n; j++)
+            {
+                int pivot = Enumerable.Range(j, n - j).OrderByDescending(r => Math.Abs(a[r, j])).First();
+                if (a[pivot, j] == 0) return null;
+                for (int k = 0; k <= n; k++)
+                {
+                    double t = a[j, k];
+                    a[j, k] = a[pivot, k];
+                    a[pivot, k] = t;
+                }
+                for (int r = j + 1; r < n; r++)
+                {
+                    double f = a[r, j] / a[j, j];
+                    for (int k = j; k <= n; k++) a[r, k] -= f * a[j, k];
+                }
+            }
+            var x = new double[n];
+            for (int j = n - 1; j >= 0; j--)
+                x[j] = (a[j, n] - Enumerable.Range(j + 1, n - j - 1).Sum(k => a[j, k] * x[k])) / a[j, j];
+            return x;
+        }
+
+        /// <summary>
+        /// The 1-based cycle where the sigmoid { a, b, c, d } takes the threshold; 0 when that lies outside
+        /// the curve's cycles or nowhere.
+        /// </summary>
+        private static double SigmoidCrossing(double[] p, int cycles, double threshold)
+        {
+            double ct = p[2] - p[3] * Math.Log(p[1] / (threshold - p[0]) - 1);
+            return ct >= 1 && ct <= cycles ? ct : 0;
+        }
+
+        /// <summary>
         /// Ct = Slop * x + Intercept over the standards; null with fewer than two standards or a single
         /// concentration.
         /// </summary>
@@ -178,7 +281,8 @@ namespace PellaRa.BridaRa.Services
         /// <summary>
         /// ΔΔCt: ΔCt of each sample and target against the mean of the endogenous controls in that sample,
         /// then against the reference sample's ΔCt of the target; RQ = 2^-ΔΔCt, Max and Min one ΔCt SD
-        /// either side. Nothing without an endogenous control or a reference sample.
+        /// either side. Nothing without an endogenous control or a reference sample; wells without a
+        /// sample take no part.
         /// </summary>
         private static void Quantify(Experiment exp, RqAnalysisSetting setting, AnalysisResult result)
         {
@@ -187,7 +291,7 @@ namespace PellaRa.BridaRa.Services
             string reference = exp.GetReferenceSampleId();
             if (string.IsNullOrEmpty(reference)) return;
 
-            var valid = result.ScResults.Where(s => s.CtMean > 0).ToList();
+            var valid = result.ScResults.Where(s => s.CtMean > 0 && s.WellIndex == null).ToList();
             var deltas = new List<RqSdResult>();
             foreach (var group in valid.Where(s => !controls.Contains(s.DetectorName)).GroupBy(s => Tuple.Create(s.SampleId, s.DetectorName)))
             {
