@@ -83,6 +83,38 @@ namespace PellaRa.BridaRa.View.Tests
         }
 
         [Fact]
+        public void MeltDerivativeRowsAreLabelledWithTheirOwnTemperatures()
+        {
+            var exp = NewExperiment(ExperimentType.Standard);
+            UIServiceDataProvider.Analyze(exp);
+            string folder = TempPath("");
+
+            new DefaultExcelServiceImpl(false).ExportCommonExperimentData(exp, ExperExportItems.MeltDerData, ExperExportWellArrangeMethod.Default, false, 1, folder);
+
+            // Rows 0.1 degrees apart from 70 to 90; GeneA's -dF/dT peaks at its tm of 80 with 1000/4.
+            var sheet = Read(Path.Combine(folder, "2", "Run 1-Melt Derivative Data.xls")).GetSheet("FAM");
+            Assert.Equal(90, sheet.GetRow(sheet.LastRowNum).GetCell(1).NumericCellValue);
+            var peak = Enumerable.Range(1, sheet.LastRowNum).Select(sheet.GetRow).OrderBy(r => r.GetCell(2).NumericCellValue).Last();
+            Assert.Equal(80, peak.GetCell(1).NumericCellValue);
+            Assert.Equal(250, peak.GetCell(2).NumericCellValue, 0);
+        }
+
+        [Fact]
+        public void HrmRawDerivativeIsReadAtTheReadingsTemperature()
+        {
+            var exp = NewExperiment(ExperimentType.HRM);
+            UIServiceDataProvider.Analyze(exp);
+            string folder = TempPath("");
+
+            new DefaultExcelServiceImpl(false).ExportCommonExperimentData(exp, ExperExportItems.HRMRaw, ExperExportWellArrangeMethod.Default, false, folder);
+
+            // GeneA's -dF/dT at its tm of 80 degrees is 1000/4.
+            var sheet = Read(Path.Combine(folder, "Run 1.xls")).GetSheet("HRM Raw Data");
+            var row = Enumerable.Range(1, sheet.LastRowNum).Select(sheet.GetRow).First(r => r.GetCell(0).StringCellValue == "A1" && r.GetCell(1).NumericCellValue == 80);
+            Assert.Equal(250, row.GetCell(3).NumericCellValue, 0);
+        }
+
+        [Fact]
         public void ARunProgramSheetThatComesLastIsWritten()
         {
             var exp = NewExperiment(ExperimentType.Standard);

@@ -82,12 +82,29 @@ namespace PellaRa.BridaRa.View.Tests
             var wc = assayResult.WcResults.Single();
             Assert.Equal(60, wc.StartTemp);
             Assert.Equal(71, wc.Intensities.Length);
-            Assert.Equal(701, wc.Derivatives.Length);
-            // Reading 45 (82.5 degrees) lines up with derivative 450.
-            Assert.Equal(1000 / 3.2 / Math.Pow(Math.Cosh(0.2 / 1.6), 2), wc.Derivatives[450], 1.0);
+            // Derivatives 0.1 degrees apart: reading 45 (82.5 degrees) lines up with derivative 225.
+            Assert.Equal(351, wc.Derivatives.Length);
+            Assert.Equal(1000 / 3.2 / Math.Pow(Math.Cosh(0.2 / 1.6), 2), wc.Derivatives[225], 1.0);
             Assert.Equal(1, wc.ValidPeakCount);
             Assert.Equal(82.3, wc.Peaks[0].Temp, 1);
             Assert.Equal(312.5, wc.Peaks[0].Derivative, 1.0);
+        }
+
+        [Fact]
+        public void ACleanSingleMeltCurveHasOneValidPeak()
+        {
+            var exp = NewExperiment(ExperimentType.Standard, 1);
+            AddTarget(exp, "T", 1);
+            // A sharp fall at 84 degrees, flat tails on the editor's 0.3 degree step; -dF/dT peaks at 1000/(4*0.5).
+            AddStage(exp, RunStageType.Melt, Range(60, 0.3, 118), (c, w, t) => 100 + 1000 / (1 + Math.Exp((t - 84) / 0.5)));
+
+            UIServiceDataProvider.Analyze(exp);
+
+            var wc = exp.Analysis.Result.MeltResult.AssayResults.Find("T", 0).WcResults.Single();
+            Assert.Equal(1, wc.ValidPeakCount);
+            var peak = Assert.Single(wc.Peaks);
+            Assert.Equal(84, peak.Temp, 1);
+            Assert.Equal(500, peak.Derivative, 0);
         }
 
         [Fact]

@@ -1653,8 +1653,9 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                             if (harmWcResult != null)
                             {
                                 // Rows run for every HRM temperature point, and the melt
-                                // intensities and derivatives at the same index must be at least
-                                // as long.
+                                // intensities at the same index must be at least as long; the
+                                // derivative at the reading's temperature is at the index scaled
+                                // by the grid ratio (derivative points per gap between readings).
                                 for (int i = 0; i < harmWcResult.TempData.Count(); i++)
                                 {
                                     newRow = dt.NewRow();
@@ -1663,7 +1664,7 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                                     {
                                         newRow[I18nHelper.GetMessage("Export.HRM.Temperature")] = harmWcResult.TempData[i].ToString("0.##");
                                         newRow[I18nHelper.GetMessage("Export.HRM.Fluorescence")] = meltWcResult.Intensities[i].ToString("0.##");
-                                        newRow[I18nHelper.GetMessage("Export.HRM.Derivative")] = meltWcResult.Derivatives[i].ToString("0.##");
+                                        newRow[I18nHelper.GetMessage("Export.HRM.Derivative")] = meltWcResult.Derivatives[i * (meltWcResult.Derivatives.Length - 1) / (meltWcResult.Intensities.Length - 1)].ToString("0.##");
                                     }
                                     else
                                     {

@@ -16,8 +16,8 @@ namespace PellaRa.BridaRa.Models
         public double[] Intensities { get; set; }
 
         /// <summary>
-        /// -dF/dT, sampled ten times finer than the readings; first and last points line up
-        /// with the first and last readings.
+        /// -dF/dT, sampled a tenth of the reading step apart, at least 0.1 degrees, with a whole
+        /// number of points per gap; first and last points line up with the first and last readings.
         /// </summary>
         public double[] Derivatives { get; set; }
 

@@ -11,9 +11,15 @@ namespace PellaRa.BridaRa.Services
     internal static class MeltAnalyzer
     {
         /// <summary>
-        /// Derivative points per gap between two readings.
+        /// Derivative points per gap between two readings: the derivatives are a tenth of the
+        /// reading step apart, at least 0.1 degrees, as the Melt Derivative Data export labels
+        /// them. Example: step 0.3 gives 3 points, 0.5 gives 5 and 2 gives 10.
         /// </summary>
-        internal const int DerivativeSteps = 10;
+        internal static int DerivativeSteps(double[] temps)
+        {
+            double step = (temps.Last() - temps.First()) / (temps.Length - 1);
+            return Math.Max(1, (int)Math.Round(step / Math.Max(step / 10, 0.1)));
+        }
 
         /// <summary>
         /// Fills the new result's MeltResult; it stays empty with no melt stage or fewer than two
@@ -100,12 +106,13 @@ namespace PellaRa.BridaRa.Services
         /// </summary>
         internal static double[] FineGrid(double[] temps)
         {
-            int count = (temps.Length - 1) * DerivativeSteps + 1;
+            int steps = DerivativeSteps(temps);
+            int count = (temps.Length - 1) * steps + 1;
             var grid = new double[count];
             for (int j = 0; j < count; j++)
             {
-                int k = Math.Min(j / DerivativeSteps, temps.Length - 2);
-                double b = (j - k * DerivativeSteps) / (double)DerivativeSteps;
+                int k = Math.Min(j / steps, temps.Length - 2);
+                double b = (j - k * steps) / (double)steps;
                 grid[j] = temps[k] + b * (temps[k + 1] - temps[k]);
             }
             return grid;
@@ -132,13 +139,14 @@ namespace PellaRa.BridaRa.Services
             for (int i = n - 2; i > 0; i--)
                 m[i] = d[i] - c[i] * m[i + 1];
 
-            int count = (n - 1) * DerivativeSteps + 1;
+            int steps = DerivativeSteps(x);
+            int count = (n - 1) * steps + 1;
             var derivatives = new double[count];
             for (int j = 0; j < count; j++)
             {
-                int k = Math.Min(j / DerivativeSteps, n - 2);
+                int k = Math.Min(j / steps, n - 2);
                 double h = x[k + 1] - x[k];
-                double b = (j - k * DerivativeSteps) / (double)DerivativeSteps;
+                double b = (j - k * steps) / (double)steps;
                 double a = 1 - b;
                 double slope = (y[k + 1] - y[k]) / h - (3 * a * a - 1) / 6 * h * m[k] + (3 * b * b - 1) / 6 * h * m[k + 1];
                 derivatives[j] = -slope;
@@ -147,7 +155,8 @@ namespace PellaRa.BridaRa.Services
         }
 
         /// <summary>
-        /// Peaks are positive local maxima of the derivative, highest first. While the assay
+        /// Peaks are positive local maxima of the derivative that reach a tenth of the well's
+        /// highest derivative (lower ones are numerical wiggles), highest first. While the assay
         /// setting is Used, a valid peak lies within MinTem..MaxTem, is at least MinTm high, is
         /// MinWidth..MaxWidth wide at half height, and is no closer than PeakSpace to a higher
         /// valid peak; otherwise every peak is valid. Valid peaks come first in Peaks.
@@ -155,10 +164,11 @@ namespace PellaRa.BridaRa.Services
         private static void FindPeaks(MeltWcResult wcResult, double[] grid, MeltAssayAnalysisSetting setting)
         {
             double[] der = wcResult.Derivatives;
+            double floor = 0.1 * der.Max();
             var candidates = new List<KeyValuePair<MeltPeak, double>>();
             for (int j = 1; j < der.Length - 1; j++)
             {
-                if (der[j] <= 0 || der[j] <= der[j - 1] || der[j] < der[j + 1])
+                if (der[j] <= 0 || der[j] < floor || der[j] <= der[j - 1] || der[j] < der[j + 1])
                     continue;
                 // Vertex of the parabola through the three points around the maximum.
                 double curvature = der[j - 1] - 2 * der[j] + der[j + 1];
