@@ -59,7 +59,83 @@ namespace PellaRa.BridaRa.View.Tests
             var s2 = exp.Analysis.Result.RqResult.SdResults.Single(r => r.SampleId == "S2");
             var row = Enumerable.Range(1, rq.LastRowNum).Select(rq.GetRow).Single(r => r.GetCell(0).StringCellValue == "S2");
             Assert.Equal("GeneA", row.GetCell(1).StringCellValue);
+            // S2's one unknown well on GeneA crosses the threshold at 18.5.
+            Assert.Equal(18.5, row.GetCell(2).NumericCellValue);
             Assert.Equal(s2.Avg, row.GetCell(6).NumericCellValue, 2);
+        }
+
+        [Fact]
+        public void CtDataFileHasEachWellsCt()
+        {
+            var exp = NewExperiment(ExperimentType.Standard);
+            UIServiceDataProvider.Analyze(exp);
+            string folder = TempPath("");
+
+            new DefaultExcelServiceImpl(false).ExportCommonExperimentData(exp, ExperExportItems.QuanCtData, ExperExportWellArrangeMethod.Default, false, 1, folder);
+
+            // Rows GeneA, GeneB per well; A4 and A5 (S1) on GeneA rise from cycles 16 and 16.5.
+            var sheet = Read(Path.Combine(folder, "2", "Run 1-Ct Data.xls")).GetSheetAt(0);
+            Assert.Equal(16.5, sheet.GetRow(7).GetCell(6).NumericCellValue);
+            Assert.Equal(17, sheet.GetRow(9).GetCell(6).NumericCellValue);
+            Assert.Equal(16.75, sheet.GetRow(7).GetCell(7).NumericCellValue);
+        }
+
+        [Fact]
+        public void EndPointFileHasTheLastFluorescenceOfEachWellAndDye()
+        {
+            var exp = NewExperiment(ExperimentType.Standard);
+            UIServiceDataProvider.Analyze(exp);
+            string folder = TempPath("");
+
+            new DefaultExcelServiceImpl(false).ExportCommonExperimentData(exp, ExperExportItems.EndPoint, ExperExportWellArrangeMethod.Default, false, 1, folder);
+
+            // A4 at cycle 30: 100 + 50 * (30 - 16) on FAM, 100 + 50 * (30 - 15) on VIC.
+            var sheet = Read(Path.Combine(folder, "2", "Run 1-End Point.xls")).GetSheetAt(0);
+            Assert.Equal("FAM", sheet.GetRow(7).GetCell(2).StringCellValue);
+            Assert.Equal(800, sheet.GetRow(7).GetCell(5).NumericCellValue);
+            Assert.Equal(850, sheet.GetRow(8).GetCell(5).NumericCellValue);
+        }
+
+        [Fact]
+        public void AllelicDiscriminationFileTellsManualFromAutomaticCalls()
+        {
+            var exp = NewExperiment(ExperimentType.SNPs);
+            // One target with GeneA and GeneB as its two allele assays.
+            foreach (var well in exp.Plate.Wells.Where(w => w.Tasks.Count == 2))
+            {
+                well.Tasks[0].AssayTasks.Add(well.Tasks[1].AssayTasks[0]);
+                well.Tasks.RemoveAt(1);
+            }
+            UIServiceDataProvider.Analyze(exp);
+            exp.Analysis.Result.SnpResult.WdResults.Single(r => r.WellIndex == 0).IsManual = true;
+            string folder = TempPath("");
+
+            new DefaultExcelServiceImpl(false).ExportCommonExperimentData(exp, ExperExportItems.AllelicDis, ExperExportWellArrangeMethod.Default, false, 1, folder);
+
+            var sheet = Read(Path.Combine(folder, "2", "Run 1-Allelic Discrimination.xls")).GetSheetAt(0);
+            Assert.Equal("Manual", sheet.GetRow(1).GetCell(6).StringCellValue);
+            Assert.Equal("Auto", sheet.GetRow(2).GetCell(6).StringCellValue);
+        }
+
+        [Fact]
+        public void GeneExpressionFileHasARowPerTargetAndSample()
+        {
+            var exp = NewExperiment(ExperimentType.Relative);
+            UIServiceDataProvider.Analyze(exp);
+            string folder = TempPath("");
+
+            new DefaultExcelServiceImpl(false).ExportCommonExperimentData(exp, ExperExportItems.GeneExpression, ExperExportWellArrangeMethod.Default, false, 1, folder);
+
+            // GeneA Ct: S1 16.5 and 17, S2 18.5; GeneB 15.5 everywhere. S1's Ct SD is 0.5 / √2,
+            // its SEM 0.25; S2's ΔΔCt is 3 - 1.25, its expression 2^-1.75.
+            var sheet = Read(Path.Combine(folder, "2", "Run 1-Gene Expression.xls")).GetSheetAt(0);
+            var rows = Enumerable.Range(1, sheet.LastRowNum).Select(sheet.GetRow).ToDictionary(r => r.GetCell(2).StringCellValue);
+            Assert.Equal("GeneA", rows["S1"].GetCell(1).StringCellValue);
+            Assert.Equal("Yes", rows["S1"].GetCell(3).StringCellValue);
+            Assert.Equal(0.25, rows["S1"].GetCell(6).NumericCellValue);
+            Assert.Equal(16.75, rows["S1"].GetCell(7).NumericCellValue);
+            Assert.Equal(0.25, rows["S1"].GetCell(8).NumericCellValue);
+            Assert.Equal(Math.Pow(2, -1.75), rows["S2"].GetCell(4).NumericCellValue, 2);
         }
 
         [Fact]
@@ -173,9 +249,8 @@ namespace PellaRa.BridaRa.View.Tests
         /// <summary>
         /// "Run 1" as the editor makes it on a 2x6 plate, then run: a hold, a 30-cycle stage read at
         /// 60 °C and a melt stage read from 70 to 90 °C. GeneA on FAM and GeneB on VIC in wells A1-A6,
-        /// standards of GeneA in A1-A3, samples S1 (A4, A5) and S2 (A6). For a relative experiment
-        /// GeneB is the endogenous control and S1 the reference, and GeneA's task is Standard in
-        /// every well, as the relative sheet takes its Ct statistics from Standard replicates.
+        /// standards of GeneA in A1-A3, unknown samples S1 (A4, A5) and S2 (A6). For a relative
+        /// experiment GeneB is the endogenous control and S1 the reference.
         /// </summary>
         private static Experiment NewExperiment(ExperimentType type)
         {
@@ -200,7 +275,7 @@ namespace PellaRa.BridaRa.View.Tests
             {
                 var well = exp.Plate.Wells[w];
                 well.SampleId = w < 3 ? null : w < 5 ? "S1" : "S2";
-                var taskA = known[w] > 0 || type == ExperimentType.Relative ? AssayTaskType.Standard : AssayTaskType.NoneUnknown;
+                var taskA = known[w] > 0 ? AssayTaskType.Standard : AssayTaskType.NoneUnknown;
                 well.Tasks.Add(new DetectorTask { DetectorName = "GeneA", AssayTasks = { new AssayTask { Assay = geneA, TaskType = taskA, KnownConcentration = known[w] } } });
                 well.Tasks.Add(new DetectorTask { DetectorName = "GeneB", AssayTasks = { new AssayTask { Assay = geneB, TaskType = AssayTaskType.NoneUnknown } } });
                 Ramp(exp, w, 0, rampStart[w]);

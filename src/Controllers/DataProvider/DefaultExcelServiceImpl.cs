@@ -1565,9 +1565,9 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                 line = dt.NewRow();
                 // Every result target must exist in the detector collection, or First throws.
                 var aga = _exper.Detector_Collection.First(d => d.Name == sdResult.DetectorName).Assays;
-                // The Ct statistics come from the target's first assay with the Standard task
-                // type; a missing match makes scResult null and the next line throws.
-                var scResult = _exper.Analysis.Result.ScResults.Find(sdResult.SampleId, aga[0], AssayTaskType.Standard);
+                // The Ct statistics come from the sample's replicate result on the target's first
+                // assay, whatever its task type.
+                var scResult = _exper.Analysis.Result.ScResults.First(s => s.SampleId == sdResult.SampleId && s.Assay == aga[0]);
 
                 line[I18nHelper.GetMessage("Export.SampleID")] = sdResult.SampleId;
                 line[I18nHelper.GetMessage("Export.Target")] = sdResult.DetectorName;
@@ -1879,9 +1879,10 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                         }
                     }
                     if (wdResult != null)
+                    {
                         line[I18nHelper.GetMessage("Export.Call")] = wdResult.Genotype.GetLocalizationString();
-                    // The type column is always written empty.
-                    line[I18nHelper.GetMessage("Export.Type")] = string.Empty;
+                        line[I18nHelper.GetMessage("Export.Type")] = I18nHelper.GetMessage(wdResult.IsManual ? "Export.ManualCall" : "Export.AutoCall");
+                    }
                     dt.Rows.Add(line);
                 }
             }
@@ -1925,8 +1926,10 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                         line[I18nHelper.GetMessage("Export.Fluor")] = assay.DyeName;
                         line[I18nHelper.GetMessage("Export.Content")] = assayTask.TaskName;
                         line[I18nHelper.GetMessage("Export.Sample")] = item.SampleId;
-                        // The end RFU column is always written empty.
-                        line[I18nHelper.GetMessage("Export.EndRFU")] = string.Empty;
+                        // The well's fluorescence on the assay's dye at the last reading.
+                        var curve = _exper.Analysis.CtData.GetIntensities(assay.ChannelIndex, item.WellIndex);
+                        if (curve != null)
+                            line[I18nHelper.GetMessage("Export.EndRFU")] = curve.Last().ToString("0.##");
                         if (wdResult != null)
                             line[I18nHelper.GetMessage("Export.Call")] = wdResult.Genotype.GetLocalizationString();
                         dt.Rows.Add(line);
@@ -1957,7 +1960,25 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
             {
                 dt.Columns.Add(Field);
             }
-            // Only the header is built; the gene expression file has no data rows.
+            // One row per target and sample of the relative result; each SEM is the matching SD over
+            // the square root of the number of the sample's replicate wells with a Ct.
+            foreach (var sdResult in _exper.Analysis.Result.RqResult.SdResults)
+            {
+                var assay = _exper.Detector_Collection.First(d => d.Name == sdResult.DetectorName).Assays[0];
+                var scResult = _exper.Analysis.Result.ScResults.First(s => s.SampleId == sdResult.SampleId && s.Assay == assay);
+                var sqrtN = Math.Sqrt(_exper.Plate.Wells.Count(w => !w.Omit && w.SampleId == sdResult.SampleId && w.FindAssayTasks(t => t.Assay == assay && t.TaskType == scResult.TaskType).Any()
+                    && _exper.Analysis.Result.GetWcResult(w.WellIndex, assay.ChannelIndex).Ct > 0));
+                var line = dt.NewRow();
+                line[I18nHelper.GetMessage("Export.Target")] = sdResult.DetectorName;
+                line[I18nHelper.GetMessage("Export.Sample")] = sdResult.SampleId;
+                line[I18nHelper.GetMessage("Export.Ctrl")] = sdResult.SampleId == _exper.GetReferenceSampleId() ? I18nHelper.GetMessage("Yes") : "";
+                line[I18nHelper.GetMessage("Export.Expression")] = sdResult.Avg.ToString("0.##");
+                line[I18nHelper.GetMessage("Export.ExpressionSEM")] = (sdResult.NormalizedQuantityStdDev / sqrtN).ToString("0.##");
+                line[I18nHelper.GetMessage("Export.CorrectedExpressionSEM")] = (sdResult.DeltaCtSD / sqrtN).ToString("0.##");
+                line[I18nHelper.GetMessage("Export.MeanCt")] = scResult.CtMean.ToString("0.##");
+                line[I18nHelper.GetMessage("Export.CtSEM")] = (scResult.CtSD / sqrtN).ToString("0.##");
+                dt.Rows.Add(line);
+            }
             return dt;
         }
         #endregion
@@ -2684,9 +2705,10 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                             {
                                 if (!well.Omit)
                                 {
-                                    line[I18nHelper.GetMessage("Export.ThresholdCycleCt")] = string.Empty;
-                                    // Mean and SD are only written when they are positive; the
-                                    // per-well Ct column is always left empty.
+                                    // The well's Ct, mean and SD are only written when they are
+                                    // positive.
+                                    if (wcResult.Ct > 0)
+                                        line[I18nHelper.GetMessage("Export.ThresholdCycleCt")] = Math.Round(wcResult.Ct, 2);
                                     if(scResult.CtMean > 0)
                                         line[I18nHelper.GetMessage("Export.MeanCt")] = Math.Round(scResult.CtMean, 2);
                                     if(scResult.CtSD > 0)
