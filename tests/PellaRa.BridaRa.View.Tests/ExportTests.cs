@@ -127,11 +127,12 @@ namespace PellaRa.BridaRa.View.Tests
             new DefaultExcelServiceImpl(false).ExportCommonExperimentData(exp, ExperExportItems.GeneExpression, ExperExportWellArrangeMethod.Default, false, 1, folder);
 
             // GeneA Ct: S1 16.5 and 17, S2 18.5; GeneB 15.5 everywhere. S1's Ct SD is 0.5 / √2,
-            // its SEM 0.25; S2's ΔΔCt is 3 - 1.25, its expression 2^-1.75.
+            // its SEM 0.25, and its expression SEM 1 × ln 2 × 0.25; S2's ΔΔCt is 3 - 1.25, its expression 2^-1.75.
             var sheet = Read(Path.Combine(folder, "2", "Run 1-Gene Expression.xls")).GetSheetAt(0);
             var rows = Enumerable.Range(1, sheet.LastRowNum).Select(sheet.GetRow).ToDictionary(r => r.GetCell(2).StringCellValue);
             Assert.Equal("GeneA", rows["S1"].GetCell(1).StringCellValue);
             Assert.Equal("Yes", rows["S1"].GetCell(3).StringCellValue);
+            Assert.Equal(Math.Log(2) * 0.25, rows["S1"].GetCell(5).NumericCellValue, 2);
             Assert.Equal(0.25, rows["S1"].GetCell(6).NumericCellValue);
             Assert.Equal(16.75, rows["S1"].GetCell(7).NumericCellValue);
             Assert.Equal(0.25, rows["S1"].GetCell(8).NumericCellValue);

@@ -1997,8 +1997,7 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                 var table = createMeltAmpResultsTable(dye, detectorNames);
                 tables.Add(table);
             }
-            // The experiment name appears twice in this file name.
-            var outPut = _exper.Experiment_Property.Name + "-" + _exper.Experiment_Property.Name + "-" + I18nHelper.GetEnumText(ExperExportItems.MeltAmpData);
+            var outPut = _exper.Experiment_Property.Name + "-" + I18nHelper.GetEnumText(ExperExportItems.MeltAmpData);
             NPOIHelper excelh = new NPOIHelper();
 
             excelh.RenderToExcel(tables, outPut, dyeNames,filePath);

@@ -314,6 +314,7 @@ namespace PellaRa.BridaRa.Services
                 d.Avg = Math.Pow(2, -d.DeltaDeltaCt);
                 d.Max = Math.Pow(2, -(d.DeltaDeltaCt - d.DeltaCtSD));
                 d.Min = Math.Pow(2, -(d.DeltaDeltaCt + d.DeltaCtSD));
+                d.NormalizedQuantityStdDev = d.Avg * Math.Log(2) * d.DeltaCtSD;
                 result.RqResult.SdResults.Add(d);
             }
         }
