@@ -109,10 +109,18 @@ namespace PellaRa.BridaRa.View.Tests
             var detector = ExperimentEditor.CreateDetector(exp);
             detector.Assays.Add(new Assay { Dye = exp.Dye_Collection[1], TubeName = "Tube1" });
             exp.Detector_Collection.Add(detector);
-            var rows = new BaseInfoViewModel(new ExperimentWrap(exp)).Detectors;
+            exp.Detector_Collection.Add(ExperimentEditor.CreateDetector(exp));
+            var baseInfo = new BaseInfoViewModel(new ExperimentWrap(exp));
+            var rows = baseInfo.Detectors;
 
             Assert.Same(rows[0].Detector, rows[1].Detector);
             Assert.True(UIValidation.CheckTargetNameValid(rows));
+
+            // Rows of one target parted by another target's row are written back as one target.
+            rows.Move(1, 2);
+            baseInfo.ExperimentWrap.FireConverter2Experiment();
+            Assert.Equal(2, exp.Detector_Collection.Count);
+            Assert.Equal(2, detector.Assays.Count);
         }
 
         [Fact]
@@ -127,6 +135,7 @@ namespace PellaRa.BridaRa.View.Tests
             row.TubeName = "Tube A";
 
             Assert.Equal("Tube1", before.TubeName);
+            Assert.Equal("Tube1", before.Detector.Assays[0].TubeName);
             Assert.Equal("Tube A", after.TubeName);
             Assert.Same(row.Assay, after);
         }
@@ -216,6 +225,7 @@ namespace PellaRa.BridaRa.View.Tests
             cell.Value = "200";
             Assert.Equal("150", sample.Get(KnownColumns.Age));
             Assert.Equal(150, cell.Value);
+            Assert.Equal("150", new SampleDataTableWrapModel(sample, age).Value);
             cell.Value = "old";
             Assert.Equal("old", cell.Value);
             Assert.Equal("Liver", sample.Get(KnownColumns.SampleName));
@@ -416,6 +426,12 @@ namespace PellaRa.BridaRa.View.Tests
             stationEditor.Save();
 
             Assert.Equal(new[] { 2, 0.5, 12, 8 }, new[] { pmts[0].Sensitivity, proportions[0].P4, currents[0].CurrentValue, stations[0].CurrentValue });
+            // Edits after a save reach the original only on the next save.
+            pmtEditor[0].Sensitivity = 3;
+            proportionEditor[0].P4 = 0.7;
+            currentEditor[0].CurrentValue = 13;
+            stationEditor[0].CurrentValue = 9;
+            Assert.True(pmtEditor.HasChanged() && proportionEditor.HasChanged() && currentEditor.HasChanged() && stationEditor.HasChanged());
             Assert.Equal("F3", currentEditor[0].DisplayIndex);
             Assert.Equal("F1", proportionEditor[0].Pname);
         }

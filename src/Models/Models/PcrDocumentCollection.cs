@@ -145,10 +145,13 @@ namespace PellaRa.BridaRa.View.Models.Models
             if (CurrentChanged != null) CurrentChanged(this, EventArgs.Empty);
         }
 
-        protected override event PropertyChangedEventHandler PropertyChanged;
+        /// <summary>
+        /// Subscriptions go to the base event, which also raises the Count and indexer changes.
+        /// </summary>
+        protected override event PropertyChangedEventHandler PropertyChanged { add { base.PropertyChanged += value; } remove { base.PropertyChanged -= value; } }
         protected virtual void OnPropertyChanged(string propertyName)
         {
-            if (PropertyChanged != null) PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            base.OnPropertyChanged(new PropertyChangedEventArgs(propertyName));
         }
     }
 }

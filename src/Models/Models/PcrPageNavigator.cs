@@ -106,8 +106,9 @@ namespace PellaRa.BridaRa.View.Models.Models
                 page.Visibility = false;
                 if (page.IsChecked)
                 {
-                    // When the hidden page was checked, the first visible page in the group is
-                    // checked without a notification; the hidden page itself stays checked.
+                    // When the hidden page was checked, it is unchecked and the first visible page
+                    // in the group is checked, both without a notification.
+                    page.SetIsChecked(false);
                     var nextPage = GetPages(groupName).FirstOrDefault(p => p.Visibility);
                     if (nextPage != null)
                     {

@@ -21,12 +21,13 @@ namespace PellaRa.BridaRa.View.Models.Models
         }
 
         /// <summary>
-        /// This constructor leaves the key null, so Value is read and written with a null key.
+        /// The column's name is the key, so Value is read and written under that column.
         /// </summary>
         public SampleDataTableWrapModel(Sample sp, ColumnDef col)
         {
             Sample = sp;
             this.col = col;
+            this.key = col.Name;
         }
 
         public string Value

@@ -42,15 +42,15 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
         #endregion Composite
 
         /// <summary>
-        /// Each call hooks this object's own PropertyChanged again. Since UpdateView calls this
-        /// again, every call after the first adds one more forward of each change to
-        /// ExperimentWrap.
+        /// This object's own PropertyChanged is unhooked before it is hooked, so the calls from
+        /// UpdateView forward each change to ExperimentWrap once.
         /// </summary>
         private void initDataSource()
         {
             _Detectors = new DetectorViewModels(this.Experiment);
 
 
+            this.PropertyChanged -= BaseInfoViewModel_PropertyChanged;
             this.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(BaseInfoViewModel_PropertyChanged);
             _Detectors.CollectionChanged += new NotifyCollectionChangedEventHandler(_Detectors_CollectionChanged);
 
@@ -93,23 +93,21 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
         }
 
         /// <summary>
-        /// Rebuilds the experiment's detector list from the display rows. Consecutive rows with the
-        /// same detector are merged into one entry carrying all their assays. A detector that shows
-        /// up again after a different one is added a second time, and its assays are cleared first.
+        /// Rebuilds the experiment's detector list from the display rows. All rows of one detector
+        /// are merged into one entry carrying all their assays, even when other detectors' rows
+        /// lie between them.
         /// </summary>
         private void e_Converter2Experiment(Converter2ExpEventArgs e)
         {
             Experiment.Detector_Collection.Clear();
 
-            Detector pdet = null;
-
             foreach (DetectorDisplayViewModels dvm in Detectors)
             {
-                if (pdet == null || dvm.Detector != pdet)
+                if (!Experiment.Detector_Collection.Contains(dvm.Detector))
                 {
                     Experiment.Detector_Collection.Add(dvm.Detector);
-                    // Clearing is done only on a detector's first appearance in a run of rows, so
-                    // assays added to it earlier in the same run are kept.
+                    // Clearing is done only on a detector's first appearance, so assays added to
+                    // it by earlier rows are kept.
                     dvm.Detector.Assays.Clear();
                     dvm.Detector.Assays.Add(dvm.Assay);
                 }
@@ -117,8 +115,6 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
                 {
                     Experiment.Detector_Collection.First(d => d == dvm.Detector).Assays.Add(dvm.Assay);
                 }
-
-                pdet = dvm.Detector;
             }
         }
 

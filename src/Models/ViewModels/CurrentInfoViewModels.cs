@@ -60,7 +60,7 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
             currentInfoCollectionBackup.Clear();
             foreach (CurrentInfo item in CurrentInfoCollection)
             {
-                currentInfoCollectionBackup.Add(item);
+                currentInfoCollectionBackup.Add(item.DeepClone());
             }
         }
     }

@@ -96,17 +96,13 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
             }
         }
 
-        /// <summary>
-        /// Raises "IsEndogenousControl", not this property's own name, so bindings to
-        /// IsEndogenousControl2 are not refreshed by this setter.
-        /// </summary>
         public bool IsEndogenousControl2
         {
             get { return detector.IsEndogenousControl; }
             set
             {
                 detector.IsEndogenousControl = value;
-                OnPropertyChanged("IsEndogenousControl");
+                OnPropertyChanged("IsEndogenousControl2");
             }
         }
     }
@@ -218,6 +214,7 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
                 _indexTube = value;
                 OnPropertyChanged("VisibleTube");
                 OnPropertyChanged("TubeName");
+                OnPropertyChanged("DisplayTubeName");
             }
         }
 
@@ -362,6 +359,7 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
                 else
                     Detector.IsEndogenousControl = value;
                 OnPropertyChanged("IsEndogenousControl");
+                OnPropertyChanged("IsEndogenousControlDisplay");
             }
         }
 
@@ -556,6 +554,9 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
                     if (!CheckCanSetTubeName(this, value)) return;
                 }
 
+                oldInfo.Detector = Assay.Detector.DeepClone();
+                oldInfo.Dye = Assay.Dye.DeepClone();
+
                 // Every assay of this detector that shared the old tube name is moved to the new
                 // name, which keeps a tube group together.
                 var all = Assay.Detector.Assays;
@@ -566,9 +567,6 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
                         detector.TubeName = value;
                     }
                 }
-
-                oldInfo.Detector = Assay.Detector.DeepClone();
-                oldInfo.Dye = Assay.Dye.DeepClone();
 
                 if (UpdateAssayInfo != null)
                 {

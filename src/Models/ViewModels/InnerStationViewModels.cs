@@ -61,7 +61,7 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
             InnerStationInfosBackup.Clear();
             foreach (InnerStationInfo item in InnerStationInfos)
             {
-               InnerStationInfosBackup.Add(item);
+               InnerStationInfosBackup.Add(item.DeepClone());
             }
 
         }

@@ -75,7 +75,7 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
             pMTInfoCollectionBackup.Clear();
             foreach (var z in this.PMTInfoCollection)
             {
-                pMTInfoCollectionBackup.Add(z);
+                pMTInfoCollectionBackup.Add(z.DeepClone());
             }
         }
     }

@@ -74,7 +74,7 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
             proportionCollectionBackup.Clear();
             foreach (var z in this.ProportionCollection)
             {
-                proportionCollectionBackup.Add(z);
+                proportionCollectionBackup.Add(z.DeepClone());
             }
         }
     }

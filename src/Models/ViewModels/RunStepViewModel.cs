@@ -638,6 +638,7 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
                     return;
                 }
                 RunStep.IsSelected = value;
+                OnPropertyChanged("IsSelected");
             }
         }
     }

@@ -126,9 +126,7 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
             foreach (Sample sp in Samplelist)
             {
                 SampleViewModel svm = new SampleViewModel(sp);
-                svm.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(svm_PropertyChanged);
-                // Subscribes svm_PropertyChanged a second time, since Samples_CollectionChanged
-                // subscribes it again on Add.
+                // Samples_CollectionChanged subscribes svm_PropertyChanged on Add.
                 Samples.Add(svm);
             }
         }

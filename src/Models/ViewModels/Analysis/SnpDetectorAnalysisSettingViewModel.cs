@@ -83,8 +83,7 @@ namespace PellaRa.BridaRa.View.Models.ViewModels.Analysis
         }
 
         /// <summary>
-        /// Compares the whole copy, so edits to DetectorName or CycleIndex also count as changes
-        /// even though Save does not write them back.
+        /// Compares the whole copy, so edits to DetectorName or CycleIndex also count as changes.
         /// </summary>
         public bool HasChanged() 
         {
@@ -92,11 +91,12 @@ namespace PellaRa.BridaRa.View.Models.ViewModels.Analysis
         }
 
         /// <summary>
-        /// Only IsKeepManualCalls and DataKind are copied to the original. DetectorName and
-        /// CycleIndex edits stay in the copy.
+        /// Copies the edited fields to the original.
         /// </summary>
         public void Save() 
         {
+            this.SnpDetectorAnalysisSetting.DetectorName = this.settingEditing.DetectorName;
+            this.SnpDetectorAnalysisSetting.CycleIndex = this.settingEditing.CycleIndex;
             this.SnpDetectorAnalysisSetting.IsKeepManualCalls = this.settingEditing.IsKeepManualCalls;
             this.SnpDetectorAnalysisSetting.DataKind = this.settingEditing.DataKind;
         }

@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Windows.Input;
 
 namespace Qualero.BridaRa.View.Commons
@@ -11,7 +11,7 @@ namespace Qualero.BridaRa.View.Commons
         /// <summary>
         /// Holds every command created, so repeated property reads return the same instance.
         /// </summary>
-        private static Dictionary<string, RoutedUICommand> uiCommands = new Dictionary<string, RoutedUICommand>();
+        private static ConcurrentDictionary<string, RoutedUICommand> uiCommands = new ConcurrentDictionary<string, RoutedUICommand>();
 
         #region 已定义的命令
 
@@ -35,22 +35,22 @@ namespace Qualero.BridaRa.View.Commons
             RoutedUICommand command = null;
             //检查已存在的命令
             uiCommands.TryGetValue(name, out command);
-            // The first lookup runs without the lock and can race with Add on another thread; only
-            // a miss takes the lock.
+            // The first lookup runs without the lock, which the concurrent dictionary allows; only a
+            // miss takes the lock.
             if (command == null)
             {
                 lock (uiCommands)
                 {
                     // Read again under the lock, because another thread may have created the
-                    // command after the unlocked check; without this, Add would throw on a
-                    // duplicate key.
+                    // command after the unlocked check; without this, a second instance would be
+                    // made for the name.
                     uiCommands.TryGetValue(name, out command);
                     if (command == null)
                     {
                         // Name and text are both the key, so each name maps to exactly one shared
                         // command instance.
                         command = new RoutedUICommand(name, name, typeof(ManagedCommands));
-                        uiCommands.Add(name, command);
+                        uiCommands.TryAdd(name, command);
                     }
                 }
             }
