@@ -341,6 +341,8 @@ namespace PellaRa.BridaRa.View.Tests
 
             Assert.True(setting.IsUsedImportedSetting);
             Assert.Equal(4, setting.ImportedSetting.UsedAssays.Single().ImportedAssayId);
+            editor.ImportedStdCurveUsedItemList[0].ImportedAssayId = 5;
+            Assert.True(editor.HasChanged());
             Assert.Equal("Target1-FAM", editor.ImportedStdCurveUsedItemList[0].DisplayName);
             Assert.Equal("HBV-FAM", editor.ComboxItemSourceList[0].DisplayName);
         }

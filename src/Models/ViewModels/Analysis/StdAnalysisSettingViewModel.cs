@@ -59,10 +59,9 @@ namespace PellaRa.BridaRa.View.Models.ViewModels.Analysis
             {
                 foreach (var item in ImportedStdCurveUsedItemList)
                 {
-                    // The records added here are the cloned objects from the rows. After Save, the
-                    // original and the rows share these instances, so later row edits also reach
-                    // the original.
-                    stdAnalysisSettingBackup.ImportedSetting.UsedAssays.Add(item.ImportedUsedAssay);
+                    // Copies of the rows' records are added, so later row edits reach the original
+                    // only on the next Save.
+                    stdAnalysisSettingBackup.ImportedSetting.UsedAssays.Add(item.ImportedUsedAssay.DeepClone());
                 }
             }
         }

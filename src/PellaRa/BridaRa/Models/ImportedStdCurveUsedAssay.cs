@@ -12,5 +12,10 @@ namespace PellaRa.BridaRa.Models
         public byte ChannelIndex { get; set; }
 
         public short ImportedAssayId { get; set; }
+
+        public ImportedStdCurveUsedAssay DeepClone()
+        {
+            return (ImportedStdCurveUsedAssay)MemberwiseClone();
+        }
     }
 }
