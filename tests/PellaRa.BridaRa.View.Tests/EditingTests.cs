@@ -103,7 +103,7 @@ namespace PellaRa.BridaRa.View.Tests
         }
 
         [Fact]
-        public void TargetWithTwoAssaysIsNoDuplicateName()
+        public void TargetWithTwoAssaysIsNoDuplicateNameAndIsWrittenBackOnce()
         {
             var exp = NewExperiment();
             var detector = ExperimentEditor.CreateDetector(exp);
