@@ -15,10 +15,7 @@ namespace PellaRa.BridaRa.Models
             {
                 AssayId = a.AssayId, DetectorName = a.DetectorName, AssayName = a.AssayName, DyeName = a.DyeName
             }));
-            clone.ImportedSetting.UsedAssays.AddRange(ImportedSetting.UsedAssays.Select(a => new ImportedStdCurveUsedAssay
-            {
-                DetectorName = a.DetectorName, AssayName = a.AssayName, ChannelIndex = a.ChannelIndex, ImportedAssayId = a.ImportedAssayId
-            }));
+            clone.ImportedSetting.UsedAssays.AddRange(ImportedSetting.UsedAssays.Select(a => a.DeepClone()));
             return clone;
         }
 
