@@ -6,11 +6,11 @@ namespace Microsoft.Office.Interop.Excel
 
     /// <summary>
     /// TypeIdentifier with this Guid makes the runtime treat the interface as equivalent to Excel's
-    /// Font type. InterfaceType 2 makes it dispatch-only, so each call goes through IDispatch by
+    /// Font type. InterfaceIsIDispatch makes it dispatch-only, so each call goes through IDispatch by
     /// DispId. Every DispId must match Excel's exactly, or the call reaches a different member.
     /// Values travel as VARIANT, hence object.
     /// </summary>
-    [ComImport, Guid("0002084D-0000-0000-C000-000000000046"), TypeIdentifier, InterfaceType((short) 2)]
+    [ComImport, Guid("0002084D-0000-0000-C000-000000000046"), TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface Font
     {
         [DispId(0x60)]

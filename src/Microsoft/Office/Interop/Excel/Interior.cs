@@ -8,7 +8,7 @@ namespace Microsoft.Office.Interop.Excel
     /// Dispatch-only and type-equivalent by Guid, like Font. DispIds are scoped per interface, so
     /// Color reusing 0x63 doesn't clash.
     /// </summary>
-    [Guid("00020870-0000-0000-C000-000000000046"), TypeIdentifier, ComImport, InterfaceType((short) 2)]
+    [Guid("00020870-0000-0000-C000-000000000046"), TypeIdentifier, ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface Interior
     {
         [DispId(0x63)]
