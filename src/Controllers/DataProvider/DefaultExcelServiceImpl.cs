@@ -64,7 +64,7 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
             {
                 Directory.CreateDirectory(Path.Combine(exportPath, (stage+1).ToString()));
             }
-            filePath = Path.Combine(Path.Combine(exportPath, (stage + 1).ToString()));
+            filePath = Path.Combine(exportPath, (stage + 1).ToString());
             // The last stage can only export its own kind, since there is no following stage to
             // pair with.
             if (stage == _exper.Run_Program.Stages.Count - 1)
@@ -213,11 +213,10 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
             {
                 Directory.CreateDirectory(exportPath);
             }
-            var path = exportPath;
             NPOIHelper excelh = new NPOIHelper();
             // The workbook is named after the experiment, passed through AsFileName before it is
             // used as a file name.
-            excelh.RenderToExcel(DataTable, snpOutPuts, outputName, Path.Combine(path, FileHelper.AsFileName(_exper.Experiment_Property.Name)));
+            excelh.RenderToExcel(DataTable, snpOutPuts, outputName, Path.Combine(exportPath, FileHelper.AsFileName(_exper.Experiment_Property.Name)));
         }
 
         #region 融解结果
@@ -1264,7 +1263,7 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
             var analysisResult = _exper.Analysis.Result;
             if (analysisResult != null)//有结果
             {
-                var wcResult = analysisResult.GetWcResult((int)well.WellIndex, (int)assay.ChannelIndex);
+                var wcResult = analysisResult.GetWcResult(well.WellIndex, assay.ChannelIndex);
                 // wdsResultCount is not read afterwards.
                 var wdsResultCount = analysisResult.WcResults.Where(w => w.Concentration > 0).Count();
                 var scResult = _exper.GetCtScResult(wcResult);
@@ -2697,7 +2696,7 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                         var analysisResult = _exper.Analysis.Result;
                         if (analysisResult != null) 
                         {
-                            var wcResult = analysisResult.GetWcResult((int)well.WellIndex, (int)assay.ChannelIndex);
+                            var wcResult = analysisResult.GetWcResult(well.WellIndex, assay.ChannelIndex);
                             var wdsResultCount = analysisResult.WcResults.Where(w => w.Concentration > 0).Count();
                             var scResult = _exper.GetCtScResult(wcResult);
 
@@ -2907,7 +2906,7 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                         var analysisResult = _exper.Analysis.Result;
                         if (analysisResult != null)
                         {
-                            var wcResult = analysisResult.GetWcResult((int)well.WellIndex, (int)assay.ChannelIndex);
+                            var wcResult = analysisResult.GetWcResult(well.WellIndex, assay.ChannelIndex);
                             if (wcResult.Ct > 0)
                             {
                                 if (!well.Omit)
