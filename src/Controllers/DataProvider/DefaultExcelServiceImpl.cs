@@ -2002,10 +2002,10 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
             excelh.RenderToExcel(tables, outPut, dyeNames,filePath);
         }
 
-        private DataTable createMeltAmpResultsTable(string detector, List<string> detectorNames)
+        private DataTable createMeltAmpResultsTable(string dyeName, List<string> detectorNames)
         {
             var dt = new DataTable();
-            dt.TableName = detector;
+            dt.TableName = dyeName;
             dt.Columns.Add(string.Empty);
             dt.Columns.Add(I18nHelper.GetMessage("Export.AmpTemperature"));
 
@@ -2017,7 +2017,7 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                 {
                     foreach (var task in well.Tasks)
                     {
-                        if (task.Assays.Where(x => x.DyeName == detector).Count() > 0)
+                        if (task.Assays.Where(x => x.DyeName == dyeName).Count() > 0)
                             dt.Columns.Add(well.Name);
                     }
                 }
@@ -2030,7 +2030,7 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
             {
                 for (int j = 0; j < detectors.Assays.Count; j++)
                 {
-                    if (detectors.Assays[j].DyeName == detector)
+                    if (detectors.Assays[j].DyeName == dyeName)
                     {
                         channelIndex = detectors.Assays[j].ChannelIndex;
                         break;
@@ -2060,14 +2060,14 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                         // well written decides the shown value. Example: StartTemp 60 and step 0.5
                         // give 60, 60.5, 61, ....
                         rows[I18nHelper.GetMessage("Export.AmpTemperature")] = (assayResult.WcResults[j].StartTemp + interpolation_beginTemp).ToString("0.##");//注意这里我加上了插值的数值
-                        var s = _exper.Plate.Wells.Where(x => x.WellIndex == assayResult.WcResults[j].WellIndex).FirstOrDefault().Name;
-                        var w = _exper.Plate.Wells.Where(x => x.WellIndex == assayResult.WcResults[j].WellIndex).FirstOrDefault();
-                        if (w != null)
+                        var wellName = _exper.Plate.Wells.Where(x => x.WellIndex == assayResult.WcResults[j].WellIndex).FirstOrDefault().Name;
+                        var well = _exper.Plate.Wells.Where(x => x.WellIndex == assayResult.WcResults[j].WellIndex).FirstOrDefault();
+                        if (well != null)
                         {
-                            if (!w.Omit)
-                                rows[s] = assayResult.WcResults[j].Intensities[i];
+                            if (!well.Omit)
+                                rows[wellName] = assayResult.WcResults[j].Intensities[i];
                             else
-                                rows[s] = null;
+                                rows[wellName] = null;
                         }
                         
                     }
@@ -2100,7 +2100,7 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
 
         private List<string> GetDetectorNames(string dyeName)
         {
-            List<string> dyeNames = new List<string>();
+            List<string> detectorNames = new List<string>();
             var wells = GetArrangedWells();
             foreach (var w in wells)
             {
@@ -2109,12 +2109,12 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                     foreach (var a in t.AssayTasks)
                     {
                         if (a.Assay.DyeName == dyeName)
-                            dyeNames.Add(t.DetectorName);
+                            detectorNames.Add(t.DetectorName);
                     }
                 }
             }
-            dyeNames = dyeNames.Distinct().ToList();
-            return dyeNames;
+            detectorNames = detectorNames.Distinct().ToList();
+            return detectorNames;
         }
         #endregion
         //融解衍生
@@ -2135,10 +2135,10 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
             excelh.RenderToExcel(tables, outPut, dyeNames,filePath);
         }
 
-        private DataTable createMeltDerResultsTable(string detector, List<string> detectorNames)
+        private DataTable createMeltDerResultsTable(string dyeName, List<string> detectorNames)
         {
             var dt = new DataTable();
-            dt.TableName = detector;
+            dt.TableName = dyeName;
             dt.Columns.Add(string.Empty);
             dt.Columns.Add(I18nHelper.GetMessage("Export.AmpTemperature"));
 
@@ -2148,7 +2148,7 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                 {
                     foreach (var task in well.Tasks)
                     {
-                        if (task.Assays.Where(x => x.DyeName == detector).Count() > 0)
+                        if (task.Assays.Where(x => x.DyeName == dyeName).Count() > 0)
                             dt.Columns.Add(well.Name);
                     }
                 }
@@ -2161,7 +2161,7 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
             {
                 for (int j = 0; j < detectors.Assays.Count; j++)
                 {
-                    if (detectors.Assays[j].DyeName == detector)
+                    if (detectors.Assays[j].DyeName == dyeName)
                     {
                         channelIndex = detectors.Assays[j].ChannelIndex;
                         break;
@@ -2191,14 +2191,14 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                     for (int j = 0; j < assayResult.WcResults.Count; j++)
                     {
                         rows[I18nHelper.GetMessage("Export.AmpTemperature")] = (assayResult.WcResults[j].StartTemp + interpolation_beginTemp).ToString("0.##");//注意这里我加上了插值的数值
-                        var s = _exper.Plate.Wells.Where(x => x.WellIndex == assayResult.WcResults[j].WellIndex).FirstOrDefault().Name;
-                        var w = _exper.Plate.Wells.Where(x => x.WellIndex == assayResult.WcResults[j].WellIndex).FirstOrDefault();
-                        if (w != null)
+                        var wellName = _exper.Plate.Wells.Where(x => x.WellIndex == assayResult.WcResults[j].WellIndex).FirstOrDefault().Name;
+                        var well = _exper.Plate.Wells.Where(x => x.WellIndex == assayResult.WcResults[j].WellIndex).FirstOrDefault();
+                        if (well != null)
                         {
-                            if (!w.Omit)
-                                rows[s] = assayResult.WcResults[j].Derivatives[i];
+                            if (!well.Omit)
+                                rows[wellName] = assayResult.WcResults[j].Derivatives[i];
                             else
-                                rows[s] = null;
+                                rows[wellName] = null;
                         }
                     }
                 }
@@ -2293,10 +2293,10 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
             excelh.RenderPlateToExcel(tables, outPut, dyeNames,filePath, this._exper);
         }
 
-        private DataTable createMeltPlateResultsTable(string detector, List<string> detectorNames)
+        private DataTable createMeltPlateResultsTable(string dyeName, List<string> detectorNames)
         {
             var dt = new DataTable();
-            dt.TableName = detector;
+            dt.TableName = dyeName;
             dt.Columns.Add(string.Empty);
             dt.Columns.Add(string.Empty);
 
@@ -2326,7 +2326,7 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                         {
                             foreach (var task in well.Tasks)
                             {
-                                var contentTask = task.AssayTasks.Where(x => x.Assay.DyeName == detector).FirstOrDefault();
+                                var contentTask = task.AssayTasks.Where(x => x.Assay.DyeName == dyeName).FirstOrDefault();
                                 if (contentTask != null)
                                 {
                                     rows[columnNumber.ToString()] = contentTask.TaskName;
@@ -2347,7 +2347,7 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                         {
                             foreach (var task in well.Tasks)
                             {
-                                var sampleTask = task.AssayTasks.Where(x => x.Assay.DyeName == detector).FirstOrDefault();
+                                var sampleTask = task.AssayTasks.Where(x => x.Assay.DyeName == dyeName).FirstOrDefault();
                                 if (sampleTask != null)
                                 {
                                     rows1[columnNumber1.ToString()] = well.SampleId;
@@ -2366,7 +2366,7 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                         {
                             for (int j = 0; j < detectors.Assays.Count; j++)
                             {
-                                if (detectors.Assays[j].DyeName == detector)
+                                if (detectors.Assays[j].DyeName == dyeName)
                                 {
                                     channelIndex = detectors.Assays[j].ChannelIndex;
                                     break;
@@ -2383,14 +2383,14 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                         var peak1Wells = _exper.Plate.Wells.Where(p => (p.WellIndex >= peak1Index) && (p.WellIndex < peak1Index + _exper.Plate.PlateType.ColumnCount)).ToList();
                         foreach (var well in peak1Wells)
                         {
-                            var meltAssayResult = assayResults2.Where(x => x.WellIndex == well.WellIndex).FirstOrDefault();
-                            if (meltAssayResult != null)
+                            var meltWcResult = assayResults2.Where(x => x.WellIndex == well.WellIndex).FirstOrDefault();
+                            if (meltWcResult != null)
                             {
                                 // A well with no valid peak leaves its cell empty.
-                                if (meltAssayResult.ValidPeakCount >= 1)
+                                if (meltWcResult.ValidPeakCount >= 1)
                                 {
                                     if (!well.Omit)
-                                        rows2[columnNumber2.ToString()] = meltAssayResult.Peaks[0].Derivative;
+                                        rows2[columnNumber2.ToString()] = meltWcResult.Peaks[0].Derivative;
                                     else
                                         rows2[columnNumber2.ToString()] = null;
                                 }
@@ -2408,7 +2408,7 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                         {
                             for (int j = 0; j < detectors.Assays.Count; j++)
                             {
-                                if (detectors.Assays[j].DyeName == detector)
+                                if (detectors.Assays[j].DyeName == dyeName)
                                 {
                                     channelIndex1 = detectors.Assays[j].ChannelIndex;
                                     break;
@@ -2425,13 +2425,13 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                         var peak2Wells = _exper.Plate.Wells.Where(p => (p.WellIndex >= peak2Index) && (p.WellIndex < peak2Index + _exper.Plate.PlateType.ColumnCount)).ToList();
                         foreach (var well in peak2Wells)
                         {
-                            var meltAssayResult = assayResults3.Where(x => x.WellIndex == well.WellIndex).FirstOrDefault();
-                            if (meltAssayResult != null)
+                            var meltWcResult = assayResults3.Where(x => x.WellIndex == well.WellIndex).FirstOrDefault();
+                            if (meltWcResult != null)
                             {
-                                if (meltAssayResult.ValidPeakCount >= 2)
+                                if (meltWcResult.ValidPeakCount >= 2)
                                 {
                                     if (!well.Omit)
-                                        rows3[columnNumber3.ToString()] = meltAssayResult.Peaks[1].Derivative;
+                                        rows3[columnNumber3.ToString()] = meltWcResult.Peaks[1].Derivative;
                                     else
                                         rows3[columnNumber3.ToString()] = null;
                                 }
@@ -2519,10 +2519,10 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
 
         }
 
-        private DataTable createQuanAmpResultsTable(string detector)
+        private DataTable createQuanAmpResultsTable(string dyeName)
         {
             var dt = new DataTable();
-            dt.TableName = detector;
+            dt.TableName = dyeName;
             dt.Columns.Add(string.Empty);
             dt.Columns.Add(I18nHelper.GetMessage("Export.Cycle"));
             foreach (var well in _exper.Plate.Wells)
@@ -2531,19 +2531,19 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                 {
                     foreach (var task in well.Tasks)
                     {
-                        if (task.Assays.Where(x => x.DyeName == detector).Count() > 0)
+                        if (task.Assays.Where(x => x.DyeName == dyeName).Count() > 0)
                             dt.Columns.Add(well.Name);
                     }
                 }
             }
-            int deteIndex = 0;
+            int channelIndex = 0;
             foreach (var detectors in _exper.Detector_Collection)
             {
                 for (int j = 0; j < detectors.Assays.Count; j++)
                 {
-                    if (detectors.Assays[j].DyeName == detector)
+                    if (detectors.Assays[j].DyeName == dyeName)
                     {
-                        deteIndex = detectors.Assays[j].ChannelIndex;
+                        channelIndex = detectors.Assays[j].ChannelIndex;
                         break;
                     }
                 }
@@ -2555,9 +2555,9 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
             int cycleMax = 0;
             for (int i = 0; i < _exper.Plate.PlateType.WellCount; i++)
             {
-                if(singleFlr[deteIndex, i]!=null)
-                    if (cycleMax < singleFlr[deteIndex, i].Count)
-                        cycleMax = singleFlr[deteIndex, i].Count;
+                if(singleFlr[channelIndex, i]!=null)
+                    if (cycleMax < singleFlr[channelIndex, i].Count)
+                        cycleMax = singleFlr[channelIndex, i].Count;
             }
             for (int i = 1; i <= cycleMax; i++)
             {
@@ -2567,22 +2567,22 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                 {
                     // Only wells with at least cycleMax points are filled, so shorter traces are
                     // left blank for the whole table.
-                    if (singleFlr[deteIndex, j] != null && singleFlr[deteIndex, j].Count >= cycleMax)
+                    if (singleFlr[channelIndex, j] != null && singleFlr[channelIndex, j].Count >= cycleMax)
                     {
-                        var flrdata = singleFlr[deteIndex, j][i - 1];
+                        var flrdata = singleFlr[channelIndex, j][i - 1];
 
                         if (flrdata != null)
                         {
-                            if (flrdata.DetectorName == detector)
+                            if (flrdata.DetectorName == dyeName)
                             {
-                                var s = _exper.Plate.Wells.Where(x => x.WellIndex == flrdata.WellIndex).FirstOrDefault().Name;
+                                var wellName = _exper.Plate.Wells.Where(x => x.WellIndex == flrdata.WellIndex).FirstOrDefault().Name;
                                 // Omit is read by array position j, while the column comes from
                                 // the well matching flrdata.WellIndex; both are the same well only
                                 // when the array order follows WellIndex.
                                 if (!_exper.Plate.Wells[j].Omit)
-                                    rows[s] = flrdata.Intensity;
+                                    rows[wellName] = flrdata.Intensity;
                                 else
-                                    rows[s] = null;
+                                    rows[wellName] = null;
                             }
                         }
                     }
@@ -2748,10 +2748,10 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
             excelh.RenderPlateToExcel(tables, outPut,dyeNames,filePath, _exper);
         }
 
-        private DataTable createQuanPlateResultsTable(string detector, List<string> detectorNames)
+        private DataTable createQuanPlateResultsTable(string dyeName, List<string> detectorNames)
         {
             var dt = new DataTable();
-            dt.TableName = detector;
+            dt.TableName = dyeName;
             dt.Columns.Add(string.Empty);
             dt.Columns.Add(string.Empty);
 
@@ -2777,7 +2777,7 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                         {
                             foreach (var task in well.Tasks)
                             {
-                                var contentTask = task.AssayTasks.Where(x => x.Assay.DyeName == detector).FirstOrDefault();
+                                var contentTask = task.AssayTasks.Where(x => x.Assay.DyeName == dyeName).FirstOrDefault();
                                 if (contentTask != null)
                                 {
                                     rows[columnNumber.ToString()] = contentTask.TaskName;
@@ -2799,7 +2799,7 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                         {
                             foreach (var task in well.Tasks)
                             {
-                                var sampleTask = task.AssayTasks.Where(x => x.Assay.DyeName == detector).FirstOrDefault();
+                                var sampleTask = task.AssayTasks.Where(x => x.Assay.DyeName == dyeName).FirstOrDefault();
                                 if (sampleTask != null)
                                 {
                                     rows1[columnNumber1.ToString()] = well.SampleId;
@@ -2818,7 +2818,7 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                         {
                             for (int j = 0; j < detectors.Assays.Count; j++)
                             {
-                                if (detectors.Assays[j].DyeName == detector)
+                                if (detectors.Assays[j].DyeName == dyeName)
                                 {
                                     channelIndex = detectors.Assays[j].ChannelIndex;
                                     break;
@@ -2845,17 +2845,17 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                         var ctWells = _exper.Plate.Wells.Where(p => (p.WellIndex >= ctIndex) && (p.WellIndex < ctIndex + _exper.Plate.PlateType.ColumnCount)).ToList();
                         foreach (var well in ctWells)
                         {
-                            var meltAssayResult = assayResults.Where(x => x.WellIndex == well.WellIndex).FirstOrDefault();
-                            if (meltAssayResult != null)
+                            var wcResult = assayResults.Where(x => x.WellIndex == well.WellIndex).FirstOrDefault();
+                            if (wcResult != null)
                             {
                                 if (!well.Omit)
                                 {
-                                    if (meltAssayResult.Ct > 0)
-                                        rows2[columnNumber2.ToString()] = Math.Round(meltAssayResult.Ct, 2).ToString();
+                                    if (wcResult.Ct > 0)
+                                        rows2[columnNumber2.ToString()] = Math.Round(wcResult.Ct, 2).ToString();
                                 }
                                 else
                                 {
-                                    if (meltAssayResult.Ct > 0)
+                                    if (wcResult.Ct > 0)
                                         rows2[columnNumber2.ToString()] = null;
                                 }
                             }
@@ -2971,14 +2971,14 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                         }
                     }
                 }
-                int deteIndex = 0;
+                int channelIndex = 0;
                 foreach (var detectors in _exper.Detector_Collection)
                 {
                     for (int j = 0; j < detectors.Assays.Count; j++)
                     {
                         if (detectors.Assays[j].DyeName == dyeName)
                         {
-                            deteIndex = detectors.Assays[j].ChannelIndex;
+                            channelIndex = detectors.Assays[j].ChannelIndex;
                             break;
                         }
                     }
@@ -2990,9 +2990,9 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                 int cycleMax = 0;
                 for (int i = 0; i < _exper.Plate.PlateType.WellCount; i++)
                 {
-                    if (singleFlr[deteIndex, i] != null)
-                        if (cycleMax < singleFlr[deteIndex, i].Count )
-                            cycleMax = singleFlr[deteIndex, i].Count;
+                    if (singleFlr[channelIndex, i] != null)
+                        if (cycleMax < singleFlr[channelIndex, i].Count )
+                            cycleMax = singleFlr[channelIndex, i].Count;
                 }
                 for (int i = 1; i <= cycleMax; i++)
                 {
@@ -3002,19 +3002,19 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                     {
                         // Unlike the per-stage amplification file, shorter traces are filled up to
                         // their own length rather than dropped.
-                        if (singleFlr[deteIndex, j] != null && singleFlr[deteIndex, j].Count > 0 && i <= singleFlr[deteIndex, j].Count)
+                        if (singleFlr[channelIndex, j] != null && singleFlr[channelIndex, j].Count > 0 && i <= singleFlr[channelIndex, j].Count)
                         {
-                            var flrdata = singleFlr[deteIndex, j][i - 1];
+                            var flrdata = singleFlr[channelIndex, j][i - 1];
 
                             if (flrdata != null)
                             {
                                 if (flrdata.DetectorName == dyeName)
                                 {
-                                    var s = _exper.Plate.Wells.Where(x => x.WellIndex == flrdata.WellIndex).FirstOrDefault().Name;
+                                    var wellName = _exper.Plate.Wells.Where(x => x.WellIndex == flrdata.WellIndex).FirstOrDefault().Name;
                                     if (!_exper.Plate.Wells[j].Omit)
-                                        rows[s] = flrdata.Intensity;
+                                        rows[wellName] = flrdata.Intensity;
                                     else
-                                        rows[s] = null;
+                                        rows[wellName] = null;
                                 }
                             }
                         }
