@@ -1629,39 +1629,39 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
             dt.Columns.Add(I18nHelper.GetMessage("Export.HRM.Derivative"));
 
             var wells = GetArrangedWells();
-            var usedChannle = _exper.GetPlateUsedChannels();
+            var usedChannels = _exper.GetPlateUsedChannels();
             DataRow newRow;
             foreach (var well in wells)
             {
-                foreach (var channel in usedChannle)
+                foreach (var channel in usedChannels)
                 {
                     int channelIndex = channel - 1;
                     var assayTask = well.FindAssayTasks(x => x.ChannelIndex == channelIndex).FirstOrDefault();
                     // Both lookups use the same filter and return the same task.
-                    var harmAssayTask= well.FindAssayTasks(x => x.ChannelIndex == channelIndex).FirstOrDefault();
+                    var hrmAssayTask= well.FindAssayTasks(x => x.ChannelIndex == channelIndex).FirstOrDefault();
                     if (assayTask != null)
                     {
-                        var meltAssayResult = _exper.Analysis.Result.MeltResult.AssayResults.Find(harmAssayTask.Detector.Name, channelIndex);
-                        var harmAssayResult = _exper.Analysis.Result.HRMResult.AssayResults.Find(harmAssayTask.Detector.Name, channelIndex);
+                        var meltAssayResult = _exper.Analysis.Result.MeltResult.AssayResults.Find(hrmAssayTask.Detector.Name, channelIndex);
+                        var hrmAssayResult = _exper.Analysis.Result.HRMResult.AssayResults.Find(hrmAssayTask.Detector.Name, channelIndex);
                         // Only the HRM result is null-checked; the melt result and its well result
                         // are used as if present.
-                        if (harmAssayResult != null)
+                        if (hrmAssayResult != null)
                         {
                             var meltWcResult = meltAssayResult.WcResults.FirstOrDefault(x => x.WellIndex == well.WellIndex);
-                            var harmWcResult = harmAssayResult.HRMWcResults.FirstOrDefault(x => x.WellIndex == well.WellIndex);
-                            if (harmWcResult != null)
+                            var hrmWcResult = hrmAssayResult.HRMWcResults.FirstOrDefault(x => x.WellIndex == well.WellIndex);
+                            if (hrmWcResult != null)
                             {
                                 // Rows run for every HRM temperature point, and the melt
                                 // intensities at the same index must be at least as long; the
                                 // derivative at the reading's temperature is at the index scaled
                                 // by the grid ratio (derivative points per gap between readings).
-                                for (int i = 0; i < harmWcResult.TempData.Count(); i++)
+                                for (int i = 0; i < hrmWcResult.TempData.Count(); i++)
                                 {
                                     newRow = dt.NewRow();
                                     newRow[I18nHelper.GetMessage("Export.Well")] = well.Name;
                                     if (!well.Omit)
                                     {
-                                        newRow[I18nHelper.GetMessage("Export.HRM.Temperature")] = harmWcResult.TempData[i].ToString("0.##");
+                                        newRow[I18nHelper.GetMessage("Export.HRM.Temperature")] = hrmWcResult.TempData[i].ToString("0.##");
                                         newRow[I18nHelper.GetMessage("Export.HRM.Fluorescence")] = meltWcResult.Intensities[i].ToString("0.##");
                                         newRow[I18nHelper.GetMessage("Export.HRM.Derivative")] = meltWcResult.Derivatives[i * (meltWcResult.Derivatives.Length - 1) / (meltWcResult.Intensities.Length - 1)].ToString("0.##");
                                     }
@@ -1713,11 +1713,11 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
             dt.Columns.Add(I18nHelper.GetMessage("Export.HRM.AlignedFlu"));
 
             var wells = GetArrangedWells();
-            var usedChannle = _exper.GetPlateUsedChannels();
+            var usedChannels = _exper.GetPlateUsedChannels();
             DataRow newRow;
             foreach (var well in wells)
             {
-                foreach (var channel in usedChannle)
+                foreach (var channel in usedChannels)
                 {
                     int channelIndex = channel - 1;
                     var assayTask = well.FindAssayTasks(x => x.ChannelIndex == channelIndex).FirstOrDefault();
@@ -1726,17 +1726,17 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                         var hrmAssayResult = _exper.Analysis.Result.HRMResult.AssayResults.Find(assayTask.Detector.Name, channelIndex);
                         if (hrmAssayResult != null)
                         {
-                            var harmWcResult = hrmAssayResult.HRMWcResults.FirstOrDefault(x => x.WellIndex == well.WellIndex);
+                            var hrmWcResult = hrmAssayResult.HRMWcResults.FirstOrDefault(x => x.WellIndex == well.WellIndex);
                             // A channel with a result but no entry for this well makes
-                            // harmWcResult null.
-                            for (int i = 0; i < harmWcResult.TempData.Count(); i++)
+                            // hrmWcResult null.
+                            for (int i = 0; i < hrmWcResult.TempData.Count(); i++)
                             {
                                 newRow = dt.NewRow();
                                 newRow[I18nHelper.GetMessage("Export.Well")] = well.Name;
                                 if (!well.Omit)
                                 {
-                                    newRow[I18nHelper.GetMessage("Export.HRM.Temperature")] = harmWcResult.TempData[i].ToString("0.##");
-                                    newRow[I18nHelper.GetMessage("Export.HRM.AlignedFlu")] = harmWcResult.AlignedData[i].ToString("0.##");
+                                    newRow[I18nHelper.GetMessage("Export.HRM.Temperature")] = hrmWcResult.TempData[i].ToString("0.##");
+                                    newRow[I18nHelper.GetMessage("Export.HRM.AlignedFlu")] = hrmWcResult.AlignedData[i].ToString("0.##");
                                 }
                                 else
                                 {
@@ -1784,11 +1784,11 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
             dt.Columns.Add(I18nHelper.GetMessage("Export.HRM.Difference"));
 
             var wells = GetArrangedWells();
-            var usedChannle = _exper.GetPlateUsedChannels();
+            var usedChannels = _exper.GetPlateUsedChannels();
             DataRow newRow;
             foreach (var well in wells)
             {
-                foreach (var channel in usedChannle)
+                foreach (var channel in usedChannels)
                 {
                     int channelIndex = channel - 1;
                     var assayTask = well.FindAssayTasks(x => x.ChannelIndex == channelIndex).FirstOrDefault();
@@ -1797,15 +1797,15 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                         var hrmAssayResult = _exper.Analysis.Result.HRMResult.AssayResults.Find(assayTask.Detector.Name, channelIndex);
                         if (hrmAssayResult != null)
                         {
-                            var harmWcResult = hrmAssayResult.HRMWcResults.FirstOrDefault(x => x.WellIndex == well.WellIndex);
-                            for (int i = 0; i < harmWcResult.TempData.Count(); i++)
+                            var hrmWcResult = hrmAssayResult.HRMWcResults.FirstOrDefault(x => x.WellIndex == well.WellIndex);
+                            for (int i = 0; i < hrmWcResult.TempData.Count(); i++)
                             {
                                 newRow = dt.NewRow();
                                 newRow[I18nHelper.GetMessage("Export.Well")] = well.Name;
                                 if (!well.Omit)
                                 {
-                                    newRow[I18nHelper.GetMessage("Export.HRM.Temperature")] = harmWcResult.TempData[i].ToString("0.##");
-                                    newRow[I18nHelper.GetMessage("Export.HRM.Difference")] = harmWcResult.DifferenceData[i].ToString("0.##");
+                                    newRow[I18nHelper.GetMessage("Export.HRM.Temperature")] = hrmWcResult.TempData[i].ToString("0.##");
+                                    newRow[I18nHelper.GetMessage("Export.HRM.Difference")] = hrmWcResult.DifferenceData[i].ToString("0.##");
                                 }
                                 else
                                 {
