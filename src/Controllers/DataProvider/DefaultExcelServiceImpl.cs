@@ -234,9 +234,9 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
             var maxValidPeakCount = getMaxValidPeakCount();
             // Covers the peak count column plus a temperature and a derivative column per peak.
             // Example: 3 peaks give 1 + 3*2 = 7 columns formatted after the integer column.
-            int wellCountIdx = 1 + maxValidPeakCount * 2;
+            int valueColumnCount = 1 + maxValidPeakCount * 2;
             formats.Add(6, IntegerFormatString);
-            for (int i = 0; i < wellCountIdx; i++)
+            for (int i = 0; i < valueColumnCount; i++)
             {
                 formats.Add(i + 7, TwoDecimalFormatString);
             }
@@ -368,12 +368,12 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                     // more entries.
                     for (int i = 0; i < wcResult.ValidPeakCount; i++)
                     {
-                        var pi = wcResult.Peaks[i];
+                        var peak = wcResult.Peaks[i];
 
                         if (!well.Omit)
                         {
-                            newRow[getTempString(i + 1)] = pi.Temp.ToString("0.##");
-                            newRow[getDerString(i + 1)] = pi.Derivative.ToString("0.##");
+                            newRow[getTempString(i + 1)] = peak.Temp.ToString("0.##");
+                            newRow[getDerString(i + 1)] = peak.Derivative.ToString("0.##");
                         }
                         else
                         {
@@ -430,20 +430,20 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
             byte[] usedChannel = _exper.GetPlateUsedChannels();
             var wells = GetArrangedWells();
             int count = 0;
-            var tmp = _exper.Analysis.Result.MeltResult.AssayResults.SelectMany(x => x.WcResults).FirstOrDefault();
-            if (tmp == null)
+            var firstWcResult = _exper.Analysis.Result.MeltResult.AssayResults.SelectMany(x => x.WcResults).FirstOrDefault();
+            if (firstWcResult == null)
                 return dt;
             // Derivatives hold more points than raw melt readings: the first and last points line
             // up and the gap between readings is split evenly. Example: 5 readings and 41
             // derivatives give (41-1)/(5-1) = 10, so reading k takes derivative k*10. A single
             // reading makes the divisor zero and throws DivideByZeroException.
-            int tempCount = (tmp.Derivatives.Length - 1) / (flrDataList.Count - 1);
+            int tempCount = (firstWcResult.Derivatives.Length - 1) / (flrDataList.Count - 1);
             if (logger.IsDebugEnabled)
             {
                 // Only logs when the derivative count is not exactly (readings-1)*step+1; export
                 // still goes on with the rounded-down step.
-                if ((tmp.Derivatives.Length - 1) % (flrDataList.Count - 1) != 0)
-                    logger.Debug("Derivative count is wrong, actual={0}, accepted={1}", tmp.Derivatives.Length, (flrDataList.Count - 1) * tempCount + 1);
+                if ((firstWcResult.Derivatives.Length - 1) % (flrDataList.Count - 1) != 0)
+                    logger.Debug("Derivative count is wrong, actual={0}, accepted={1}", firstWcResult.Derivatives.Length, (flrDataList.Count - 1) * tempCount + 1);
             }
             foreach (var flrdata in flrDataList)
             {
@@ -453,9 +453,9 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                     bool isTestFlr = false;
                     line = dt.NewRow();
 
-                    foreach (var userChannel in usedChannel)
+                    foreach (var channel in usedChannel)
                     {
-                        int channelIndex = userChannel - 1;
+                        int channelIndex = channel - 1;
                         if (GetIntensity(flrdata, channelIndex, wellIndex) > 0)
                         {
                             line[_samplingChannels[channelIndex]] = GetIntensity(flrdata, channelIndex, wellIndex).ToString("0.##");
@@ -470,9 +470,9 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                     // This second pass overwrites the intensities written above, so the melt
                     // detail sheet's channel columns hold derivatives (or 0 / null), not
                     // fluorescence.
-                    foreach(var userChannel in usedChannel)
+                    foreach(var channel in usedChannel)
                     {
-                        int channelIndex = userChannel - 1;
+                        int channelIndex = channel - 1;
                         line[_samplingChannels[channelIndex]] = 0;
                         var assayTask = well.FindAssayTasks(x => x.ChannelIndex == channelIndex).FirstOrDefault();
                         if (assayTask != null)
@@ -480,16 +480,16 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                             var assayResult = _exper.Analysis.Result.MeltResult.AssayResults.Find(assayTask.Detector.Name, channelIndex);
                             if (assayResult != null)
                             {
-                                var wcReult = assayResult.WcResults.FirstOrDefault(x => x.WellIndex == well.WellIndex);
-                                if (wcReult != null)
+                                var wcResult = assayResult.WcResults.FirstOrDefault(x => x.WellIndex == well.WellIndex);
+                                if (wcResult != null)
                                 {
                                     // Guards the index count*tempCount against a derivative array
                                     // shorter than the reading count implies; when out of range
                                     // the cell keeps the 0 written just above.
-                                    if (count * tempCount < wcReult.Derivatives.Length)
+                                    if (count * tempCount < wcResult.Derivatives.Length)
                                     {
                                         if (!well.Omit)
-                                            line[_samplingChannels[channelIndex]] = wcReult.Derivatives[count * tempCount].ToString("0.##");
+                                            line[_samplingChannels[channelIndex]] = wcResult.Derivatives[count * tempCount].ToString("0.##");
                                         else
                                             line[_samplingChannels[channelIndex]] = null;
                                     }
@@ -1004,14 +1004,14 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                     short wellIndex = well.WellIndex;
                     bool isTestFlr = false;
                     line = dt.NewRow();
-                    foreach (var index in usedChannel)
+                    foreach (var channel in usedChannel)
                     {
-                        int c = index - 1;
+                        int channelIndex = channel - 1;
                         // A reading of zero or less counts as "not sampled" and leaves the cell
                         // empty.
-                        if (GetIntensity(flrdata, c, wellIndex) > 0)
+                        if (GetIntensity(flrdata, channelIndex, wellIndex) > 0)
                         {
-                            line[_samplingChannels[c]] = GetIntensity(flrdata, c, wellIndex).ToString("0.##");
+                            line[_samplingChannels[channelIndex]] = GetIntensity(flrdata, channelIndex, wellIndex).ToString("0.##");
                             isTestFlr = true;
                         }
                             
@@ -1083,12 +1083,12 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                     short wellIndex = well.WellIndex;
                     bool isTestFlr = false;
                     line = dt.NewRow();
-                    foreach (var index in usedChannel)
+                    foreach (var channel in usedChannel)
                     {
-                        int c = index - 1;
-                        if (GetIntensity(flrdata, c, wellIndex) > 0)
+                        int channelIndex = channel - 1;
+                        if (GetIntensity(flrdata, channelIndex, wellIndex) > 0)
                         {
-                            line[_samplingChannels[c]] = GetIntensity(flrdata, c, wellIndex).ToString("0.##");
+                            line[_samplingChannels[channelIndex]] = GetIntensity(flrdata, channelIndex, wellIndex).ToString("0.##");
                             isTestFlr = true;
                         }
                     }
