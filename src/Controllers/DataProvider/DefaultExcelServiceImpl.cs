@@ -762,13 +762,13 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                         break;
                     case RunStageType.Melt:
                         var dtm = createMelt(rs);
-                        var m_h = new string[1, 4]{
+                        var meltHeader = new string[1, 4]{
                             {I18nHelper.GetMessage("Export.StageTypeLabel"),
                             rs.StageType.GetLocalizationString(),
                             I18nHelper.GetMessage("Export.StepHoldingSecondsLabel"),
                             ""+rs.StepHoldingSeconds}
                         };
-                        eh.ArrayToExcel(m_h, top++, left);
+                        eh.ArrayToExcel(meltHeader, top++, left);
                         eh.DataTableToExcel(dtm, top, left, true, null);
                         formatRage(eh, top, left, dtm.Columns.Count, dtm.Rows.Count + 1);
                         top += dtm.Rows.Count;
@@ -818,13 +818,13 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                         break;
                     case RunStageType.Melt:
                         var dtm = createMelt(rs);
-                        var m_h = new List<string>() {
+                        var meltHeader = new List<string>() {
                             I18nHelper.GetMessage("Export.StageTypeLabel"),
                             rs.StageType.GetLocalizationString(),
                             I18nHelper.GetMessage("Export.StepHoldingSecondsLabel"),
                             ""+rs.StepHoldingSeconds
                         };
-                        outputName.Add(dtm, m_h);
+                        outputName.Add(dtm, meltHeader);
                         break;
                 }
             }
@@ -931,9 +931,9 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
         /// Shows only minutes and seconds: 90 gives "01:30", but 3700 gives "01:40" because the
         /// full hour is dropped.
         /// </summary>
-        private string second2MinSec(int c)
+        private string second2MinSec(int seconds)
         {
-            TimeSpan ts = TimeSpan.FromSeconds(c);
+            TimeSpan ts = TimeSpan.FromSeconds(seconds);
             return string.Format("{0:00}:{1:00}", ts.Minutes, ts.Seconds);
         }
 
@@ -1169,11 +1169,11 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
             }
             else
             {
-                List<Well> l = _exper.Plate.Wells.ToList();
+                List<Well> sortedWells = _exper.Plate.Wells.ToList();
                 // The other method sorts column by column, so wells run down each column before
                 // moving to the next.
-                l.Sort(new CComparer());
-                wells = l.ToArray();
+                sortedWells.Sort(new CComparer());
+                wells = sortedWells.ToArray();
             }
             if (_isNotExportEmptyWell)
             {
@@ -1193,15 +1193,15 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
 
             public int Compare(Well left, Well right)
             {
-                int l = left.WellIndex % left.Plate.PlateType.ColumnCount;
+                int leftColumn = left.WellIndex % left.Plate.PlateType.ColumnCount;
                 // Both modulos use the left well's plate, so the two wells are assumed to share
                 // one plate type.
-                int r = right.WellIndex % left.Plate.PlateType.ColumnCount;
-                if (l > r)
+                int rightColumn = right.WellIndex % left.Plate.PlateType.ColumnCount;
+                if (leftColumn > rightColumn)
                 {
                     return 1;
                 }
-                else if (l == r)
+                else if (leftColumn == rightColumn)
                 {
                     if (left.WellIndex > right.WellIndex)
                     {
@@ -1563,10 +1563,10 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
             {
                 line = dt.NewRow();
                 // Every result target must exist in the detector collection, or First throws.
-                var aga = _exper.Detector_Collection.First(d => d.Name == sdResult.DetectorName).Assays;
+                var assays = _exper.Detector_Collection.First(d => d.Name == sdResult.DetectorName).Assays;
                 // The Ct statistics come from the sample's replicate result on the target's first
                 // assay, whatever its task type.
-                var scResult = _exper.Analysis.Result.ScResults.First(s => s.SampleId == sdResult.SampleId && s.Assay == aga[0]);
+                var scResult = _exper.Analysis.Result.ScResults.First(s => s.SampleId == sdResult.SampleId && s.Assay == assays[0]);
 
                 line[I18nHelper.GetMessage("Export.SampleID")] = sdResult.SampleId;
                 line[I18nHelper.GetMessage("Export.Target")] = sdResult.DetectorName;
