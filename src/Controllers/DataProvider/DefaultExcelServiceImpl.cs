@@ -2605,7 +2605,7 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
             // read.
             int channelCount = 8;
             int wellCount = _exper.Plate.PlateType.WellCount;
-            ObservableCollection<SingleFlrLine>[,] ssflrLines = new ObservableCollection<SingleFlrLine>[channelCount, wellCount];
+            ObservableCollection<SingleFlrLine>[,] flrLines = new ObservableCollection<SingleFlrLine>[channelCount, wellCount];
 
             for (int i = 0; i < channelCount; i++)
 
@@ -2613,27 +2613,27 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                 for (int j = 0; j < wellCount; j++)
 
                 {
-                    var vs = _exper.Analysis.CtData.GetIntensities(i, j);
-                    if (vs != null)
+                    var intensities = _exper.Analysis.CtData.GetIntensities(i, j);
+                    if (intensities != null)
                     {
-                        ssflrLines[i, j] = createSingleFlrLine(i, j, vs);
+                        flrLines[i, j] = createSingleFlrLine(i, j, intensities);
                     }
                 }
             }
-            return ssflrLines;
+            return flrLines;
         }
 
-        private ObservableCollection<SingleFlrLine> createSingleFlrLine(int c, int w, double[] data)
+        private ObservableCollection<SingleFlrLine> createSingleFlrLine(int channelIndex, int wellIndex, double[] data)
         {
-            ObservableCollection<SingleFlrLine> ls = new ObservableCollection<SingleFlrLine>();
+            ObservableCollection<SingleFlrLine> flrLines = new ObservableCollection<SingleFlrLine>();
 
-            var well = _exper.Plate.Wells.Where(x => x.WellIndex == w).FirstOrDefault();
+            var well = _exper.Plate.Wells.Where(x => x.WellIndex == wellIndex).FirstOrDefault();
             string detectorName = null;
             foreach (var task in well.Tasks)
             {
                 foreach (var assayTask in task.AssayTasks)
                 {
-                    if (assayTask.ChannelIndex == c)
+                    if (assayTask.ChannelIndex == channelIndex)
                     {
                         // DetectorName is filled with the dye name, and the dye filters above
                         // compare against it.
@@ -2646,16 +2646,16 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
             for (int cycle = 0; cycle < data.Length; cycle++)
             {
                 var v = data[cycle];
-                SingleFlrLine ss = new SingleFlrLine();
-                ss.ChannelIndex = c;
-                ss.Intensity = v;
+                SingleFlrLine flrLine = new SingleFlrLine();
+                flrLine.ChannelIndex = channelIndex;
+                flrLine.Intensity = v;
                 // The cast to byte wraps past 255 cycles.
-                ss.CycleIndex = (byte)cycle;
-                ss.DetectorName = detectorName;
-                ss.WellIndex = well.WellIndex;
-                ls.Add(ss);
+                flrLine.CycleIndex = (byte)cycle;
+                flrLine.DetectorName = detectorName;
+                flrLine.WellIndex = well.WellIndex;
+                flrLines.Add(flrLine);
             }
-            return ls;
+            return flrLines;
         }
         #endregion
 
