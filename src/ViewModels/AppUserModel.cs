@@ -50,7 +50,7 @@ namespace PellaRa.BridaRa.View.ViewModels
         public bool CanEnabled
         {
             // True only when UserType is 2.
-            get => appUser.UserType == 2;
+            get => appUser.UserType == (int)UserType.Operator;
         }
         public string DisabledName
         {
@@ -69,7 +69,7 @@ namespace PellaRa.BridaRa.View.ViewModels
             {
                 // The value is matched against the current language's text. Only that exact string
                 // disables the user, any other string enables them, and null throws.
-                appUser.IsDisabled = value.Equals(I18nHelper.GetEnumText(UserDisabled.IsDisable)); ;
+                appUser.IsDisabled = value.Equals(I18nHelper.GetEnumText(UserDisabled.IsDisable));
                 OnPropertyChanged("DisabledName");
             }
         }
@@ -79,7 +79,7 @@ namespace PellaRa.BridaRa.View.ViewModels
             get=>appUser.IsDisabled ? (int)UserDisabled.IsDisable : (int)UserDisabled.Disable;
             set {
                 // Only 1 sets the disabled flag; any other number clears it.
-                appUser.IsDisabled = value==1;OnPropertyChanged("UserDisabledInt");
+                appUser.IsDisabled = value==(int)UserDisabled.IsDisable;OnPropertyChanged("UserDisabledInt");
             }
         }
         public string CreateTime
