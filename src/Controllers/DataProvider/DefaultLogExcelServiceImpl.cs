@@ -10,7 +10,7 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
     /// </summary>
     public class DefaultLogExcelServiceImpl
     {
-        private List<DataTable> DataTable;
+        private List<DataTable> dataTables;
 
         /// <summary>
         /// to export common log data in appLoh
@@ -21,16 +21,16 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
         {
             // A fresh list on every export, so sheets from an earlier export are never written
             // again.
-            this.DataTable = new List<DataTable>();
-            ExportLog(DataTable, logModels);
-            new NPOIHelper().RenderLogToExcel(DataTable, exportPath);
+            this.dataTables = new List<DataTable>();
+            ExportLog(dataTables, logModels);
+            new NPOIHelper().RenderLogToExcel(dataTables, exportPath);
         }
 
         /// <summary>
         /// Column headers are localized at run time, so cells are addressed by the same localized
         /// text; a header key and its cell key must match or the indexer fails to find the column.
         /// </summary>
-        private void ExportLog(List<DataTable> DataTable, List<AppLogModel> logModels)
+        private void ExportLog(List<DataTable> tables, List<AppLogModel> logModels)
         {
             DataTable dt = new DataTable();
             dt.TableName = I18nHelper.GetMessage("LogQueryWindow.QueryResult.TableName");
@@ -52,7 +52,7 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
                 dr[I18nHelper.GetMessage("LogQueryWindow.QueryResult.EndTime")] = item.EndTime;
                 dt.Rows.Add(dr);
             }
-            DataTable.Add(dt);
+            tables.Add(dt);
         }
     }
 }
