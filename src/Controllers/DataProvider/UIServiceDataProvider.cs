@@ -30,8 +30,7 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
             var detector = ExperimentEditor.CreateDetector(exp);
             if (detector != null)
             {
-                DetectorViewModel detectorViewModel = new DetectorViewModel(detector);
-                return detectorViewModel;
+                return new DetectorViewModel(detector);
             }
             return null;
         }
@@ -68,8 +67,7 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
         /// </summary>
         public static RunStageViewModel CreateDefalutRunStage(Experiment exp,PellaRa.BridaRa.Models.RunStageType type)
         {
-            RunStageViewModel stageView = new RunStageViewModel(ExperimentEditor.CreateRunStage(exp, type));
-            return stageView;
+            return new RunStageViewModel(ExperimentEditor.CreateRunStage(exp, type));
         }
 
         /// <summary>
@@ -77,15 +75,13 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
         /// </summary>
         public static RunStepViewModel CreataDefaultRunStep(Experiment exp, RunStep currentStep)
         {
-            RunStepViewModel step = new RunStepViewModel(ExperimentEditor.CreateRunStep(exp,currentStep));
-            return step;
+            return new RunStepViewModel(ExperimentEditor.CreateRunStep(exp,currentStep));
         }
 
 
         public static IEnumerable<RecentOpenExperItem> GetAllTemplates(int wellCount)
         {
-            var ret = Service.GetAllTemplates(wellCount);
-            return ret;
+            return Service.GetAllTemplates(wellCount);
         }
 
         /// <summary>
@@ -113,8 +109,7 @@ namespace PellaRa.BridaRa.View.Controllers.DataProvider
 
         public static Experiment GetNewExperiment(ExperimentType type, PlateType PlateType)
         {
-            var e = Service.CreateExperiment(type, PlateType);
-            return e;
+            return Service.CreateExperiment(type, PlateType);
         }
 
         public static void AutoAnalyze(Experiment exp)
