@@ -18,21 +18,18 @@ namespace PellaRa.BridaRa.View.Commons.Util
             byte R = (byte)r.Next(0, 255);
             byte G = (byte)r.Next(0, 255);
             byte B = (byte)r.Next(0, 255);
-            Color cc = Color.FromArgb(opcity, R, G, B);
-            return cc;
+            return Color.FromArgb(opcity, R, G, B);
         }
 
         //Color类型的颜色转化为System.Drawing.Color类型的颜色值
         public static System.Drawing.Color MediaColor2DrawingColor(Color mc)
         {
-            System.Drawing.Color dc = System.Drawing.Color.FromArgb(mc.A, mc.R, mc.G, mc.B);
-            return dc;
+            return System.Drawing.Color.FromArgb(mc.A, mc.R, mc.G, mc.B);
         }
         //System.Drawing.Color类型的颜色转化为Color类型的颜色值
         public  static Color DrawingColor2MediaColor(System.Drawing.Color dc)
         {
-            Color mc = Color.FromArgb(dc.A, dc.R, dc.G, dc.B);
-            return mc;
+            return Color.FromArgb(dc.A, dc.R, dc.G, dc.B);
         }
 
         
