@@ -252,7 +252,7 @@ namespace PellaRa.BridaRa.View.Commons.Util
                     }
                 }
                 int RowCount = 1;
-                foreach (DataRow l in table.Rows)
+                foreach (DataRow tableRow in table.Rows)
                 {
                     IRow dataRow = sheet.CreateRow(RowCount);
                     foreach (DataColumn column in table.Columns)
@@ -263,22 +263,22 @@ namespace PellaRa.BridaRa.View.Commons.Util
                         // PlateView12) gets a bottom border to close the block.
                         if (worksheet == _exper.Experiment_Property.Name + "-" + I18nHelper.GetEnumText(ExperExportItems.PlateView8) && RowCount % 4 == 0)
                         {
-                            CellStyleOutput(dataRowTest, l[column].ToString());
+                            CellStyleOutput(dataRowTest, tableRow[column].ToString());
                             dataRowTest.CellStyle = itemStyl;
                         }
                         else if (worksheet == _exper.Experiment_Property.Name + "-" + I18nHelper.GetEnumText(ExperExportItems.PlateView8))
                         {
-                            CellStyleOutput(dataRowTest, l[column].ToString());
+                            CellStyleOutput(dataRowTest, tableRow[column].ToString());
                             dataRowTest.CellStyle = dataRowStyl;
                         }
                         else if (worksheet == _exper.Experiment_Property.Name + "-" + I18nHelper.GetEnumText(ExperExportItems.PlateView12) && RowCount % 3 == 0)
                         {
-                            CellStyleOutput(dataRowTest, l[column].ToString());
+                            CellStyleOutput(dataRowTest, tableRow[column].ToString());
                             dataRowTest.CellStyle = itemStyl;
                         }
                         else if (worksheet == _exper.Experiment_Property.Name + "-" + I18nHelper.GetEnumText(ExperExportItems.PlateView12))
                         {
-                            CellStyleOutput(dataRowTest, l[column].ToString());
+                            CellStyleOutput(dataRowTest, tableRow[column].ToString());
                             dataRowTest.CellStyle = dataRowStyl;
                         }
                         dataRow.CreateCell(table.Columns.Count).SetCellValue("");
