@@ -46,7 +46,7 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
             set
             {
                 // Holds the value to store; only the Age branch swaps in a clamped integer.
-                object oldValue = value;
+                object storedValue = value;
                 // The sample id column is read-only here, yet the property is still written
                 // through and a notice is raised below.
                 if (Name == KnownColumns.SampleId)
@@ -54,7 +54,7 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
                 }
                 else if (Name == KnownColumns.SampleName)
                 {
-                    this.Item.SampleName = string.Format("{0}", oldValue);
+                    this.Item.SampleName = string.Format("{0}", storedValue);
                 }
                 else if (Name == KnownColumns.Age)
                 {
@@ -71,7 +71,7 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
                         {
                             intValue = MaxMinValueConsts.AgeMax;
                         }
-                        oldValue = intValue;
+                        storedValue = intValue;
                     }
                 }
 
@@ -81,7 +81,7 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
                 {
                     AutoCompeleteColItemsSourceCreator(this, value);
                 }
-                Item.Sample.Properties.Set(Name, FieldDef.AsString(oldValue));
+                Item.Sample.Properties.Set(Name, FieldDef.AsString(storedValue));
 
                 OnPropertyChanged(Name);
             }
