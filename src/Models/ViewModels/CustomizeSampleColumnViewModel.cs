@@ -17,9 +17,8 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
         public CustomizeSampleColumnViewModel(IEnumerable<ColumnDef> columns)
         {
             _initialColumns = columns;
-            var columnsClone = columns;
             Columns = new ObservableCollection<SampleColumnViewModel>();
-            foreach (var column in columnsClone)
+            foreach (var column in columns)
             {
                 Columns.Add(new SampleColumnViewModel(column));
             }
