@@ -33,10 +33,10 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
             {
                 if (null != detector)
                 {
-                    var d1vm = new DetectorViewModel(detector);
+                    var detectorViewModel = new DetectorViewModel(detector);
                     foreach (var item in detector.Assays)
                     {
-                        var d2vm = new DetectorDisplayViewModels(dyeList, d1vm, item);
+                        var displayViewModel = new DetectorDisplayViewModels(dyeList, detectorViewModel, item);
 
                         // After an analysed run with a quantitative result and analysis settings,
                         // the endogenous-control flag comes from the RQ setting's detector names
@@ -45,11 +45,11 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
                             && _experiment.HasQuanResult()
                             && _experiment.Analysis.Setting != null)
                         {
-                            d2vm.IsEndogenousControlByAnalysisSetting = true;
+                            displayViewModel.IsEndogenousControlByAnalysisSetting = true;
                             var endogenousControlDetectors = _experiment.Analysis.Setting.RqSetting.EndogenousControlDetectors ?? new string[0];
-                            d2vm.IsEndogenousControl = endogenousControlDetectors.Contains(d2vm.Detector.Name);
+                            displayViewModel.IsEndogenousControl = endogenousControlDetectors.Contains(displayViewModel.Detector.Name);
                         }
-                        Add(d2vm);
+                        Add(displayViewModel);
                     }
                 }
             }
