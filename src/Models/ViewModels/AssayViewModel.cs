@@ -25,9 +25,9 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
         }
 
 
-        public AssayViewModel(Assay asssay)
+        public AssayViewModel(Assay assay)
         {
-            this._assay = asssay;
+            this._assay = assay;
         }
 
         public string Name
