@@ -229,14 +229,14 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
 
         public List<Dye> DyeList { get; set; }
 
-        public DetectorDisplayViewModels(List<Dye> dyes, DetectorViewModel d1vm, Assay assay)
+        public DetectorDisplayViewModels(List<Dye> dyes, DetectorViewModel detectorViewModel, Assay assay)
         {
             DyeList = dyes;
-            this.DetectorViewModel = d1vm;
+            this.DetectorViewModel = detectorViewModel;
             AlleleDspName = assay.Name;
             // Only IsSameTube is forwarded from the shared DetectorViewModel; other changes there
             // do not refresh this row.
-            d1vm.PropertyChanged += d1vm_PropertyChanged;
+            detectorViewModel.PropertyChanged += DetectorViewModel_PropertyChanged;
             this.assay = assay;
         }
         #region EndogenousControl By Analysis Setting
@@ -244,9 +244,8 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
         private bool _isEndogenousControl;
 
         #endregion
-        private void d1vm_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void DetectorViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            var d1vm = sender as DetectorViewModel;
             if (e.PropertyName == "IsSameTube")
             {
                 OnPropertyChanged("IsSameTube");
@@ -560,11 +559,11 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
                 // Every assay of this detector that shared the old tube name is moved to the new
                 // name, which keeps a tube group together.
                 var all = Assay.Detector.Assays;
-                foreach (var detector in all)
+                foreach (var detectorAssay in all)
                 {
-                    if (oldInfo.TubeName.Equals(detector.TubeName))
+                    if (oldInfo.TubeName.Equals(detectorAssay.TubeName))
                     {
-                        detector.TubeName = value;
+                        detectorAssay.TubeName = value;
                     }
                 }
 
