@@ -39,9 +39,9 @@ namespace PellaRa.BridaRa.View.Models.ViewModels.Analysis
                 ImportedStdCurveUsedItemList.Add(model);
             }
 
-            foreach (ImportedStdCurveAssay iScurve in stdAnalysisSetting.ImportedSetting.ImportedAssays)
+            foreach (ImportedStdCurveAssay importedAssay in stdAnalysisSetting.ImportedSetting.ImportedAssays)
             {
-                ComboxItemSourceList.Add(new ImportedStdCurveAssayViewModel(iScurve));
+                ComboxItemSourceList.Add(new ImportedStdCurveAssayViewModel(importedAssay));
             }
         }
 
