@@ -14,13 +14,13 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
         public CurrentCollection CurrentInfoCollection { get; private set; }
         private CurrentCollection currentInfoCollectionBackup;
 
-        public CurrentInfoViewModels(CurrentCollection currentInfo)
+        public CurrentInfoViewModels(CurrentCollection currentCollection)
         {
-            if (currentInfo == null)
+            if (currentCollection == null)
             {
                 throw new System.ArgumentNullException("CurrentCollection");
             }
-            currentInfoCollectionBackup = currentInfo;
+            currentInfoCollectionBackup = currentCollection;
             CurrentInfoCollection = currentInfoCollectionBackup.DeepClone();
             for (int i = 0; i < CurrentInfoCollection.Count; i++)
             {
