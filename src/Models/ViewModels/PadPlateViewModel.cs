@@ -59,21 +59,21 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
             RowWellViewModel rwvm = null;
             foreach (Well well in _experiment.Plate.Wells)
             {
-                SampleViewModel tuesday = null;
+                SampleViewModel sampleViewModel = null;
                 if (!string.IsNullOrEmpty(well.SampleId))
-                    tuesday = ExperimentViewModel.SampleInfoViewModel.Samples.FirstOrDefault(s => s.SampleId == well.SampleId);
+                    sampleViewModel = ExperimentViewModel.SampleInfoViewModel.Samples.FirstOrDefault(s => s.SampleId == well.SampleId);
 
 
                 if (well.WellIndex % 8 != 0)
                 {
-                    rwvm.RowWells.Add(new WellViewModel(well, _experimentViewModel, tuesday));
+                    rwvm.RowWells.Add(new WellViewModel(well, _experimentViewModel, sampleViewModel));
                     if (well.WellIndex % 8 == 7)
                         this.Add(rwvm);
                 }
                 else
                 {
                     rwvm = new RowWellViewModel();
-                    rwvm.RowWells.Add(new WellViewModel(well, _experimentViewModel, tuesday));
+                    rwvm.RowWells.Add(new WellViewModel(well, _experimentViewModel, sampleViewModel));
                 }
             }
         }
