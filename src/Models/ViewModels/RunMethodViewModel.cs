@@ -74,12 +74,12 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
         /// </summary>
         private void initDataSource()
         {
-            List<RunStage> Runstages = Experiment.Run_Program.Stages.ToList();
+            List<RunStage> programStages = Experiment.Run_Program.Stages.ToList();
 
             // After construction this Clear fires RunStages_CollectionChanged, which empties
             // Run_Program.Stages. The list copied above is what keeps the stages.
             RunStages.Clear();
-            foreach (RunStage runStage in Runstages)
+            foreach (RunStage runStage in programStages)
             {
                 RunStageViewModel rs = new RunStageViewModel(runStage);
                 rs.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(rs_PropertyChanged);
@@ -132,7 +132,7 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
         /// </summary>
         public ObservableCollection<RunStageViewModel> CopyRunStages()
         {
-            ObservableCollection<RunStageViewModel> oc = new ObservableCollection<RunStageViewModel>();
+            ObservableCollection<RunStageViewModel> copies = new ObservableCollection<RunStageViewModel>();
 
             foreach (RunStageViewModel rsvm in RunStages)
             {
@@ -146,9 +146,9 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
                     clone.Steps.Add(st);
                 }
 
-                oc.Add(clone);
+                copies.Add(clone);
             }
-            return oc;
+            return copies;
         }
 
         #region ExperimentMontior
