@@ -165,15 +165,15 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
         {
             // Clones are built with the single-argument constructor and are not bound to this
             // stage, so changes to them do not reach RunStage.
-            ObservableCollection<RunStepViewModel> steps = new ObservableCollection<RunStepViewModel>();
+            ObservableCollection<RunStepViewModel> copies = new ObservableCollection<RunStepViewModel>();
 
             foreach (RunStepViewModel step in Steps)
             {
                 var addStep = new RunStepViewModel(step.RunStep.DeepClone());
-                steps.Add(addStep);
+                copies.Add(addStep);
             }
 
-            return steps;
+            return copies;
         }
 
         /// <summary>
@@ -220,10 +220,10 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
             }
         }
 
-        private void ResetStep(ObservableCollection<RunStepViewModel> tempClasses)
+        private void ResetStep(ObservableCollection<RunStepViewModel> stepViewModels)
         {
             var i = 1;
-            foreach (var step in tempClasses)
+            foreach (var step in stepViewModels)
             {
                 step.StepIndex = i++;
             }
@@ -250,10 +250,10 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
         {
             get
             {
-                var i = MaxExtionBeginCycle;
+                var max = MaxExtionBeginCycle;
                 // The minimum is 1, except when the maximum is 0, so that the minimum never
                 // exceeds the maximum.
-                return i < 1 ? i : 1;
+                return max < 1 ? max : 1;
             }
         }
     }
