@@ -33,7 +33,7 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
         /// FromTemp is held only here and never written to the RunStep.
         /// </summary>
         double fromTemp = 0;
-        DateTime dt = DateTime.Now;
+        DateTime dueDate = DateTime.Now;
         int stepIndex = -1;
 
 
@@ -138,7 +138,7 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
 
        
 
-        public DateTime DueDate { get { return dt; } set { dt = value; OnPropertyChanged("DueDate"); } }
+        public DateTime DueDate { get { return dueDate; } set { dueDate = value; OnPropertyChanged("DueDate"); } }
 
         /// <summary>
         /// 温变速率
@@ -509,8 +509,8 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
         /// </summary>
         private void SetLadderTemp(int index, double? temp)
         {
-            bool b = runStep.SetLadderTemp(index, temp);
-            if (b)
+            bool accepted = runStep.SetLadderTemp(index, temp);
+            if (accepted)
             {
                 OnPropertyChanged("LadderTemp" + (index + 1));
                 OnPropertyChanged("LadderTempAll");
@@ -596,11 +596,11 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
                 {
                     // A missing gradient or ladder counts as 0. For example, target 60, gradient 5
                     // and ladder 2 give "60 65 67".
-                    return string.Format("{0} {1} {2}", TargetTemp, (TargetTemp + (double)GradTemp).ToString("0.#"), (TargetTemp + (double)GradTemp + (double)0).ToString("0.#"));
+                    return string.Format("{0} {1} {2}", TargetTemp, (TargetTemp + (double)GradTemp).ToString("0.#"), (TargetTemp + (double)GradTemp + 0).ToString("0.#"));
                 }
                 if (GradTemp == null && LadderSet != null)
                 {
-                    return string.Format("{0} {1} {2}", TargetTemp, (TargetTemp + (double)0).ToString("0.#"), (TargetTemp + (double)0 + (double)LadderSet).ToString("0.#"));
+                    return string.Format("{0} {1} {2}", TargetTemp, (TargetTemp + 0).ToString("0.#"), (TargetTemp + 0 + (double)LadderSet).ToString("0.#"));
                 }
                 return string.Format("{0} {1} {2}", TargetTemp, (TargetTemp + (double)GradTemp).ToString("0.#"), (TargetTemp + (double)GradTemp + (double)LadderSet).ToString("0.#"));
             }
