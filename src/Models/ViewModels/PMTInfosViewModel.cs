@@ -73,9 +73,9 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
             resetPMTInfoCollection();//执行前重新计算 PMTInfoCollection
             //执行前备份 pMTInfoCollectionBackup
             pMTInfoCollectionBackup.Clear();
-            foreach (var z in this.PMTInfoCollection)
+            foreach (var pmt in this.PMTInfoCollection)
             {
-                pMTInfoCollectionBackup.Add(z.DeepClone());
+                pMTInfoCollectionBackup.Add(pmt.DeepClone());
             }
         }
     }
