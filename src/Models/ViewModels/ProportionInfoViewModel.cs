@@ -31,11 +31,10 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
             //从 ProportionCollection 初始化 ProportionViewModel 集合
             for (int i = 0; i < ProportionCollection.Count; i++)
             {
-                var pSetType = ProportionCollection[i];
-                ProportionViewModel proportionViewModel = new ProportionViewModel(pSetType);
-                int idx = i;
+                var proportionSet = ProportionCollection[i];
+                ProportionViewModel proportionViewModel = new ProportionViewModel(proportionSet);
                 // Names follow position, so the first set is "F1".
-                proportionViewModel.Pname = "F" + (idx + 1).ToString();
+                proportionViewModel.Pname = "F" + (i + 1).ToString();
                 this.Add(proportionViewModel);
             }
         }
@@ -72,9 +71,9 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
             resetProportionCollection();
             //执行前备份 proportionCollectionBackup
             proportionCollectionBackup.Clear();
-            foreach (var z in this.ProportionCollection)
+            foreach (var proportionSet in this.ProportionCollection)
             {
-                proportionCollectionBackup.Add(z.DeepClone());
+                proportionCollectionBackup.Add(proportionSet.DeepClone());
             }
         }
     }

@@ -15,10 +15,10 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
 
         public ProportionSet PMTInfoBackup;
 
-        public ProportionViewModel(ProportionSet pmt)
+        public ProportionViewModel(ProportionSet proportionSet)
         {
-            PMTInfoBackup = pmt;
-            PsetInfo = pmt.DeepClone();
+            PMTInfoBackup = proportionSet;
+            PsetInfo = proportionSet.DeepClone();
         }
 
         private string _Pname;
