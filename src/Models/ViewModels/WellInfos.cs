@@ -10,7 +10,7 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
     public class WellInfos : ObservableCollection<WellInfoViewModel>
     {
         private List<WellViewModel> cachedWellViewModelList;
-        private PlateViewModel ws;
+        private PlateViewModel plateViewModel;
         public event EventHandler<EventArgs> OnTargetAddedOrDelete;
         private List<WellViewModel> wellViewModelList
         {
@@ -18,10 +18,10 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
             {
                 // Rows and wells are read once and cached; wells added to the plate later are not
                 // picked up.
-                if (ws != null && cachedWellViewModelList == null)
+                if (plateViewModel != null && cachedWellViewModelList == null)
                 {
                     cachedWellViewModelList = new List<WellViewModel>();
-                    foreach (RowWellViewModel rwvm in ws)
+                    foreach (RowWellViewModel rwvm in plateViewModel)
                     {
                         foreach (WellViewModel wvm in rwvm.RowWells)
                             cachedWellViewModelList.Add(wvm);
@@ -31,9 +31,9 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
             }
         }
         public bool EventActive = false;
-        public WellInfos(PlateViewModel ws, bool ignorEmptyWell = false)
+        public WellInfos(PlateViewModel plateViewModel, bool ignorEmptyWell = false)
         {
-            this.ws = ws;
+            this.plateViewModel = plateViewModel;
             foreach (WellViewModel wvm in wellViewModelList)
             {
                 if (wvm.Targets.Count > 0)
@@ -56,14 +56,12 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
 
         private WellInfoViewModel createWellTableViewModel(TargetSelectViewModel target)
         {
-            WellInfoViewModel result = new WellInfoViewModel(target);
-            return result;
+            return new WellInfoViewModel(target);
         }
 
         private WellInfoViewModel createEmptyWellInfo(WellViewModel well)
         {
-            WellInfoViewModel result = new WellInfoViewModel(well);
-            return result;
+            return new WellInfoViewModel(well);
         }
 
         private void Targets_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
@@ -86,8 +84,8 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
                         // At least one row is kept per well. Removing its last target clears the
                         // row's Target rather than removing the row, so the well stays in the
                         // table.
-                        var targetCountOfWell = this.Where(w => w.Well == item.Well).ToList();
-                        if (targetCountOfWell.Count > 1)
+                        var rowsOfWell = this.Where(w => w.Well == item.Well).ToList();
+                        if (rowsOfWell.Count > 1)
                         {
                             // Subscribers are notified before the row is actually removed.
                             OnTargetAddedOrDelete?.Invoke(this, EventArgs.Empty);
