@@ -96,10 +96,10 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
             get;
             set;
         }
-        public TargetLibraryViewModel(List<Dye> dyeList, Detector d1, Assay assay)
+        public TargetLibraryViewModel(List<Dye> dyeList, Detector detector, Assay assay)
         {
             this.Dyes = dyeList;
-            this.Detector = d1;
+            this.Detector = detector;
             AlleleDspName = assay.Name;
             this.assay = assay;
         }
@@ -194,7 +194,7 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
 
                 // The clone captures the old tube name before the loop renames this assay in
                 // place.
-                Assay newdPi = Assay.DeepClone();
+                Assay oldAssay = Assay.DeepClone();
 
                 foreach (var sitem in Assay.Detector.Assays)
                 {
@@ -207,14 +207,14 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
 
                 foreach (var sitem in Assay.Detector.Assays)
                 {
-                    if (newdPi.TubeName.Equals(sitem.TubeName))
+                    if (oldAssay.TubeName.Equals(sitem.TubeName))
                     {
                         sitem.TubeName = value;
                     }
 
                 }
-                newdPi.Detector = Assay.Detector.DeepClone();
-                newdPi.Dye = Assay.Dye.DeepClone();
+                oldAssay.Detector = Assay.Detector.DeepClone();
+                oldAssay.Dye = Assay.Dye.DeepClone();
                 OnPropertyChanged("TubeName");
             }
         }

@@ -23,11 +23,11 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
             // Kept so Refresh and Save can rebuild this same collection in place rather than hand
             // back a new one.
             initDc = dc;
-            foreach (var targetClass in dc)
+            foreach (var detector in dc)
             {
-                foreach (var target in targetClass.Assays)
+                foreach (var assay in detector.Assays)
                 {
-                    Add(new TargetLibraryViewModel(dyes, targetClass, target));
+                    Add(new TargetLibraryViewModel(dyes, detector, assay));
                 }
             }
         }
