@@ -89,16 +89,16 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
                 _CtMean = value;
             }
         }
-        string _CtCtSD;
+        string _CtSD;
         public string CtSD
         {
             get
             {
-                return _CtCtSD;
+                return _CtSD;
             }
             set
             {
-                _CtCtSD = value;
+                _CtSD = value;
             }
         }
         /// <summary>

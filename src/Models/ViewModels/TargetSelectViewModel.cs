@@ -217,11 +217,11 @@ namespace PellaRa.BridaRa.View.Models.ViewModels
             {
                 // Only standard and positive-control tasks keep a known concentration; any other
                 // task type stores 0. Set TaskType before Quantity, or a value set first is lost.
-                var r = this.TaskType == AssayTaskType.Standard || this.TaskType == AssayTaskType.Pos ? ConcentrationHelper.NormalizeConcentration(value) : 0;
+                var normalized = this.TaskType == AssayTaskType.Standard || this.TaskType == AssayTaskType.Pos ? ConcentrationHelper.NormalizeConcentration(value) : 0;
                 // Exact double comparison, so the event fires only when the normalized value
                 // really differs.
-                if (_quantity == r) return;
-                this._quantity = r;
+                if (_quantity == normalized) return;
+                this._quantity = normalized;
                 OnPropertyChanged(nameof(Quantity));
             }
         }
