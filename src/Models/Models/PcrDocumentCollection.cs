@@ -44,23 +44,23 @@ namespace PellaRa.BridaRa.View.Models.Models
         /// <summary>
         /// と加文書
         /// </summary>
-        /// <param name="repository"></param>
-        public void AddPcrDocument(PcrDocument repository)
+        /// <param name="document"></param>
+        public void AddPcrDocument(PcrDocument document)
         {
             // Duplicates are ignored, so a document appears only once.
-            if (!this.Contains(repository)) this.Add(repository);
+            if (!this.Contains(document)) this.Add(document);
         }
 
         /// <summary>
         /// 　秩序ある挿入文書
         /// </summary>
-        /// <param name="repository"></param>
+        /// <param name="document"></param>
         /// <param name="index"></param>
-        public void InsertPcrDocument(PcrDocument repository, int index)
+        public void InsertPcrDocument(PcrDocument document, int index)
         {
             // Index must lie between 0 and Count, or Insert throws; an already present document is
             // left where it is.
-            if (!this.Contains(repository)) this.Insert(index, repository);
+            if (!this.Contains(document)) this.Insert(index, document);
         }
 
         /// <summary>
@@ -81,13 +81,13 @@ namespace PellaRa.BridaRa.View.Models.Models
         /// <summary>
         ///　文書を除いた
         /// </summary>
-        /// <param name="repository"></param>
-        public void RemoveDocument(PcrDocument repository)
+        /// <param name="document"></param>
+        public void RemoveDocument(PcrDocument document)
         {
-            if (this.Contains(repository))
+            if (this.Contains(document))
             {
                 // Remove triggers the collection-changed handler, which announces and disposes.
-                this.Remove(repository);
+                this.Remove(document);
             }
         }
 
