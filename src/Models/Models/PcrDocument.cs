@@ -273,7 +273,7 @@ namespace PellaRa.BridaRa.View.Models.Models
         {
             // Example: an HRM document whose experiment is named Run1 gives the localized HRM
             // label, a space, then Run1.
-            var ret = docmentType2Str();
+            var typeLabel = docmentType2Str();
             var name = "";
             // Without an experiment the name stays empty, so the result ends with a trailing
             // space.
@@ -281,7 +281,7 @@ namespace PellaRa.BridaRa.View.Models.Models
             {
                 name = Experiment.Experiment_Property.Name;
             }
-            return ret + " " + name;
+            return typeLabel + " " + name;
         }
 
         private string docmentType2Str()
