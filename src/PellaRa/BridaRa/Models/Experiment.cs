@@ -88,8 +88,8 @@ namespace PellaRa.BridaRa.Models
             var cloneAssays = clone.Detector_Collection.SelectMany(d => d.Assays).ToList();
             for (int i = 0; i < assays.Count; i++)
             {
-                int dye = Dye_Collection.IndexOf(assays[i].Dye);
-                if (dye >= 0) cloneAssays[i].Dye = clone.Dye_Collection[dye];
+                int dyeIndex = Dye_Collection.IndexOf(assays[i].Dye);
+                if (dyeIndex >= 0) cloneAssays[i].Dye = clone.Dye_Collection[dyeIndex];
             }
             if (clone.Plate != null)
             {
