@@ -441,13 +441,13 @@ namespace PellaRa.BridaRa.View.Tests
         [Fact]
         public void UserRowReadsAndSetsTheUsersTypeAndDisabledState()
         {
-            var user = new AppUser { UserName = "ann", UserType = 2 };
+            var user = new AppUser { UserName = "ann", UserType = (int)UserType.Operator };
             var row = new AppUserModel(user);
             var permission = new AppUserPermissionModel(row, PermissionItems.ExportData) { IsSelected = true };
 
             row.DisabledName = I18nHelper.GetEnumText(UserDisabled.IsDisable);
             Assert.True(user.IsDisabled);
-            row.UserDisabledInt = 0;
+            row.UserDisabledInt = (int)UserDisabled.Disable;
             Assert.False(user.IsDisabled);
             Assert.True(row.CanEnabled);
             Assert.Equal(I18nHelper.GetEnumText(UserType.Operator), row.UserTypeNm);
