@@ -15,7 +15,7 @@ using Xunit;
 namespace PellaRa.BridaRa.View.Tests
 {
     /// <summary>
-    /// The editing jobs, each on an experiment from ExperimentEditor, edited through the view
+    /// The editing tests, each on an experiment from ExperimentEditor, edited through the view
     /// models and then checked on the model.
     /// </summary>
     public class EditingTests
