@@ -49,7 +49,7 @@ namespace PellaRa.BridaRa.View.ViewModels
 
         public bool CanEnabled
         {
-            // True only when UserType is 2.
+            // True only for an operator.
             get => appUser.UserType == (int)UserType.Operator;
         }
         public string DisabledName
@@ -78,7 +78,7 @@ namespace PellaRa.BridaRa.View.ViewModels
         {
             get=>appUser.IsDisabled ? (int)UserDisabled.IsDisable : (int)UserDisabled.Disable;
             set {
-                // Only 1 sets the disabled flag; any other number clears it.
+                // Only IsDisable sets the disabled flag; any other number clears it.
                 appUser.IsDisabled = value==(int)UserDisabled.IsDisable;OnPropertyChanged("UserDisabledInt");
             }
         }

@@ -7,7 +7,6 @@ using PellaRa.BridaRa.View.Models.Models;
 using PellaRa.BridaRa.View.Models.ViewModels;
 using System.Collections.Generic;
 using System.IO;
-using JsonModel_Experiment = PellaRa.BridaRa.Models.Experiment;
 
 namespace PellaRa.BridaRa.View.Controllers.DataProvider
 {
